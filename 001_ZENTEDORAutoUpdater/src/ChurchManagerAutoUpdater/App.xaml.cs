@@ -1,0 +1,6 @@
+namespace ChurchManagerAutoUpdater {
+    
+    
+    public partial class App : System.Windows.Application {
+    }
+}

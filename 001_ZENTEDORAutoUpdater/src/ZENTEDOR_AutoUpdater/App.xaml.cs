@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace CMS_AutoUpdater
+{
+    public partial class App : Application
+    {
+    }
+
+}
