@@ -7,7 +7,6 @@ namespace ChurchManager
     using System.Runtime.Serialization.Formatters.Binary;
 
     using ChurchManager.Library;
-    using ChurchManager.Control;
     
     /// <summary>
     /// daDbCmdHelper_CodeDefine.클래스 입니다.

@@ -7,8 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using ChurchManager.Library;
-using ChurchManager.Util;
-using ChurchManager.ViewUserControl;
 using ChurchManager.ViewWindow.Pages;
 
 namespace ChurchManager.ViewWindow.Pages {

@@ -12,7 +12,6 @@ using System.Windows.Controls;
 namespace ChurchManager
 {
     using ChurchManager.Library;
-    using ChurchManager.Window;
 
 
     /// <summary>

@@ -9,10 +9,9 @@ using FirebirdSql.Data.FirebirdClient;
 
 namespace ChurchManager
 {
-    public class DbCmdHelper
+    public partial class DbCmdHelper
     {
 
-        DbConnectorHelper dbConDataHelper;
 
 
 

@@ -13,7 +13,6 @@ using ChurchWebServiceOldLibary;
 using ChurchWebServiceOldLibary.ServiceReference_CMS_Auth_M8;
 using FirebirdSql.Data;
 using DevExpress.Printing.Core;
-using ChurchManager.ViewWindow.Cusconfig;
 using System.ServiceModel;
 using ChurchManager.ViewWindow.WinNetwork;
 using ChurchManager.ViewWindow.WinEmbed.notice;

@@ -19,9 +19,8 @@ namespace ChurchManager
     /// mDbCmdHelper 클래스의 함수를 실행전에 부로우저 변경된 값이 있는지 여부를
     /// 체크 후 업데이트를 실행해야 된다.
     /// </summary>
-    public class DbCmdHelper
+    public partial class DbCmdHelper
     {
-        private DbConnectorHelper dbConDataHelper;
 
         /// <summary>
         /// > 조직도 데이타 수정을 처리한다.

@@ -1,4 +1,3 @@
-using D2util.DbManagers;
 using DevExpress.Pdf.Native;
 using DevExpress.Xpf.Printing.CodedUI;
 using FirebirdSql.Data.FirebirdClient;

@@ -1,4 +1,3 @@
-using ChurchManager.Helper;
 using DevExpress.Xpf.Core;
 using FirebirdSql.Data.FirebirdClient;
 using System;

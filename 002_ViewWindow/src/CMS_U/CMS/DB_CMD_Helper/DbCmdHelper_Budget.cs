@@ -13,7 +13,6 @@ using System.Security.Cryptography;
 using FirebirdSql.Data.FirebirdClient;
 
 using ChurchManager.Library;
-using ChurchManager.DbData_Helper;
 
 
 

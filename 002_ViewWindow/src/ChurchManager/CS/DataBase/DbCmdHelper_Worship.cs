@@ -8,9 +8,6 @@ using FirebirdSql.Data.FirebirdClient;
 using System.Data.Common;
 using System.Data.SqlClient;
 
-using ChurchManagerDto;
-using ChurchSite;
-using CommonUtils;
 
 
 namespace ChurchManager

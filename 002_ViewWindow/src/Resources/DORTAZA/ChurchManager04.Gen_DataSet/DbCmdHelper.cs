@@ -15,14 +15,12 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using FirebirdSql.Data.FirebirdClient;
 
-using ChurchManager.ChurchManager04.Gen_UserControl;
 using ChurchManager;
 
 namespace ChurchManager
 {
-    public class DbCmdHelper
+    public partial class DbCmdHelper
     {
-        DbConnectorHelper dbConDataHelper;
 
         #region mLocalWorShip
 

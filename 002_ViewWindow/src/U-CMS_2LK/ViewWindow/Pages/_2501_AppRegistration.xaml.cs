@@ -5,7 +5,6 @@ using System.Windows;
 using System.IO;
 
 using ChurchManager.Library;
-using ChurchManager.Com;
 using ChurchManager.ViewWindow.WinEmbed;
 using ChurchManager.ViewWindow.WinNetwork;
 using ChurchWebServiceOldLibary;

@@ -1,4 +1,3 @@
-using ChurchManager.ET_Class;
 using System;
 using System.Collections;
 using System.Windows;

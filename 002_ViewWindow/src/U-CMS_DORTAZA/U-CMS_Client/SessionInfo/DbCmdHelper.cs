@@ -18,7 +18,6 @@ using DevExpress.Xpf.Printing;
 
 using ChurchWebServiceOldLibary;
 
-using ChurchService;
 using ChurchManager.Library;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.ServiceModel;

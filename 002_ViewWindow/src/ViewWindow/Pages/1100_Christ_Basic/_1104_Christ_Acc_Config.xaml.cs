@@ -1,10 +1,6 @@
 namespace ChurchManager.ViewWindow.Pages
 {
-    using ChurchManager.Function;
     using ChurchManager.Library;
-    using ChurchWebServiceOldLibary.ChurchProgramService;
-    using ChurchWebServiceOldLibary.ChurchSecuirtyService;
-    using ChurchWebServiceOldLibary.ChurchSuportService;
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Grid;
     using System;

@@ -1,6 +1,5 @@
 namespace ChurchManager.ViewWindow.Pages
 {
-    using ChurchManager.ViewWindow.Pages.O_CDVReport;
     using ChurchManager.ViewWindow.PrintTemplate;
     using System;
     using System.Windows;

@@ -10,7 +10,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors.Settings;
 
 using ChurchManager.Library;
-using ChurchManager.Control;
 
 namespace ChurchManager.ViewWindow.Pages
 {

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Printing;
 using FirebirdSql.Data;
 using FirebirdSql.Data.FirebirdClient;
-using ChurchManager.ViewWindow.Member;
 using System.Windows;
 using DevExpress.Xpf.Grid;
 

@@ -4,11 +4,9 @@ using DevExpress.Xpf.Ribbon;
 using ChurchManager;
 using System.Data;
 using DevExpress.Xpf.Editors.Popups;
-using CommonLibrary;
 using DevExpress.Xpf.Grid;
 using System.Windows;
 using System.Windows.Controls;
-using ChurchManager.Viread.SubWindow;
 using System.Data.SqlClient;
 using ChurchManager.Library;
 

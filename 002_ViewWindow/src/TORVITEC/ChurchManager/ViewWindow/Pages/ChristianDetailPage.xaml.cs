@@ -16,21 +16,8 @@ namespace ChurchManager.ViewWindow.Pages
     {
         #region [1.Value Set]
 
-        private EmPageActMove pageActMode;
 
-        private System.Data.DataTable dtChrist;
-        private long? christFamilyKey;
-        private string str_christFamily_Code;
-        private string str_christFamily_Tel;
-        private string str_christFamily_ZonecodeHome;
-        private string str_christFamily_Zip1Home;
-        private string str_christFamily_Zip2Home;
-        private string str_christFamily_Addr1Home;
-        private string str_christFamily_Addr2Home;
-        private string str_christFamily_Addr3Home;
 
-        System.Data.DataRow drParentChrist;
-        long? lgParentChrist;
         #endregion
 
         #region [2.모든 mode에 공용으로 사용되는 Pulblic method 영역 ]

@@ -14,8 +14,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Ribbon;
 
 using System.Runtime.ExceptionServices;
-using ChurchManager.Controls;
-using ChurchManager.ViewWindow.UserCon;
 
 
 namespace ChurchManager.ViewWindow.Pages

@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ChurchManager.Library;
-using ChurchManager.UC;
 using DevExpress.Data;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.ExpressionEditor;

@@ -6,16 +6,14 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using System.Windows.Media.Animation;
-using ChurchManager.Utility.UtilityForWPF;
 using FirebirdSql.Data.FirebirdClient;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 
 namespace ChurchManager
 {
-    public class DbCmdHelper
+    public partial class DbCmdHelper
     {
-        private DbConnectorHelper dbConDataHelper;
         
         protected internal int mFinance_Statics_InOut(DataSet argDs, string argDate_Start, string argDate_End)
         {

@@ -1,4 +1,3 @@
-using ChurchManager.Class_Helper;
 using FirebirdSql.Data.FirebirdClient;
 using System;
 using System.Collections.Generic;

@@ -9,7 +9,6 @@ using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 
 using ChurchManager.Library;
-using ChurchManager.ViewWindow.Popup;
 
 namespace ChurchManager.ViewWindow.Pages {
 	/// <summary>

@@ -16,7 +16,6 @@ using System.Windows.Media.Effects;
 using FirebirdSql.Data.FirebirdClient;
 
 using ChurchManager.Library;
-using ChurchManager.Page;
 
 
 using DevExpress.Xpf.Data;

@@ -9,9 +9,7 @@ using FirebirdSql.Data.FirebirdClient;
 using System.Data.SqlClient;
 //Office
 //Reporting
-using ChurchManager.Library.ReportLibrary;
 using ChurchManager.Library;
-using ChurchManager.Class;
 
 namespace ChurchManager
 {

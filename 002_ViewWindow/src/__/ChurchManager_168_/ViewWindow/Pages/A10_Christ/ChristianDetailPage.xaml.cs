@@ -10,8 +10,6 @@ using System.Data;
 using System.Collections;
 using System.Threading;
 using System.Windows.Threading;
-using ChurchManager.ViewWindow.Main;
-using ChurchManager.Base;
 
 namespace ChurchManager.ViewWindow.Pages
 {

@@ -7,7 +7,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 
 using ChurchManager;
-using ChurchManager.ReportWindow;
 using ChurchManager.Library;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;

@@ -9,7 +9,6 @@ using DevExpress.Xpf.Core;
 using Microsoft.Win32;
 using ChurchManager.ViewWindow;
 using ChurchManager.ViewWindow.PrintTemplate;
-using ChurchManager.ViewWindow.MessageControl;
 using System.Windows.Threading;
 
 using DevExpress.XtraPrinting;
