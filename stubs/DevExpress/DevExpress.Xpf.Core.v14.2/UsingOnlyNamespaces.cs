@@ -1,0 +1,21 @@
+// DevExpress WPF v14.2 대역 (stand-in), 이 프로젝트의 호출에서 만들었다.
+// 이 프로젝트가 using 으로만 가져오는 네임스페이스: 형식을 쓰지 않으므로 내부 표시 형식 하나씩만 둔다.
+namespace DevExpress.Data { internal static class NamespaceMarker { } }
+namespace DevExpress.Data.Filtering { internal static class NamespaceMarker { } }
+namespace DevExpress.Data.Filtering.Helpers { internal static class NamespaceMarker { } }
+namespace DevExpress.Office { internal static class NamespaceMarker { } }
+namespace DevExpress.Office.Utils { internal static class NamespaceMarker { } }
+namespace DevExpress.Pdf.Native { internal static class NamespaceMarker { } }
+namespace DevExpress.Printing.Core { internal static class NamespaceMarker { } }
+namespace DevExpress.Utils { internal static class NamespaceMarker { } }
+namespace DevExpress.Utils.Serializing { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.Data { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.Docking.Base { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.Editors.ExpressionEditor { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.Editors.Helpers { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.Editors.Popups { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.Editors.Validation { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.Grid.Core { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.Printing.CodedUI { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraExport { internal static class NamespaceMarker { } }
