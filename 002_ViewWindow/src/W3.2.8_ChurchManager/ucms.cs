@@ -17,6 +17,7 @@ using System.Windows.Documents;
 
 using FirebirdSql.Data.FirebirdClient;
 
+using ChurchManager.Library;
 using ChurchWebServiceOldLibary;
 
 namespace ChurchManager

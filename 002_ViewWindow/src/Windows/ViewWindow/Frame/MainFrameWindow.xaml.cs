@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
+using ChurchManager.Library;
 using ChurchWebServiceOldLibary;
 using ChurchWebServiceOldLibary.ServiceReference_CMS_Auth_M8;
 
@@ -1937,7 +1938,7 @@ namespace ChurchManager.ViewWindow
                         // 메시지 서비스는 14로 시작하는 메뉴에서 생성한다.
                         if ( arg_menu.Substring(0, 2) == "14" && msgServiceLink == null)
                         {
-                            msgServiceLink = new Message.Message_Service_Link();
+                            msgServiceLink = new ChurchManager.Message.Message_Service_Link();
                             msgServiceLink.m_init_data();
                         }
                     }

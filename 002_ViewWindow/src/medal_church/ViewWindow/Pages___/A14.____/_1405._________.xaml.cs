@@ -200,7 +200,7 @@ namespace ChurchManager.ViewWindow.Pages
             try
             {
                 this.IsEnabled = false;
-                string resultCode = "";
+                Popbill.CorpInfo resultCode = null;
                 resultCode = msg_popbill.GetCorpInfo(corpNumber, sId);
             }
             catch (Exception ex)
