@@ -107,57 +107,102 @@ namespace ChurchManager
 					searchDate[1] = ToDay.ToString("yyyy-MM-dd");
 					break;
 				case "nDay":
+				case "NextDay":
 					searchDate[0] = argDateTime.AddDays(1).ToString("yyyy-MM-dd");
 					searchDate[1] = argDateTime.AddDays(1).ToString("yyyy-MM-dd");
 					break;
 				case "pDay":
+				case "PreDay":
+				case "PrevDay":
 					searchDate[0] = argDateTime.AddDays(-1).ToString("yyyy-MM-dd");
 					searchDate[1] = argDateTime.AddDays(-1).ToString("yyyy-MM-dd");
 					break;
 				case "ToWeek":
+				case "ThisWeek":
 					DayOfMoveWeekInfo toWeekInfo = new DayOfMoveWeekInfo(ToDay.ToString("yyyyMMdd"), 0, true);					
 					searchDate[0] = toWeekInfo.getWeekStartDate("-");
 					searchDate[1] = toWeekInfo.getWeekEndDate("-"); ;
 					break;
 				case "nWeek":
+				case "NextWeek":
 					DayOfMoveWeekInfo nWeekInfo = new DayOfMoveWeekInfo(argDateTime.ToString("yyyyMMdd"), 1, true);
 					searchDate[0] = nWeekInfo.getWeekStartDate("-");
 					searchDate[1] = nWeekInfo.getWeekEndDate("-"); ;
 					break;
 				case "pWeek":
+				case "PreWeek":
+				case "PrevWeek":
 					DayOfMoveWeekInfo pWeekInfo = new DayOfMoveWeekInfo(argDateTime.ToString("yyyyMMdd"), -1, true);
 					searchDate[0] = pWeekInfo.getWeekStartDate("-");
 					searchDate[1] = pWeekInfo.getWeekEndDate("-"); ;
 					break;
 				case "ToMonth":
+				case "ThisMonth":
 					MonthOfMoveMonthInfo toMonthInfo = new MonthOfMoveMonthInfo(ToDay.Year, ToDay.Month, 0, true);
 					searchDate[0] = toMonthInfo.getMonthStartDate("-");
 					searchDate[1] = toMonthInfo.getMonthEndDate("-"); ;
 					break;
 				case "nMonth":
+				case "NextMonth":
 					MonthOfMoveMonthInfo nMonthInfo = new MonthOfMoveMonthInfo(argDateTime.Year, argDateTime.Month, 1, true);
 					searchDate[0] = nMonthInfo.getMonthStartDate("-");
 					searchDate[1] = nMonthInfo.getMonthEndDate("-"); ;
 					break;
 				case "pMonth":
+				case "PreMonth":
+				case "PrevMonth":
 					MonthOfMoveMonthInfo pMonthInfo = new MonthOfMoveMonthInfo(argDateTime.Year, argDateTime.Month, -1, true);
 					searchDate[0] = pMonthInfo.getMonthStartDate("-");
 					searchDate[1] = pMonthInfo.getMonthEndDate("-");
 					break;
 				case "ToYear":
+				case "ThisYear":
 					YearOfMoveYearInfo toYearInfo = new YearOfMoveYearInfo(ToDay.Year, 0);
 					searchDate[0] = toYearInfo.getYearStartDate("-");
 					searchDate[1] = toYearInfo.getYearEndDate("-");
 					break;
 				case "nYear":
+				case "NextYear":
 					YearOfMoveYearInfo nYearInfo = new YearOfMoveYearInfo(argDateTime.Year, 1);
 					searchDate[0] = nYearInfo.getYearStartDate("-");
 					searchDate[1] = nYearInfo.getYearEndDate("-");
 					break;
 				case "pYear":
+				case "PreYear":
+				case "PrevYear":
 					YearOfMoveYearInfo pYearInfo = new YearOfMoveYearInfo(argDateTime.Year, -1);
 					searchDate[0] = pYearInfo.getYearStartDate("-");
 					searchDate[1] = pYearInfo.getYearEndDate("-");
+					break;
+				// 지난주/지난달/작년 : 오늘의 이전 기간
+				case "LastWeek": argDateTime = ToDay; goto case "pWeek";
+				case "LastMonth": argDateTime = ToDay; goto case "pMonth";
+				case "LastYear": argDateTime = ToDay; goto case "pYear";
+				// 분기/반기 : 오늘이 든 3개월, 6개월
+				case "ToQuarter":
+				case "ToHalfYear":
+					int nMonths = argMoveDate == "ToQuarter" ? 3 : 6;
+					DateTime periodStart = new DateTime(ToDay.Year, (ToDay.Month - 1) / nMonths * nMonths + 1, 1);
+					searchDate[0] = periodStart.ToString("yyyy-MM-dd");
+					searchDate[1] = periodStart.AddMonths(nMonths).AddDays(-1).ToString("yyyy-MM-dd");
+					break;
+				// 회계년도 : 예산 회계기준일(BGDAYMONTH)로 정한 기간
+				case "ToYearExpends":
+					searchDate[0] = App._BudgetDefineDateStart.ToString("yyyy-MM-dd");
+					searchDate[1] = App._BudgetDefineDateEnd.ToString("yyyy-MM-dd");
+					break;
+				// 최근 n일, n개월 : 오늘까지
+				case "1day":
+				case "3day":
+				case "7day":
+					searchDate[0] = ToDay.AddDays(-int.Parse(argMoveDate.Replace("day", ""))).ToString("yyyy-MM-dd");
+					searchDate[1] = ToDay.ToString("yyyy-MM-dd");
+					break;
+				case "1month":
+				case "3month":
+				case "6month":
+					searchDate[0] = ToDay.AddMonths(-int.Parse(argMoveDate.Replace("month", ""))).ToString("yyyy-MM-dd");
+					searchDate[1] = ToDay.ToString("yyyy-MM-dd");
 					break;
 			}
 			return searchDate;
@@ -1058,7 +1103,8 @@ namespace ChurchManager
             var cryptoStream = new CryptoStream(memoryStream, decryptTransform, CryptoStreamMode.Read);
 
             byte[] plainBytes = new byte[utf8.Length];
-            int decryptedCount = cryptoStream.Read(plainBytes, 0, plainBytes.Length);
+            int decryptedCount = 0, readCount;
+            while ((readCount = cryptoStream.Read(plainBytes, decryptedCount, plainBytes.Length - decryptedCount)) > 0) decryptedCount += readCount;
 
             memoryStream.Close();
             cryptoStream.Close();
