@@ -17,8 +17,8 @@ using System.Windows.Documents;
 
 using FirebirdSql.Data.FirebirdClient;
 
-using ChurchManager.Library;
 using ChurchWebServiceOldLibary;
+using ChurchManager.Library;
 
 namespace ChurchManager
 {
