@@ -5,7 +5,6 @@ namespace ChurchManager.Library
 {
     // Auth_LiteM8_Certification
     // 인증서버(M8)가 준 사용 인증정보. CODE_DEFINE 'LITEM8AUTH' 에 암호화하여 보관한다 (auth_LiteM8_Certi_Update / _Select)
-    [Serializable]
     public class Auth_LiteM8_Certification
     {
         public String u_id;                     // 고객 ID
