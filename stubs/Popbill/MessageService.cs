@@ -30,7 +30,6 @@ namespace Popbill.Message
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using System.Text;
 
     public enum MessageType { SMS, LMS, MMS }
 
@@ -180,8 +179,8 @@ namespace Popbill.Message
                 subject = m.subject ?? subject, content = m.content ?? content,
                 receiptNum = receiptNum, requestNum = requestNum, receiptDT = receiptNum.Substring(0, 14), reserveDT = reserveDT,
             }).ToList();
-            // XMS: 90바이트를 넘으면 장문
-            accepted.ForEach(m => m.type = msgType ?? (Encoding.GetEncoding("euc-kr").GetByteCount(m.content ?? "") > 90 ? MessageType.LMS : MessageType.SMS));
+            // XMS: 90바이트(한글 2바이트)를 넘으면 장문
+            accepted.ForEach(m => m.type = msgType ?? ((m.content ?? "").Sum(c => c < 128 ? 1 : 2) > 90 ? MessageType.LMS : MessageType.SMS));
             double cost = accepted.Sum(m => (double)GetUnitCost(CorpNum, m.type));
             if (accepted.Count == 0 || !(cost > 0) || Balance < cost)
                 throw new PopbillException(-11000005, "잔여포인트가 부족합니다. 포인트 충전후 이용하여 주세요.");
