@@ -4,13 +4,11 @@ using Xunit;
 namespace ChurchManager.Tests
 {
     // 날짜 바로가기 버튼(CommUtility.fConvert_ToDayTo_XX): 이동 명령은 넘긴 날(2024-03-06, 수)로,
-    // 오늘 기준 명령은 함수가 읽는 DB 의 오늘(App.dbCmdHelper.get_ToDay)로 확인한다.
-    [Collection("db")]
+    // 오늘 기준 명령은 함수가 읽는 DB 의 오늘(App.dbCmdHelper.get_ToDay), 회계년도는 시작 단계가 정한 기간으로 확인한다.
+    [Collection(DbFixture.Name)]
     public class CommUtilityDateTests
     {
         static readonly DateTime Day = new DateTime(2024, 3, 6);
-
-        public CommUtilityDateTests(DbFixture db) { App.dbCmdHelper = db.Helper; }
 
         static string R(string command, DateTime date)
         {
@@ -70,10 +68,7 @@ namespace ChurchManager.Tests
             int year = Today().Year;
             Assert.Equal($"{year}-01-01~{year}-12-31", R("ThisYear", Day));
             Assert.Equal($"{year - 1}-01-01~{year - 1}-12-31", R("LastYear", Day));
-
-            App._BudgetDefineDateStart = new DateTime(2024, 3, 1);
-            App._BudgetDefineDateEnd = new DateTime(2025, 2, 28);
-            Assert.Equal("2024-03-01~2025-02-28", R("ToYearExpends", Day));
+            Assert.Equal(D(App._BudgetDefineDateStart, App._BudgetDefineDateEnd), R("ToYearExpends", Day));
         }
 
         [Fact]
