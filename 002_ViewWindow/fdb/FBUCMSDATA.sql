@@ -1,0 +1,1058 @@
+/*
+  FBUCMSDATA.sql - U-CMS_2LK 데이터베이스 스키마 (Firebird 3, dialect 3)
+
+  프로그램이 기대하는 fdb\FBUCMSDATA.FDB 의 테이블, 컬럼, 시퀀스, 인덱스, 함수와
+  프로그램이 읽기만 하고 넣지 않는 기초 행을 만든다. 이 위에서 프로그램 자신의 시작 단계
+  (DbCmdHelper_DB_INIT, MainFrameWindow 의 mSystem_DB_*_Check_Update) 가 그대로 실행된다.
+  고객(CUSTOMER_MEMBER) 행은 미등록 상태로만 들어간다: 등록, 로그인, 비밀번호, 인증 정보 없음.
+
+  빈 데이터베이스를 만들고 이 파일을 실행한다 (파일 안에는 CREATE DATABASE / CONNECT 가 없다):
+    isql-fb -user SYSDBA -password <pwd> -ch UTF8
+      SQL> CREATE DATABASE 'fdb/FBUCMSDATA.FDB' PAGE_SIZE 16384 DEFAULT CHARACTER SET UTF8;
+      SQL> INPUT 'fdb/FBUCMSDATA.sql';
+  또는 (빈 DB 가 있을 때):  isql-fb -user SYSDBA -password <pwd> -ch UTF8 -i fdb/FBUCMSDATA.sql fdb/FBUCMSDATA.FDB
+  (FirebirdSql.Data.Isql.FbScript + FbBatchExecution 으로도 실행할 수 있다.)
+*/
+
+ALTER DATABASE SET DEFAULT CHARACTER SET UTF8;
+
+/* 예전 DB 의 BOOLEAN 도메인 (SMALLINT 0/1). FB3 에서 BOOLEAN 은 예약어라 이름을 바꾼다. */
+CREATE DOMAIN D_BOOL AS SMALLINT CHECK (VALUE IS NULL OR VALUE IN (0, 1));
+
+/* ---------------------------------------------------------------- 시퀀스 */
+CREATE SEQUENCE SEQ_CHRIST_MEMBER;
+CREATE SEQUENCE SEQ_CHRIST_CODE;
+CREATE SEQUENCE SEQ_ORG_MASTER;
+CREATE SEQUENCE SEQ_ORG_POSITION;
+CREATE SEQUENCE SEQ_FINANCE_IMPORT;
+CREATE SEQUENCE SEQ_FINANCE_EXPENSE;
+
+/* ---------------------------------------------------------------- 교인 */
+CREATE TABLE CHRIST_MEMBER (
+    CM_SEQ                        BIGINT NOT NULL,
+    CM_CODE                       VARCHAR(20),
+    CM_REGISTER_DATETIME          TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    CM_MODY_DATETIME              TIMESTAMP,
+    CM_NAME                       VARCHAR(50),
+    CM_NAME_FAST                  VARCHAR(50),
+    CM_NAME_LAST                  VARCHAR(50),
+    CM_PHOTO_ID_NAME              VARCHAR(255),
+    CM_PHOTO_ID_PATH              VARCHAR(255),
+    CM_PHOTO_SUB_NAME             VARCHAR(255),
+    CM_PHOTO_SUB_PATH             VARCHAR(255),
+    CM_GENDER                     VARCHAR(10),
+    CM_BIRTHDAY                   DATE,
+    CM_BIRTHDAYN                  INTEGER,
+    CM_BIRTHDAY_CODE              INTEGER,
+    CM_BIRTHDAY_TYPE              VARCHAR(20),
+    CM_TEL_NO                     VARCHAR(20),
+    CM_HP_NO_F                    VARCHAR(10),
+    CM_HP_NO_M                    VARCHAR(10),
+    CM_HP_NO_L                    VARCHAR(10),
+    CM_POST_ZONECODE              VARCHAR(10),
+    CM_POST_NO_F                  VARCHAR(10),
+    CM_POST_NO_L                  VARCHAR(10),
+    CM_ADDRESS                    VARCHAR(200),
+    CM_STREET                     VARCHAR(200),
+    CM_ADDRESS_BUNJI              VARCHAR(200),
+    CM_EMAIL_ID                   VARCHAR(64),
+    CM_EMAIL_DOMAIN               VARCHAR(64),
+    CM_MEMO                       VARCHAR(4000),
+    CM_RESIDENCE_TYPE             VARCHAR(50),
+    CM_RESIDENCE_TYPE_CODE        INTEGER,
+    CM_HAVE_CAR                   VARCHAR(50),
+    CM_HAVE_CAR_NUMBER            VARCHAR(20),
+    CM_HAVE_CAR_TYPE              INTEGER,
+    CM_MARRIED                    VARCHAR(20),
+    CM_MARRED_DATE                DATE,
+    CM_EDU                        INTEGER,
+    CM_EDU_YEAR                   VARCHAR(4),
+    CM_EDU_MONTH                  VARCHAR(2),
+    CM_EDU_DATE                   DATE,
+    CM_EDU_SCHOOL_NAME            VARCHAR(100),
+    CM_EDU_SPECIALTY              VARCHAR(100),
+    CM_REGSTER_REASON             VARCHAR(100),
+    CM_REGSTER_REASON_ID          INTEGER,
+    CM_REGSTER_GUIDE_NAME         VARCHAR(50),
+    CM_REGSTER_GUIDE_ID           BIGINT,
+    CM_PREVIOUS_CHURCH_NAME       VARCHAR(100),
+    CM_PREVIOUS_CHURCH_ID         INTEGER,
+    CM_CHRIST_CAREER_YEAR         VARCHAR(4),
+    CM_CHRIST_CAREER_MONTH        VARCHAR(2),
+    CM_CHRIST_CAREER              VARCHAR(100),
+    CM_CHRIST_CAREER_ID           INTEGER,
+    CM_JOB_TYPE                   INTEGER,
+    CM_JOB_DUTY                   INTEGER,
+    CM_JOB_COMPANY_NAME           VARCHAR(100),
+    CM_JOB_MEMO                   VARCHAR(500),
+    CM_JOB_TEL_NO                 VARCHAR(20),
+    CM_JOB_EMAIL_ID               VARCHAR(64),
+    CM_JOB_EMAIL_DOMAIN           VARCHAR(64),
+    CM_JOB_POST_NO_F              VARCHAR(10),
+    CM_JOB_POST_NO_L              VARCHAR(10),
+    CM_JOB_ADDRESS                VARCHAR(200),
+    CM_JOB_STREET                 VARCHAR(200),
+    CM_TYPE                       INTEGER,
+    CM_TYPE_SUB                   INTEGER,
+    CM_STATUS                     INTEGER,
+    CM_GIFT                       INTEGER,
+    CM_MANAGE_PASTOR              VARCHAR(50),
+    CM_MANAGE_PASTOR_ID           INTEGER,
+    CM_AGREE_EMAIL                D_BOOL DEFAULT 0,
+    CM_AGREE_SMS                  D_BOOL DEFAULT 0,
+    CM_IS_MANAGER                 D_BOOL DEFAULT 0,
+    CM_IS_DELETED                 D_BOOL DEFAULT 0,
+    CM_DUTY                       INTEGER,
+    CM_POSITION                   INTEGER,
+    CM_DUTY_DATE                  DATE,
+    CM_DUTY_CHRIST_ID             INTEGER,
+    CM_DUTY_CHRIST                VARCHAR(100),
+    CM_DUTY_CHURCH_ID             INTEGER,
+    CM_DUTY_CHURCH                VARCHAR(100),
+    CM_GRADE                      INTEGER,
+    CM_GRADE_DATE                 DATE,
+    CM_GRADE_CHRIST_ID            INTEGER,
+    CM_GRADE_CHRIST               VARCHAR(100),
+    CM_GRADE_CHURCH_ID            INTEGER,
+    CM_GRADE_CHURCH               VARCHAR(100),
+    CM_CHRIST_HOLD_NAME           VARCHAR(50),
+    CM_CHRIST_HOLD_CODE           BIGINT,
+    CM_CHRIST_FAMILY_RELATION     INTEGER,
+    CM_CHRIST_FAMILY_RELATION_TXT VARCHAR(50),
+    CM_BANABA_NAME                VARCHAR(50),
+    CM_BANABA_CM_ID               BIGINT,
+    CM_FAMILY_MASTER_CM_SEQ       BIGINT,
+    CM_FAMILY_PARTHER_CM_SEQ      BIGINT,
+    CM_FAMILY_PARTHER_CM_NAME     VARCHAR(50),
+    CM_FAMILY_INOUT_HISTORY       INTEGER,
+    CM_EDU_TXT                    VARCHAR(50),
+    CM_GRADE_TXT                  VARCHAR(50),
+    CM_DUTY_TXT                   VARCHAR(50),
+    CM_POSITION_TXT               VARCHAR(50),
+    CM_JOB_TYPE_TXT               VARCHAR(50),
+    CM_JOB_DUTY_TXT               VARCHAR(50),
+    CM_TYPE_TXT                   VARCHAR(50),
+    CM_TYPE_SUB_TXT               VARCHAR(50),
+    CM_STATUS_TXT                 VARCHAR(50),
+    CM_GIFT_TXT                   VARCHAR(50),
+    CM_ADD_INT1                   INTEGER,
+    CM_ADD_INT2                   INTEGER,
+    CM_ADD_INT3                   INTEGER,
+    CM_ADD_INT4                   INTEGER,
+    CM_ADD_VAR1                   VARCHAR(100),
+    CM_ADD_VAR2                   VARCHAR(100),
+    CM_ADD_VAR3                   VARCHAR(100),
+    CM_ADD_VAR4                   VARCHAR(100),
+    CM_ADD_VAR5                   VARCHAR(100),
+    CM_ADD_VAR6                   VARCHAR(100),
+    CM_ADD_VAR7                   VARCHAR(100),
+    CM_ADD_VAR8                   VARCHAR(100),
+    CM_ADD_TEXT1                  BLOB SUB_TYPE TEXT,
+    CM_ADD_BINARY                 BLOB SUB_TYPE BINARY,
+    CM_ADD_BIG1                   BIGINT,
+    CM_ADD_BIG2                   BIGINT,
+    CM_ADD_DAE1                   DATE,
+    CM_ADD_DAE2                   DATE,
+    CM_ADD_DAS1                   TIMESTAMP,
+    CM_ADD_DAS2                   TIMESTAMP,
+    CM_ADD_BOL1                   D_BOOL,
+    CM_ADD_BOL2                   D_BOOL,
+    CM_ADD_BOL3                   D_BOOL,
+    CM_ISCHRIST                   D_BOOL DEFAULT 0,
+    CONSTRAINT PK_CHRIST_MEMBER PRIMARY KEY (CM_SEQ)
+);
+
+/* ---------------------------------------------------------------- 코드 */
+CREATE TABLE CHRIST_CODE_DEFINE (
+    CDD_SEQ                   INTEGER NOT NULL,
+    CDD_CODE                  VARCHAR(10),
+    CDD_TEXT                  VARCHAR(50),
+    CDD_VALUE                 VARCHAR(20),
+    CDD_TYPE                  INTEGER,
+    CDD_MAX_DEPTH             INTEGER,
+    CDD_SORT_NO               INTEGER,
+    CDD_TABLE_NAME            VARCHAR(31),
+    CDD_USED                  D_BOOL DEFAULT 1,
+    CDD_DELETED               D_BOOL DEFAULT 0,
+    CCD_CAN_MODY              D_BOOL DEFAULT 0,
+    CCD_CAN_USED              D_BOOL DEFAULT 0,
+    CCD_CAN_DELETE            D_BOOL DEFAULT 0,
+    CCD_CAN_PDELETE           D_BOOL DEFAULT 0,
+    CCD_CAN_MODY_TEXT         D_BOOL DEFAULT 0,
+    CCD_CAN_VIEW_VALUE        D_BOOL DEFAULT 0,
+    CCD_CAN_MODY_VALUE        D_BOOL DEFAULT 0,
+    CCD_CAN_VIEW_CODE         D_BOOL DEFAULT 0,
+    CCD_CAN_MODY_CODE         D_BOOL DEFAULT 0,
+    CCD_CAN_ADD_CODE_DATA     D_BOOL DEFAULT 0,
+    CCD_CAN_SORT_DATA         D_BOOL DEFAULT 0,
+    CCD_PARENT_CCD_SEQ        INTEGER,
+    CCD_TREE_DEPTH            INTEGER,
+    CCD_USING_YEAR            INTEGER,
+    CCD_CD_TO_PARENT_CD_SEQ   INTEGER,
+    CCD_SHOW_MANAGE           D_BOOL DEFAULT 0,
+    CONSTRAINT PK_CHRIST_CODE_DEFINE PRIMARY KEY (CDD_SEQ)
+);
+
+CREATE TABLE CHRIST_CODE (
+    CD_SEQ              INTEGER NOT NULL,
+    CD_CODE             VARCHAR(60),
+    CD_CDD_FK           INTEGER,
+    CD_TEXT             VARCHAR(100),
+    CD_VALUE            VARCHAR(100),
+    CD_SORT_NO          INTEGER,
+    CD_USED             D_BOOL DEFAULT 1,
+    CD_DELETED          D_BOOL DEFAULT 0,
+    CD_REG_TIMESTAMP    TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    CD_MODY_TIMESTAMP   TIMESTAMP,
+    CD_PARENT_CD_SEQ    INTEGER,
+    CD_TREE_DEPTH       INTEGER,
+    CD_USING_YEAR       INTEGER,
+    CD_CAN_DELETE       D_BOOL DEFAULT 1,
+    CD_CAN_MODY         D_BOOL DEFAULT 1,
+    CD_D1               INTEGER,
+    CD_D2               INTEGER,
+    CD_D3               INTEGER,
+    CONSTRAINT PK_CHRIST_CODE PRIMARY KEY (CD_SEQ)
+);
+
+/* 설정 값 (키/값) */
+CREATE TABLE CODE_DEFINE (
+    CD_CODE       VARCHAR(20) NOT NULL,
+    CD_TEXT       VARCHAR(50) NOT NULL,
+    CD_VALUE      VARCHAR(100),
+    CD_COMMENT    VARCHAR(80),
+    CD_DATE       DATE,
+    CD_TIMESTAMP  TIMESTAMP,
+    CD_USED       D_BOOL,
+    CD_SORT       INTEGER,
+    CD_ADD_VAR1   VARCHAR(50),
+    CD_ADD_VAR2   VARCHAR(50),
+    CD_ADD_VAR3   VARCHAR(200),
+    CD_ADD_INT1   INTEGER,
+    CD_ADD_INT2   INTEGER,
+    CD_ADD_INT3   INTEGER,
+    CD_ADD_BIG1   BIGINT,
+    CD_ADD_BIG2   BIGINT,
+    CD_ADD_BOL1   D_BOOL,
+    CD_ADD_BOL2   D_BOOL,
+    CD_ADD_BOL3   D_BOOL,
+    CD_ADD_BOB1   BLOB SUB_TYPE 1 SEGMENT SIZE 512,
+    CD_ADD_BOB2   BLOB SUB_TYPE 1 SEGMENT SIZE 512,
+    CD_ADD_BOB3   BLOB SUB_TYPE 0 SEGMENT SIZE 2048
+);
+ALTER TABLE CODE_DEFINE ADD CONSTRAINT PK_CODE_DEFINE PRIMARY KEY (CD_CODE) USING DESCENDING INDEX PK_CODE_DEFINE;
+CREATE INDEX CODE_DEFINE_IDX1 ON CODE_DEFINE (CD_CODE, CD_TEXT);
+
+/* ---------------------------------------------------------------- 사용 교회 (한 행, SEQ = 0) */
+CREATE TABLE CUSTOMER_MEMBER (
+    SEQ             INTEGER NOT NULL,
+    C_NAME          VARCHAR(100),
+    C_CEO           VARCHAR(100),
+    C_NUMBER        VARCHAR(100),
+    C_BIZTYPE       VARCHAR(100),
+    C_BIZCLASS      VARCHAR(100),
+    C_ADDRESS       VARCHAR(200),
+    C_TEL_NO        VARCHAR(50),
+    C_MANAGER       VARCHAR(100),
+    C_DUTY          VARCHAR(100),
+    C_M_TEL         VARCHAR(50),
+    C_M_EMAIL       VARCHAR(100),
+    C_M_DUTY        VARCHAR(100),
+    C_EMAIL_ID      VARCHAR(100),
+    C_PASSWD        VARCHAR(200),
+    C_WEB_PASSWD    VARCHAR(200),
+    C_ADDON_VAR1    VARCHAR(100),
+    C_ADDON_VAR2    VARCHAR(100),
+    C_ADDON_VAR3    VARCHAR(200),
+    C_IMAGE_BM      BLOB SUB_TYPE 0,
+    C_ADDON_BOL1    D_BOOL DEFAULT 0,
+    C_IS_REGSTED    D_BOOL DEFAULT 0,
+    C_CAN_USED      D_BOOL DEFAULT 0,
+    C_LOGIN_TIME    TIMESTAMP,
+    C_LOGOUT_TIME   TIMESTAMP,
+    C_LEVEL         INTEGER,
+    C_SMS_CNT       INTEGER,
+    C_SMS_TEL_NO    VARCHAR(20),
+    CONSTRAINT PK_CUSTOMER_MEMBER PRIMARY KEY (SEQ)
+);
+
+CREATE TABLE CUSTOMER_MEMBER_SYSTEM (
+    CSS_SEQ               INTEGER NOT NULL,
+    CSS_AUTO_BACKUP       D_BOOL DEFAULT 0,
+    CSS_AUTO_BACKUP_URL   VARCHAR(255),
+    CSS_BACKUP_FLAG       D_BOOL DEFAULT 0,
+    CSS_BACKUP_EXT        VARCHAR(10),
+    CSS_BACKUP_TYPE       INTEGER,
+    CSS_SYSTEM_VERSION    VARCHAR(20),
+    CONSTRAINT PK_CUSTOMER_MEMBER_SYSTEM PRIMARY KEY (CSS_SEQ)
+);
+
+/* ---------------------------------------------------------------- 재정: 수입/지출 */
+CREATE TABLE FINANCE_IMPORT (
+    FI_SEQ                   BIGINT NOT NULL,
+    FI_IN_DATE               DATE,
+    FI_IN_COUNT              INTEGER,
+    FI_REG_TIMESTAMP         TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    FI_MOD_TIMESTAMP         TIMESTAMP,
+    FI_REG_CM_SEQ            BIGINT,
+    FI_MOD_CM_SEQ            BIGINT,
+    FI_REG_ADM_SEQ           INTEGER,
+    FI_MOD_ADM_SEQ           INTEGER,
+    FI_IMPORT_TYPE           INTEGER,
+    FI_PAY_TYPE              INTEGER,
+    FI_PAY_TYPE_COMMENT      VARCHAR(100),
+    FI_AMOUNT                DECIMAL(18,4),
+    FI_VERIFICATION_CM_SEQ   BIGINT,
+    FI_VERIFICATION_CM_NAME  VARCHAR(50),
+    FI_ORG_YEAR              INTEGER,
+    FI_ORG_SEQ               INTEGER,
+    FI_DEBTOR_CM_SEQ         BIGINT,
+    FI_DEBTOR_CM_NAME        VARCHAR(50),
+    FI_COMM_GIFTER           VARCHAR(100),
+    FI_ACCOUNT               INTEGER,
+    FI_ACCOUNT_SUB           INTEGER,
+    FI_ACCOUNT_DSUB          INTEGER,
+    FI_ACCOUNT_NAME          VARCHAR(200),
+    FI_ACCOUNT_SUB_NAME      VARCHAR(200),
+    FI_ACCOUNT_DSUB_NAME     VARCHAR(200),
+    FI_COMMENT               VARCHAR(500),
+    FI_WORSHIP_SEQ           INTEGER,
+    FI_WORSHIP_NAME          VARCHAR(100),
+    FI_USED                  D_BOOL DEFAULT 1,
+    FI_DEELTED               D_BOOL DEFAULT 0,
+    FI_ADD_VAR1              VARCHAR(100),
+    CONSTRAINT PK_FINANCE_IMPORT PRIMARY KEY (FI_SEQ)
+);
+
+CREATE TABLE FINANCE_EXPENSE (
+    FO_SEQ                 BIGINT NOT NULL,
+    FO_OUT_DATE            DATE,
+    FO_OUT_COUNT           INTEGER,
+    FO_REG_TIMESTAMP       TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    FO_MOD_TIMESTAMP       TIMESTAMP,
+    FO_REG_CM_SEQ          BIGINT,
+    FO_MOD_CM_SEQ          BIGINT,
+    FO_REG_ADM_SEQ         INTEGER,
+    FO_MOD_ADM_SEQ         INTEGER,
+    FO_EXPENSE_TYPE        INTEGER,
+    FO_PAY_TYPE            INTEGER,
+    FO_PAY_TYPE_COMMENT    VARCHAR(100),
+    FO_AMOUNT              DECIMAL(18,4),
+    FO_REQUEST_CM_SEQ      BIGINT,
+    FO_REQUEST_CM_NAME     VARCHAR(50),
+    FO_ORG_SEQ             INTEGER,
+    FO_ORG_GIFTER          VARCHAR(100),
+    FO_CREDITOR_CM_SEQ     BIGINT,
+    FO_CREDITOR_CM_NAME    VARCHAR(50),
+    FO_ACCOUNT             INTEGER,
+    FO_ACCOUNT_SUB         INTEGER,
+    FO_ACCOUNT_DSUB        INTEGER,
+    FO_ACCOUNT_NAME        VARCHAR(200),
+    FO_ACCOUNT_SUB_NAME    VARCHAR(200),
+    FO_ACCOUNT_DSUB_NAME   VARCHAR(200),
+    FO_COMMENT             VARCHAR(500),
+    FO_USED                D_BOOL DEFAULT 1,
+    FO_DEELTED             D_BOOL DEFAULT 0,
+    FO_ADD_VAR1            VARCHAR(100),
+    CONSTRAINT PK_FINANCE_EXPENSE PRIMARY KEY (FO_SEQ)
+);
+
+/* ---------------------------------------------------------------- 예산 */
+CREATE TABLE BUDGET_MASTER (
+    BM_SEQ                          INTEGER NOT NULL,
+    BM_YEAR                         INTEGER,
+    BM_REG_TIMESTAMP                TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    BM_MOD_TIMESTAMP                TIMESTAMP,
+    BM_REG_CM_SEQ                   BIGINT,
+    BM_REG_CM_NAME                  VARCHAR(50),
+    BM_REG_ADM_SEQ                  INTEGER,
+    BM_REG_ADM_NAME                 VARCHAR(50),
+    BM_MOD_CM_SEQ                   BIGINT,
+    BM_MOD_CM_NAME                  VARCHAR(50),
+    BM_MOD_ADMIN_SEQ                INTEGER,
+    BM_MOD_ADMIN_NAME               VARCHAR(50),
+    BM_TOTAL_BUDGET                 NUMERIC(18,0),
+    BM_TOTAL_BUDGET_IN              DECIMAL(18,4),
+    BM_COMMENT_IN                   VARCHAR(120),
+    BM_ALLOCATED_ORG                DECIMAL(18,4),
+    BM_ALLOCATED_ETC                DECIMAL(18,4),
+    BM_ALLOCATED_ETC_1              DECIMAL(18,4),
+    BM_ALLOCATED_ETC_2              DECIMAL(18,4),
+    BM_ALLOCATED_ETC_3              DECIMAL(18,4),
+    BM_ALLOCATED_ETC_4              DECIMAL(18,4),
+    BM_ALLOCATED_ETC_5              DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_01          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_02          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_03          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_04          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_05          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_06          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_07          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_08          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_09          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_10          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_11          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_12          DECIMAL(18,4),
+    BM_ALLOCATED_BUDGET_13          DECIMAL(18,4),
+    BM_COMMENT                      VARCHAR(200),
+    BM_COMMENT_1                    VARCHAR(200),
+    BM_COMMENT_2                    VARCHAR(200),
+    BM_ALLOCATED_BUDGET_COMMENT_01  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_02  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_03  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_04  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_05  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_06  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_07  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_08  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_09  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_10  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_11  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_12  VARCHAR(120),
+    BM_ALLOCATED_BUDGET_COMMENT_13  VARCHAR(120),
+    BM_USED                         D_BOOL DEFAULT 1,
+    BM_DELETED                      D_BOOL DEFAULT 0,
+    BM_ADD_INT1                     INTEGER,
+    BM_ADD_INT2                     INTEGER,
+    BM_ADD_INT3                     INTEGER,
+    BM_ADD_INT4                     INTEGER,
+    BM_ADD_INT5                     INTEGER,
+    BM_ADD_BIG1                     BIGINT,
+    BM_ADD_BIG2                     BIGINT,
+    BM_ADD_BIG3                     BIGINT,
+    BM_ADD_VAR1                     VARCHAR(100),
+    BM_ADD_VAR2                     VARCHAR(100),
+    BM_ADD_VAR3                     VARCHAR(100),
+    BM_ADD_VAR4                     VARCHAR(100),
+    BM_ADD_VAR5                     VARCHAR(100),
+    BM_ADD_VAR6                     VARCHAR(100),
+    BM_ADD_VAR7                     VARCHAR(100),
+    BM_ADD_VARL8                    VARCHAR(500),
+    BM_ADD_VARL9                    VARCHAR(500),
+    BM_ADD_VARL10                   VARCHAR(500),
+    BM_ADD_BOL1                     D_BOOL,
+    BM_ADD_BOL2                     D_BOOL,
+    BM_ADD_BOL3                     D_BOOL,
+    BM_ADD_BOL4                     D_BOOL,
+    BM_ADD_BOL5                     D_BOOL,
+    CONSTRAINT PK_BUDGET_MASTER PRIMARY KEY (BM_SEQ)
+);
+
+CREATE TABLE BUDGET_ACCOUNT (
+    BA_YEAR               INTEGER,
+    BA_MONTH              INTEGER,
+    BA_DAY                INTEGER,
+    BA_QUARTER            INTEGER,
+    BA_CODE               VARCHAR(50) NOT NULL,
+    BA_ACCOUNT            INTEGER,
+    BA_ACCOUNT_NAME       VARCHAR(200),
+    BA_ACCOUNT_SUB_NAME   VARCHAR(200),
+    BA_ACCOUNT_DSUB_NAME  VARCHAR(200),
+    BA_AMOUNT             DECIMAL(18,4) DEFAULT 0,
+    BA_AMOUNT_SUB         DECIMAL(18,4),
+    BA_AMOUNT_DSUB        DECIMAL(18,4),
+    BA_ACCOUNT_TYPE       INTEGER,
+    BA_ACCOUNT_IO_TYPE    D_BOOL,
+    BA_REGISTER_DATETIME  TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    BA_MODY_DATETIME      TIMESTAMP,
+    BA_REGISTER_CM_SEQ    INTEGER,
+    BA_MODY_CM_SEQ        INTEGER,
+    BA_REGISTER_CM_NAME   VARCHAR(100),
+    BA_MODY_CM_NAME       VARCHAR(100),
+    BA_ADD_VAR1           VARCHAR(50),
+    BA_ADD_VAR2           VARCHAR(50),
+    BA_ADD_VAR3           VARCHAR(100),
+    BA_ADD_VAR4           VARCHAR(200),
+    BA_ADD_INT1           INTEGER,
+    BA_ADD_INT2           INTEGER,
+    BA_ADD_INT3           INTEGER,
+    BA_ADD_BIG1           BIGINT,
+    BA_ADD_BIG2           BIGINT,
+    BA_ADD_BOL1           D_BOOL,
+    BA_ADD_BOL2           D_BOOL,
+    BA_ADD_BOL3           D_BOOL,
+    CONSTRAINT PK_BUDGET_ACCOUNT PRIMARY KEY (BA_CODE)
+);
+CREATE INDEX BUDGET_ACCOUNT_IDX1 ON BUDGET_ACCOUNT (BA_YEAR);
+CREATE INDEX BUDGET_ACCOUNT_IDX3 ON BUDGET_ACCOUNT (BA_ACCOUNT);
+
+CREATE TABLE BUDGET_DAYS (
+    BD_SEQ   INTEGER
+);
+
+/* ---------------------------------------------------------------- 조직 */
+CREATE TABLE ORGANIZATION_MASTER (
+    OM_SEQ                          INTEGER NOT NULL,
+    OM_CODE                         VARCHAR(20),
+    OM_YEAR                         INTEGER,
+    OM_PARENT_NO                    INTEGER,
+    OM_TREE_DEPTH                   INTEGER,
+    OM_SORT_NO                      INTEGER,
+    OM_DEPART_NAME                  VARCHAR(100),
+    OM_LINK_NAME                    VARCHAR(100),
+    OM_IS_USED_DEPART               D_BOOL DEFAULT 1,
+    OM_IS_DELETED_DEPART            D_BOOL DEFAULT 0,
+    OM_DEPART_NUMBERING             INTEGER,
+    OM_REG_DATETIME                 TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    OM_MODY_DATETIME                TIMESTAMP,
+    OM_DELETED_DATETIME             TIMESTAMP,
+    OM_GROUP_CD_FK                  INTEGER,
+    OM_DUTY_CD_FK                   INTEGER,
+    OM_ALLOCATED_BUDGET             DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_01          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_02          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_03          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_04          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_05          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_06          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_07          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_08          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_09          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_10          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_11          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_12          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_13          DECIMAL(18,4),
+    OM_ALLOCATED_BUDGET_COMMENT     VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_01  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_02  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_03  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_04  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_05  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_06  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_07  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_08  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_09  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_10  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_11  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_12  VARCHAR(120),
+    OM_ALLOCATED_BUDGET_COMMENT_13  VARCHAR(120),
+    OM_REG_CM_SEQ                   BIGINT,
+    OM_MOD_CM_SEQ                   BIGINT,
+    OM_REG_ADM_SEQ                  INTEGER,
+    OM_MOD_ADM_SEQ                  INTEGER,
+    OM_COMMENT                      VARCHAR(200),
+    CONSTRAINT PK_ORGANIZATION_MASTER PRIMARY KEY (OM_SEQ)
+);
+
+CREATE TABLE ORGANIZATION_POSITION (
+    OMP_SEQ                  INTEGER NOT NULL,
+    OMP_CM_FK                INTEGER,
+    OMP_CODE                 VARCHAR(16),
+    OMP_TEXT                 VARCHAR(100),
+    OMP_VALUE                VARCHAR(100),
+    OMP_SORT_NO              INTEGER,
+    OMP_USED                 D_BOOL DEFAULT 1,
+    OMP_DELETED              D_BOOL DEFAULT 0,
+    OMP_REG_DATETIME         TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    OMP_MODY_DATETIME        TIMESTAMP,
+    OMP_PARENT_CD_SEQ        INTEGER,
+    OMP_TREE_DEPTH           INTEGER,
+    OMP_TREE_DEPTH_SORT_NO   INTEGER,
+    OMP_REG_CM_SEQ           BIGINT,
+    OMP_MOD_CM_SEQ           BIGINT,
+    OMP_REG_ADM_SEQ          INTEGER,
+    OM_MOD_ADM_SEQ           INTEGER,
+    CONSTRAINT PK_ORGANIZATION_POSITION PRIMARY KEY (OMP_SEQ)
+);
+
+CREATE TABLE CHRIST_ORGANIZATION_HISTORY (
+    COH_LV_SEQ              INTEGER NOT NULL,
+    COH_ACCEPT_YEAR         INTEGER,
+    COH_ACCEPT_DATE         DATE,
+    COH_CM_SEQ              BIGINT NOT NULL,
+    COH_CM_NAME             VARCHAR(50),
+    COH_TYPE                INTEGER,
+    COH_TYPE_NAME           VARCHAR(50),
+    COH_ORGANIZATION_ID     INTEGER,
+    COH_ORGANIZATION_NAME   VARCHAR(100),
+    COH_POSITION_ID         INTEGER,
+    COH_POSITION_NAME       VARCHAR(100),
+    COH_SORT_NO             INTEGER,
+    COH_REGISTER_DATETIME   TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    COH_MODY_DATETIME       TIMESTAMP,
+    COH_REG_CM_SEQ          BIGINT,
+    COH_MOD_CM_SEQ          BIGINT,
+    COH_REG_ADMIN_SEQ       INTEGER,
+    COH_MOD_ADMIN_SEQ       INTEGER,
+    COH_DELETED             D_BOOL DEFAULT 0,
+    COH_CM_GENDER           VARCHAR(10),
+    COH_CM_HP               VARCHAR(40),
+    COH_CM_GRADE            VARCHAR(50),
+    COH_CM_DUTY             VARCHAR(50),
+    COH_CM_POSITION         VARCHAR(50),
+    COH_CM_HOLD             VARCHAR(50),
+    COH_CM_ADDRESS          VARCHAR(600),
+    COH_CM_BIRTHDAY         DATE,
+    COH_CM_HOLD_SEQ         BIGINT,
+    COH_COMMENT             VARCHAR(500),
+    COH_ADD_INT1            INTEGER,
+    COH_ADD_INT2            INTEGER,
+    COH_ADD_INT3            INTEGER,
+    COH_ADD_BIG             BIGINT,
+    COH_ADD_VAR1            VARCHAR(100),
+    COH_ADD_VAR2            VARCHAR(100),
+    COH_ADD_VAR3            VARCHAR(100),
+    COH_ADD_BOL1            D_BOOL,
+    COH_ADD_BOL2            D_BOOL,
+    CONSTRAINT PK_CHRIST_ORGANIZATION_HISTORY PRIMARY KEY (COH_CM_SEQ, COH_LV_SEQ)
+);
+
+/* ---------------------------------------------------------------- 출석 / 예배 */
+CREATE TABLE CHRIST_ATTEND_HISTORY (
+    CAH_LV_SEQ              INTEGER NOT NULL,
+    CAH_ACCEPT_YEAR         INTEGER,
+    CAH_ACCEPT_DATE         DATE,
+    CAH_ACCEPT_TIME         TIME,
+    CAH_CHECK_TYPE          VARCHAR(7),
+    CAH_CHECK_USER          VARCHAR(7),
+    CAH_CHK_ATTEND_1        D_BOOL,
+    CAH_CHK_ATTEND_2        D_BOOL,
+    CAH_CHK_ATTEND_3        D_BOOL,
+    CAH_CHK_ATTEND_4        D_BOOL,
+    CAH_CHK_ATTEND_5        D_BOOL,
+    CAH_CHK_ATTEND_6        D_BOOL,
+    CAH_CHK_ATTEND_7        D_BOOL,
+    CAH_CHK_ATTEND_8        D_BOOL,
+    CAH_CHK_ATTEND_9        D_BOOL,
+    CAH_CHK_ATTEND_10       D_BOOL,
+    CAH_CHK_ATTEND_11       D_BOOL,
+    CAH_CHK_ATTEND_12       D_BOOL,
+    CAH_CM_SEQ              BIGINT,
+    CAH_CM_NAME             VARCHAR(50),
+    CAH_WORWHIP_TYPE        INTEGER,
+    CAH_WORWHIP_TYPE_NAME   VARCHAR(100),
+    CAH_COMMENT             VARCHAR(500),
+    CAH_SORT_NO             INTEGER,
+    CAH_REGISTER_DATETIME   TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    CAH_MODY_DATETIME       TIMESTAMP,
+    CAH_REG_CM_SEQ          BIGINT,
+    CAH_MOD_CM_SEQ          BIGINT,
+    CAH_REG_ADMIN_SEQ       INTEGER,
+    CAH_MOD_ADMIN_SEQ       INTEGER,
+    CAH_DELETED             D_BOOL DEFAULT 0,
+    CAH_ADD_INT1            INTEGER,
+    CAH_ADD_INT2            INTEGER,
+    CAH_ADD_INT3            INTEGER,
+    CAH_ADD_BIG             BIGINT,
+    CAH_ADD_VAR1            VARCHAR(100),
+    CAH_ADD_VAR2            VARCHAR(100),
+    CAH_ADD_VAR3            VARCHAR(100),
+    CAH_ADD_BOL1            D_BOOL,
+    CAH_ADD_BOL2            D_BOOL
+);
+CREATE INDEX CHRIST_ATTEND_HISTORY_IDX1 ON CHRIST_ATTEND_HISTORY (CAH_CM_SEQ, CAH_ACCEPT_DATE, CAH_WORWHIP_TYPE);
+
+/* 예배 설정: 프로그램의 mSystemDb_CHRIST_WORSHIP_SYS_CREATE 와 같은 정의 (BOOLEAN 은 D_BOOL) */
+CREATE TABLE CHRIST_WORSHIP_SYS (
+    CWS_UID         VARCHAR(50) NOT NULL,
+    CWS_REG_DATE    TIMESTAMP DEFAULT CURRENT_TIMESTAMP NOT NULL,
+    CWS_MODY_DATE   TIMESTAMP,
+    CWS_YEAR        SMALLINT,
+    CWS_CODE        INTEGER NOT NULL,
+    CWS_WT          VARCHAR(7),
+    CWS_WD          VARCHAR(7),
+    CWS_CT          INTEGER,
+    CWS_DEPART      INTEGER,
+    CWS_WM0         D_BOOL DEFAULT 0,
+    CWS_WM1         D_BOOL DEFAULT 0,
+    CWS_WM2         D_BOOL DEFAULT 0,
+    CWS_WM3         D_BOOL DEFAULT 0,
+    CWS_WM4         D_BOOL DEFAULT 0,
+    CWS_WM5         D_BOOL DEFAULT 0,
+    CWS_WM6         D_BOOL DEFAULT 0,
+    CWS_DATE_FROM   DATE,
+    CWS_DATE_TO     DATE,
+    CWS_TIME_READY  TIME,
+    CWS_TIME_FROM   TIME,
+    CWS_TIME_TO     TIME,
+    CWS_PLACE       VARCHAR(50) DEFAULT '',
+    CWS_TYPE        VARCHAR(7) DEFAULT ''
+);
+ALTER TABLE CHRIST_WORSHIP_SYS ADD CONSTRAINT PK_CHRIST_WORSHIP_SYS PRIMARY KEY (CWS_UID);
+CREATE UNIQUE INDEX "CHRIST_WORSHIP_SYS_IDX-CODE" ON CHRIST_WORSHIP_SYS (CWS_CODE);
+
+CREATE TABLE LOCALWORSHIP (
+    LW_NO                    INTEGER NOT NULL,
+    LW_DATE                  DATE,
+    LW_TIME                  TIME,
+    LW_TIME_END              TIME,
+    LW_STATUS                INTEGER,
+    LW_STATUS_TXT            VARCHAR(20),
+    LW_CM                    BIGINT,
+    LW_CM_NAME               VARCHAR(50),
+    LW_LEADER1               BIGINT,
+    LW_LEADER2               BIGINT,
+    LW_TYPE                  VARCHAR(50),
+    LW_SECTION               VARCHAR(50),
+    LW_MEMBER                VARCHAR(2000),
+    LW_BIBLE_OLD             VARCHAR(50),
+    LW_BIBLE_OLD_JANG        VARCHAR(10),
+    LW_BIBLE_OLD_JUL_START   VARCHAR(10),
+    LW_BIBLE_OLD_JUL_END     VARCHAR(10),
+    LW_BIBLE_NEW             VARCHAR(50),
+    LW_BIBLE_NEW_JANG        VARCHAR(10),
+    LW_BIBLE_NEW_JUL_START   VARCHAR(10),
+    LW_BIBLE_NEW_JUL_END     VARCHAR(10),
+    LW_CCM                   VARCHAR(200),
+    LW_ORG_NAME              VARCHAR(200),
+    LW_PLAYER_TITLE          VARCHAR(200),
+    LW_DETAIL                VARCHAR(4000),
+    LW_COMMENT               VARCHAR(4000),
+    LW_USED                  D_BOOL DEFAULT 1,
+    LW_DELETED               D_BOOL DEFAULT 0,
+    LW_REG_TIMESTAMP         TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    LW_MODY_TIMESTAMP        TIMESTAMP,
+    LW_REG_CM_SEQ            BIGINT,
+    LW_MOD_CM_SEQ            BIGINT,
+    LW_REG_ADM_SEQ           INTEGER,
+    LW_MOD_ADM_SEQ           INTEGER,
+    LW_ADD_VAR1              VARCHAR(200),
+    LW_ADD_VAR2              VARCHAR(200),
+    LW_ADD_VAR3              VARCHAR(200),
+    CONSTRAINT PK_LOCALWORSHIP PRIMARY KEY (LW_NO)
+);
+
+/* ---------------------------------------------------------------- 직분 / 신급 */
+CREATE TABLE CHRIST_DUTY (
+    CD_SORT       INTEGER,
+    CD_CM_FK      BIGINT,
+    CD_FK         INTEGER NOT NULL,
+    CD_SUB_FK     INTEGER,
+    CD_DATE       DATE,
+    CD_OUT_DATE   DATE,
+    CD_PLACE      VARCHAR(100),
+    CD_HOST       VARCHAR(100),
+    CD_DELETED    D_BOOL DEFAULT 0,
+    CD_REG_DATE   TIMESTAMP DEFAULT CURRENT_TIMESTAMP NOT NULL,
+    CD_REG_ADMIN  VARCHAR(50) NOT NULL,
+    CD_MOD_DATE   TIMESTAMP,
+    CD_MOD_ADMIN  VARCHAR(50)
+);
+CREATE INDEX CHRIST_DUTY_IDX1 ON CHRIST_DUTY (CD_CM_FK, CD_FK, CD_SUB_FK, CD_DATE);
+
+CREATE TABLE CHRIST_GRADE (
+    CG_SORT       INTEGER,
+    CG_CM_FK      BIGINT,
+    CG_FK         INTEGER NOT NULL,
+    CG_SUB_FK     INTEGER,
+    CG_DATE       DATE,
+    CG_PLACE      VARCHAR(100),
+    CG_HOST       VARCHAR(100),
+    CG_DELETED    D_BOOL DEFAULT 0,
+    CG_REG_DATE   TIMESTAMP DEFAULT CURRENT_TIMESTAMP NOT NULL,
+    CG_REG_ADMIN  VARCHAR(50) NOT NULL,
+    CG_MOD_DATE   TIMESTAMP,
+    CG_MOD_ADMIN  VARCHAR(50)
+);
+CREATE INDEX CHRIST_GRADE_IDX1 ON CHRIST_GRADE (CG_CM_FK, CG_FK, CG_SUB_FK, CG_DATE);
+
+CREATE TABLE CHRIST_DUTY_HISTORY (
+    CDH_LV_SEQ              INTEGER NOT NULL,
+    CDH_ACCEPT_DATE         DATE,
+    CDH_CM_SEQ              BIGINT NOT NULL,
+    CDH_CM_NAME             VARCHAR(50),
+    CDH_DUTY                INTEGER,
+    CDH_DUTY_TXT            VARCHAR(50),
+    CDH_POSITION            INTEGER,
+    CDH_POSITION_TXT        VARCHAR(50),
+    CDH_CHURCH              VARCHAR(100),
+    CDH_CHURCH_ID           INTEGER,
+    CDH_PASTOR              VARCHAR(100),
+    CDH_PASTOR_ID           INTEGER,
+    CDH_REGISTER_DATETIME   TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    CDH_MODY_DATETIME       TIMESTAMP,
+    CDH_REG_CM_SEQ          BIGINT,
+    CDH_MOD_CM_SEQ          BIGINT,
+    CDH_REG_ADMIN_SEQ       INTEGER,
+    CDH_MOD_ADMIN_SEQ       INTEGER,
+    CDH_DELETED             D_BOOL DEFAULT 0,
+    CDH_ADD_INT1            INTEGER,
+    CDH_ADD_INT2            INTEGER,
+    CDH_ADD_INT3            INTEGER,
+    CDH_ADD_BIG             BIGINT,
+    CDH_ADD_VAR1            VARCHAR(100),
+    CDH_ADD_VAR2            VARCHAR(100),
+    CDH_ADD_VAR3            VARCHAR(100),
+    CDH_ADD_BOL1            D_BOOL,
+    CDH_ADD_BOL2            D_BOOL,
+    CONSTRAINT PK_CHRIST_DUTY_HISTORY PRIMARY KEY (CDH_CM_SEQ, CDH_LV_SEQ)
+);
+
+CREATE TABLE CHRIST_GRADE_HISTORY (
+    CGH_LV_SEQ              INTEGER NOT NULL,
+    CGH_ACCEPT_DATE         DATE,
+    CGH_CM_SEQ              BIGINT NOT NULL,
+    CGH_CM_NAME             VARCHAR(50),
+    CGH_GRADE               INTEGER,
+    CGH_GRADE_TXT           VARCHAR(50),
+    CGH_CHURCH              VARCHAR(100),
+    CGH_CHURCH_ID           INTEGER,
+    CGH_PASTOR              VARCHAR(100),
+    CGH_PASTOR_ID           INTEGER,
+    CGH_REGISTER_DATETIME   TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    CGH_MODY_DATETIME       TIMESTAMP,
+    CGH_REG_CM_SEQ          BIGINT,
+    CGH_MOD_CM_SEQ          BIGINT,
+    CGH_REG_ADMIN_SEQ       INTEGER,
+    CGH_MOD_ADMIN_SEQ       INTEGER,
+    CGH_DELETED             D_BOOL DEFAULT 0,
+    CGH_ADD_INT1            INTEGER,
+    CGH_ADD_INT2            INTEGER,
+    CGH_ADD_INT3            INTEGER,
+    CGH_ADD_BIG             BIGINT,
+    CGH_ADD_VAR1            VARCHAR(100),
+    CGH_ADD_VAR2            VARCHAR(100),
+    CGH_ADD_VAR3            VARCHAR(100),
+    CGH_ADD_BOL1            D_BOOL,
+    CGH_ADD_BOL2            D_BOOL,
+    CONSTRAINT PK_CHRIST_GRADE_HISTORY PRIMARY KEY (CGH_CM_SEQ, CGH_LV_SEQ)
+);
+
+/* ---------------------------------------------------------------- 부관리자 */
+CREATE TABLE ADMIN_GROUP (
+    AG_SEQ                INTEGER NOT NULL,
+    AG_ID                 VARCHAR(50) NOT NULL,
+    AG_NAME               VARCHAR(100),
+    AG_COMMENT            VARCHAR(255),
+    AG_SORT_NO            INTEGER DEFAULT 1,
+    AG_REGISTER_DATETIME  TIMESTAMP DEFAULT CURRENT_TIMESTAMP NOT NULL,
+    AG_MODY_DATETIME      TIMESTAMP,
+    AG_IS_DELETED         D_BOOL DEFAULT 0,
+    AG_IS_USED            D_BOOL DEFAULT 1,
+    AG_IS_SYSTEM          D_BOOL DEFAULT 0,
+    AG_REG_ADMIN          VARCHAR(50),
+    AG_MOD_ADMIN          VARCHAR(50),
+    AG_ADDON_VAR1         VARCHAR(50),
+    AG_ADDON_VAR2         VARCHAR(50),
+    AG_ADDON_VAR3         VARCHAR(100),
+    AG_ADDON_VAR4         VARCHAR(200),
+    AG_ADDON_INT1         INTEGER,
+    AG_ADDON_INT2         INTEGER,
+    AG_ADDON_INT3         INTEGER,
+    AG_ADDON_BIG1         BIGINT,
+    AG_ADDON_BIG2         BIGINT,
+    AMP_ADDON_BOL1        D_BOOL,
+    AMP_ADDON_BOL2        D_BOOL
+);
+ALTER TABLE ADMIN_GROUP ADD CONSTRAINT UNQ1_ADMIN_GROUP UNIQUE (AG_ID);
+ALTER TABLE ADMIN_GROUP ADD CONSTRAINT PK_ADMIN_GROUP PRIMARY KEY (AG_SEQ);
+
+CREATE TABLE ADMIN_MEMBER (
+    AM_ID                 VARCHAR(50) NOT NULL,
+    AM_AG_ID              VARCHAR(50),
+    AM_PWD                VARCHAR(100) NOT NULL,
+    AM_RE_PWD             VARCHAR(200) NOT NULL,
+    AM_COMMENT            VARCHAR(100),
+    AM_CM_SEQ             BIGINT,
+    AM_LAST_LOGIN         TIMESTAMP,
+    AM_LAST_LOGOUT        TIMESTAMP,
+    AM_LEVEL              INTEGER DEFAULT 1011 NOT NULL,
+    AM_SORT_NO            INTEGER DEFAULT 1,
+    AM_REGISTER_DATETIME  TIMESTAMP DEFAULT CURRENT_TIMESTAMP NOT NULL,
+    AM_MODY_DATETIME      TIMESTAMP,
+    AM_IS_DELETED         D_BOOL DEFAULT 0 NOT NULL,
+    AM_IS_SYSTEM          D_BOOL DEFAULT 0 NOT NULL,
+    AM_IS_USED            D_BOOL DEFAULT 1 NOT NULL,
+    AM_REG_ADMIN          VARCHAR(50),
+    AM_MOD_ADMIN          VARCHAR(50),
+    AM_ADDON_VAR1         VARCHAR(50),
+    AM_ADDON_VAR2         VARCHAR(50),
+    AM_ADDON_VAR3         VARCHAR(100),
+    AM_ADDON_VAR4         VARCHAR(200),
+    AM_ADDON_VAR5         VARCHAR(200),
+    AM_ADDON_INT1         INTEGER,
+    AM_ADDON_INT2         INTEGER,
+    AM_ADDON_BIG1         BIGINT,
+    AM_ADDON_BIG2         BIGINT,
+    AM_ADDON_BOL1         D_BOOL,
+    AM_ADDON_BOL2         D_BOOL,
+    AM_ADDON_BOL3         D_BOOL
+);
+ALTER TABLE ADMIN_MEMBER ADD CONSTRAINT PK_ADMIN_MEMBER PRIMARY KEY (AM_ID);
+CREATE INDEX ADMIN_MEMBER_IDX2 ON ADMIN_MEMBER (AM_CM_SEQ);
+
+CREATE TABLE ADMIN_PERMISSION (
+    AMP_TYPE               VARCHAR(14),
+    AMP_CODE               VARCHAR(50) NOT NULL,
+    AMP_AM_ID              VARCHAR(50),
+    AMP_AMG_ID             VARCHAR(50),
+    AMP_G_ALLOW            D_BOOL DEFAULT 0 NOT NULL,
+    AMP_G_ALLOW_SUB        D_BOOL DEFAULT 1 NOT NULL,
+    AMP_G_ALLOW_DSUB       D_BOOL DEFAULT 1 NOT NULL,
+    AMP_SORT_NO            INTEGER DEFAULT 1,
+    AMP_REGISTER_DATETIME  TIMESTAMP DEFAULT CURRENT_TIMESTAMP,
+    AMP_MODY_DATETIME      TIMESTAMP,
+    AMP_IS_DELETED         D_BOOL DEFAULT 0 NOT NULL,
+    AMP_IS_USED            D_BOOL DEFAULT 1 NOT NULL,
+    AMP_REG_ADMIN          VARCHAR(50),
+    AMP_MOD_ADMIN          VARCHAR(50),
+    AMP_ADDON_VAR1         VARCHAR(50),
+    AMP_ADDON_VAR2         VARCHAR(50),
+    AMP_ADDON_VAR3         VARCHAR(100),
+    AMP_ADDON_VAR4         VARCHAR(200),
+    AMP_ADDON_INT1         INTEGER,
+    AMP_ADDON_INT2         INTEGER,
+    AMP_ADDON_INT3         INTEGER,
+    AMP_ADDON_BIG1         BIGINT,
+    AMP_ADDON_BIG2         BIGINT,
+    AMP_ADDON_BOL1         D_BOOL,
+    AMP_ADDON_BOL2         D_BOOL,
+    AMP_ADDON_BOL3         D_BOOL,
+    AMP_ADDON_BOL4         D_BOOL,
+    AMP_ADDON_BOL5         D_BOOL
+);
+CREATE INDEX ADMIN_PERMISSION_IDX3 ON ADMIN_PERMISSION (AMP_AM_ID, AMP_CODE);
+
+/* ---------------------------------------------------------------- 문자 발송 이력 */
+CREATE TABLE MESSAGE_SEND_RECEIPT (
+    UUID            VARCHAR(50) NOT NULL,
+    SEND_TYPE       VARCHAR(20) NOT NULL,
+    SEND_FORM       VARCHAR(20) NOT NULL,
+    RESERVE_DATE    TIMESTAMP,
+    RECEPTION_DATE  TIMESTAMP NOT NULL,
+    SEND_NUM        VARCHAR(20) NOT NULL,
+    SUBJECT         VARCHAR(100) NOT NULL,
+    CONTENTS        VARCHAR(4000) NOT NULL,
+    SEND_AMT        INTEGER DEFAULT 0 NOT NULL,
+    SEND_AMT_S      INTEGER DEFAULT 0 NOT NULL,
+    SEND_AMT_F      INTEGER DEFAULT 0 NOT NULL,
+    SEND_AMT_C      INTEGER DEFAULT 0 NOT NULL,
+    SEND_AMT_R      INTEGER DEFAULT 0 NOT NULL,
+    RECEIVE_NO      VARCHAR(100),
+    SENDING_DATE    TIMESTAMP,
+    RECEPTION_NO    VARCHAR(20) NOT NULL,
+    ATT_FILE1       BLOB SUB_TYPE 0,
+    ATT_FILE_TYPE1  VARCHAR(20),
+    ATT_FILE2       BLOB SUB_TYPE 0,
+    ATT_FILE_TYPE2  VARCHAR(20),
+    ATT_FILE3       BLOB SUB_TYPE 0,
+    ATT_FILE_TYPE3  VARCHAR(20),
+    CONSTRAINT PK_MESSAGE_SEND_RECEIPT PRIMARY KEY (UUID)
+);
+
+/* ---------------------------------------------------------------- 우편번호 (조회 전용) */
+CREATE TABLE ZIPCODE_KOR (
+    ZIPCODE   VARCHAR(7),
+    SIDO      VARCHAR(50),
+    GUGUN     VARCHAR(50),
+    DONG      VARCHAR(50),
+    RI        VARCHAR(50),
+    ADDRESS   VARCHAR(200)
+);
+
+/* ---------------------------------------------------------------- 시작 단계가 찾는 인덱스 (MainFrameWindow.mSystem_DB_Table_Check_Update 와 같은 이름) */
+CREATE INDEX CHRIST_CODE_IDX_CD_SEQ ON CHRIST_CODE (CD_SEQ);
+CREATE INDEX CHRIST_CODE_IDX_CD_CODE ON CHRIST_CODE (CD_CODE, CD_CDD_FK);
+CREATE INDEX CHRIST_CODE_IDX_CD_TEXT ON CHRIST_CODE (CD_TEXT);
+CREATE INDEX CHRIST_CODE_IDX_CD_PARENT_SEQ ON CHRIST_CODE (CD_PARENT_CD_SEQ);
+CREATE INDEX CHRIST_CODE_IDX_CD_D123 ON CHRIST_CODE (CD_D1, CD_D2, CD_D3);
+CREATE INDEX CHRIST_MEMBER_IDX_SEQ ON CHRIST_MEMBER (CM_SEQ);
+CREATE INDEX CHRIST_MEMBER_IDX_CODE ON CHRIST_MEMBER (CM_CODE);
+CREATE INDEX CHRIST_MEMBER_IDX_NAME ON CHRIST_MEMBER (CM_NAME, CM_NAME_FAST, CM_NAME_LAST);
+CREATE INDEX CHRIST_MEMBER_IDX_TEL ON CHRIST_MEMBER (CM_TEL_NO, CM_HP_NO_F, CM_HP_NO_M, CM_HP_NO_L);
+CREATE INDEX CHRIST_MEMBER_IDX_EMAIL ON CHRIST_MEMBER (CM_EMAIL_ID, CM_EMAIL_DOMAIN);
+CREATE INDEX CHRIST_MEMBER_IDX_BITHDAY ON CHRIST_MEMBER (CM_BIRTHDAYN);
+CREATE INDEX FINANCE_IMPORT_IDX_SEQ ON FINANCE_IMPORT (FI_SEQ);
+CREATE INDEX FINANCE_IMPORT_IDX_IN_DATE ON FINANCE_IMPORT (FI_IN_DATE);
+CREATE INDEX FINANCE_IMPORT_IDX_AMOUNT ON FINANCE_IMPORT (FI_AMOUNT);
+CREATE INDEX FINANCE_IMPORT_IDX_ACCOUNT1 ON FINANCE_IMPORT (FI_ACCOUNT);
+CREATE INDEX FINANCE_IMPORT_IDX_ACCOUNT23 ON FINANCE_IMPORT (FI_ACCOUNT_SUB, FI_ACCOUNT_DSUB);
+CREATE INDEX FINANCE_IMPORT_IDX_DEBTOR_SEQ ON FINANCE_IMPORT (FI_DEBTOR_CM_SEQ);
+CREATE INDEX FINANCE_IMPORT_IDX_WORSHIP_SEQ ON FINANCE_IMPORT (FI_WORSHIP_SEQ);
+CREATE INDEX FINANCE_IMPORT_IDX_ADD_VAR1 ON FINANCE_IMPORT (FI_ADD_VAR1);
+CREATE INDEX FINANCE_EXPENSE_IDX_SEQ ON FINANCE_EXPENSE (FO_SEQ);
+CREATE INDEX FINANCE_EXPENSE_IDX_OUT_DATE ON FINANCE_EXPENSE (FO_OUT_DATE);
+CREATE INDEX FINANCE_EXPENSE_IDX_AMOUNT ON FINANCE_EXPENSE (FO_AMOUNT);
+CREATE INDEX FINANCE_EXPENSE_IDX_ACCOUNT1 ON FINANCE_EXPENSE (FO_ACCOUNT);
+CREATE INDEX FINANCE_EXPENSE_IDX_ACCOUNT2 ON FINANCE_EXPENSE (FO_ACCOUNT_SUB, FO_ACCOUNT_DSUB);
+
+/* ---------------------------------------------------------------- 함수 */
+/* 교인 검색의 CONCAT(CM_HP_NO_F, CM_HP_NO_M, CM_HP_NO_L): FB3 에 없는 함수 */
+SET TERM ^ ;
+CREATE FUNCTION CONCAT (A VARCHAR(100), B VARCHAR(100), C VARCHAR(100))
+RETURNS VARCHAR(300)
+AS
+BEGIN
+  RETURN COALESCE(A, '') || COALESCE(B, '') || COALESCE(C, '');
+END^
+SET TERM ; ^
+
+/* ================================================================ 기초 행 */
+
+/* 사용 교회: 미등록 상태 (등록, 로그인, 비밀번호 없음) */
+INSERT INTO CUSTOMER_MEMBER (SEQ, C_IS_REGSTED, C_CAN_USED, C_ADDON_BOL1) VALUES (0, 0, 0, 0);
+
+INSERT INTO CUSTOMER_MEMBER_SYSTEM (CSS_SEQ, CSS_AUTO_BACKUP, CSS_AUTO_BACKUP_URL, CSS_BACKUP_FLAG, CSS_BACKUP_TYPE, CSS_SYSTEM_VERSION)
+VALUES (0, 0, '', 0, 0, '2.300');
+
+/* 코드 그룹 (시작 단계와 화면이 읽는 것; 33~37 은 프로그램이 스스로 넣는다)
+   CDD_TYPE: 1 교인 기본, 2 교인 관계, 3 활동, 7/8/9 재정 */
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (1, 'GD', '성별', 1, 1, 1, 'CHRIST_CODE', 1, 0, 0, 1, 0, 0, 0, 0, 0, 1, 0);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (2, 'HP', '휴대폰 앞번호', 1, 1, 5, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (3, 'EM', '이메일 도메인', 1, 1, 6, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (4, 'ED', '학력', 2, 1, 9, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (5, 'JB', '직종', 2, 1, 10, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (6, 'MR', '결혼여부', 1, 1, 4, 'CHRIST_CODE', 1, 0, 0, 1, 0, 0, 0, 0, 0, 1, 0);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (7, 'FA', '가족관계', 2, 1, 1, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (8, 'CT', '교인구분', 2, 1, 2, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (10, 'GR', '신급', 2, 1, 3, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (11, 'DT', '직분', 2, 1, 4, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (12, 'PS', '직임', 2, 1, 5, 'CHRIST_CODE', 1, 0, 0, 1, 0, 0, 0, 0, 0, 1, 0);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (15, 'OG', '교회조직', 2, 1, 6, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (18, 'OF', '헌금', 7, 3, 1, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (20, 'EX', '지출', 9, 3, 1, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (26, 'WS', '예배구분', 7, 1, 2, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 0);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (28, 'IN', '수입', 8, 3, 1, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (30, 'HT', '주택종류', 2, 1, 7, 'CHRIST_CODE', 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO CHRIST_CODE_DEFINE (CDD_SEQ, CDD_CODE, CDD_TEXT, CDD_TYPE, CDD_MAX_DEPTH, CDD_SORT_NO, CDD_TABLE_NAME, CDD_USED, CDD_DELETED, CCD_CAN_MODY, CCD_CAN_USED, CCD_CAN_DELETE, CCD_CAN_PDELETE, CCD_CAN_MODY_TEXT, CCD_CAN_ADD_CODE_DATA, CCD_CAN_SORT_DATA, CCD_TREE_DEPTH, CCD_SHOW_MANAGE)
+VALUES (31, 'BT', '생일(달력)명칭', 1, 1, 3, 'CHRIST_CODE', 1, 0, 0, 1, 0, 0, 0, 0, 0, 1, 0);
+
+/* 코드 값: 코드로 찾아 읽는 것 (생일 양력/음력) 과 사용자가 더할 수 없는 그룹의 값 */
+INSERT INTO CHRIST_CODE (CD_SEQ, CD_CODE, CD_CDD_FK, CD_TEXT, CD_VALUE, CD_SORT_NO, CD_USED, CD_DELETED, CD_TREE_DEPTH, CD_CAN_DELETE, CD_CAN_MODY, CD_D1)
+VALUES (1, 'GD10010', 1, '남', NULL, 1, 1, 0, 1, 0, 0, 1);
+INSERT INTO CHRIST_CODE (CD_SEQ, CD_CODE, CD_CDD_FK, CD_TEXT, CD_VALUE, CD_SORT_NO, CD_USED, CD_DELETED, CD_TREE_DEPTH, CD_CAN_DELETE, CD_CAN_MODY, CD_D1)
+VALUES (2, 'GD10020', 1, '여', NULL, 2, 1, 0, 1, 0, 0, 2);
+INSERT INTO CHRIST_CODE (CD_SEQ, CD_CODE, CD_CDD_FK, CD_TEXT, CD_VALUE, CD_SORT_NO, CD_USED, CD_DELETED, CD_TREE_DEPTH, CD_CAN_DELETE, CD_CAN_MODY, CD_D1)
+VALUES (3, 'MR10010', 6, '미혼', NULL, 1, 1, 0, 1, 0, 0, 3);
+INSERT INTO CHRIST_CODE (CD_SEQ, CD_CODE, CD_CDD_FK, CD_TEXT, CD_VALUE, CD_SORT_NO, CD_USED, CD_DELETED, CD_TREE_DEPTH, CD_CAN_DELETE, CD_CAN_MODY, CD_D1)
+VALUES (4, 'MR10020', 6, '기혼', NULL, 2, 1, 0, 1, 0, 0, 4);
+INSERT INTO CHRIST_CODE (CD_SEQ, CD_CODE, CD_CDD_FK, CD_TEXT, CD_VALUE, CD_SORT_NO, CD_USED, CD_DELETED, CD_TREE_DEPTH, CD_CAN_DELETE, CD_CAN_MODY, CD_D1)
+VALUES (5, 'BT10010', 31, '양력', NULL, 1, 1, 0, 1, 0, 0, 5);
+INSERT INTO CHRIST_CODE (CD_SEQ, CD_CODE, CD_CDD_FK, CD_TEXT, CD_VALUE, CD_SORT_NO, CD_USED, CD_DELETED, CD_TREE_DEPTH, CD_CAN_DELETE, CD_CAN_MODY, CD_D1)
+VALUES (6, 'BT10020', 31, '음력', NULL, 2, 1, 0, 1, 0, 0, 6);
+
+/* 코드 번호 733~752 (수입/지출/결제/조직 구분 enum 값) 와 겹치지 않게 1000 부터 */
+ALTER SEQUENCE SEQ_CHRIST_CODE RESTART WITH 1000;
+
+/* 연도별 예산 행: 프로그램은 갱신만 하고 만들지 않는다 (BM_SEQ = 연도) */
+SET TERM ^ ;
+EXECUTE BLOCK AS
+DECLARE Y INTEGER = 2000;
+BEGIN
+  WHILE (Y <= 2099) DO
+  BEGIN
+    INSERT INTO BUDGET_MASTER (BM_SEQ, BM_YEAR, BM_TOTAL_BUDGET, BM_TOTAL_BUDGET_IN, BM_ALLOCATED_ORG, BM_ALLOCATED_ETC, BM_USED, BM_DELETED)
+    VALUES (:Y, :Y, 0, 0, 0, 0, 1, 0);
+    Y = Y + 1;
+  END
+END^
+SET TERM ; ^
+
+COMMIT;
