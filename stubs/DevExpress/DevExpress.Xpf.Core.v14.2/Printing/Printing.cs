@@ -2,12 +2,15 @@
 // SimpleLink 는 DetailTemplate 을 DetailCount 번 찍어 용지(PaperKind)와 여백(Margins, 1/100 인치) 크기의
 // FixedDocument 쪽을 만들고, DocumentPreview 는 그것을 DocumentViewer 로 보여 주고 인쇄한다.
 using System;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Markup;
 using Margins = System.Drawing.Printing.Margins;
 using PaperKind = System.Drawing.Printing.PaperKind;
+
+[assembly: InternalsVisibleTo("DevExpress.Xpf.RichEdit.v14.2")]
 
 namespace DevExpress.Xpf.Printing
 {
@@ -119,6 +122,8 @@ namespace DevExpress.Xpf.Printing
     /// <summary>용지 종류의 크기 (1/96 인치). 목록에 없는 용지는 Letter 로 본다.</summary>
     internal static class PaperSizes
     {
+        internal static readonly PaperKind[] Kinds = { PaperKind.A3, PaperKind.A4, PaperKind.A5, PaperKind.B4, PaperKind.B5, PaperKind.Legal, PaperKind.Letter };
+
         internal static Size Get(PaperKind kind, bool landscape)
         {
             double w, h; // mm
@@ -127,7 +132,7 @@ namespace DevExpress.Xpf.Printing
                 case PaperKind.A3: w = 297; h = 420; break;
                 case PaperKind.A4: w = 210; h = 297; break;
                 case PaperKind.A5: w = 148; h = 210; break;
-                case PaperKind.B4: w = 257; h = 364; break;
+                case PaperKind.B4: w = 250; h = 353; break;
                 case PaperKind.B5: w = 182; h = 257; break;
                 case PaperKind.Legal: w = 215.9; h = 355.6; break;
                 default: w = 215.9; h = 279.4; break;
