@@ -220,7 +220,7 @@ namespace DevExpress.XtraRichEdit.API.Native
             }
             long cx = (long)(image.Width * 914400L / Math.Max(1f, image.HorizontalResolution));
             long cy = (long)(image.Height * 914400L / Math.Max(1f, image.VerticalResolution));
-            uint id = (uint)Body.Descendants<DW.DocProperties>().Count() + 1;
+            uint id = Body.Descendants<DW.DocProperties>().Select(d => d.Id?.Value ?? 0).DefaultIfEmpty(0u).Max() + 1;
             W.Run run = new W.Run(new W.Drawing(PictureXml.Make(main.GetIdOfPart(part), cx, cy, id, floating)));
 
             SplitAt(pos);
