@@ -52,6 +52,7 @@ namespace DevExpress
             if (s.Length == 0) return null;
             if (!string.IsNullOrEmpty(mask) && DateTime.TryParseExact(s, mask, CultureInfo.CurrentCulture, DateTimeStyles.None, out d)) return d;
             if (DateTime.TryParse(s, CultureInfo.CurrentCulture, DateTimeStyles.None, out d)) return d;
+            if (DateTime.TryParseExact(s, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return d;
             return DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d) ? d : (DateTime?)null;
         }
 

@@ -286,6 +286,7 @@ namespace DevExpress.Xpf.Editors
     {
         IEnumerable itemsSource;
         object selected, hint;
+        int pendingIndex = -1;
         internal readonly List<object> items = new List<object>();
         internal Selector list;
         internal bool immediate, filtering, autoComplete;
@@ -308,7 +309,18 @@ namespace DevExpress.Xpf.Editors
         public int SelectedIndex
         {
             get => selected == null ? -1 : Source.IndexOf(selected);
-            set { var src = Source; Pick(value >= 0 && value < src.Count ? src[value] : null); }
+            set
+            {
+                var src = Source;
+                pendingIndex = value >= src.Count ? value : -1;   // XAML 이 항목보다 먼저 정한 번호는 항목이 다 들어온 뒤에 고른다
+                Pick(value >= 0 && value < src.Count ? src[value] : null);
+            }
+        }
+
+        public override void EndInit()
+        {
+            base.EndInit();
+            if (pendingIndex >= 0) SelectedIndex = pendingIndex;
         }
 
         internal List<object> Source => itemsSource != null ? itemsSource.Cast<object>().ToList() : items;
@@ -334,12 +346,10 @@ namespace DevExpress.Xpf.Editors
             object found = null;
             if (!Dx.Empty(v))
                 found = hint != null && Dx.SameValue(ValueOf(hint), v) ? hint : Source.FirstOrDefault(c => Dx.SameValue(ValueOf(c), v));
-            if (!Equals(found, selected))
-            {
-                selected = found;
-                SelectedIndexChanged?.Invoke(this, new RoutedEventArgs());
-            }
+            bool changed = !Equals(found, selected);
+            selected = found;
             base.ShowValue();
+            if (changed) SelectedIndexChanged?.Invoke(this, new RoutedEventArgs());
         }
 
         internal override void Typed()

@@ -28,7 +28,7 @@ namespace DevExpress.Xpf.Grid
 {
     public enum AutoGenerateColumnsMode { None }
 
-    public enum GridViewNavigationStyle { Row }
+    public enum GridViewNavigationStyle { Cell, Row }
 
     public class FocusedRowChangedEventArgs : RoutedEventArgs { }
 
@@ -186,7 +186,7 @@ namespace DevExpress.Xpf.Grid
             grid.PreviewMouseLeftButtonDown += OnGridMouseDown;
             grid.PreviewMouseLeftButtonUp += (s, e) => { if (toggled) e.Handled = true; toggled = false; };
             // DataGrid 가 처리한 왼쪽 단추 누름도 View 의 MouseLeftButtonDown 처리기에 닿게 한다
-            grid.AddHandler(MouseLeftButtonDownEvent, (MouseButtonEventHandler)((s, e) => e.Handled = false), true);
+            grid.AddHandler(MouseLeftButtonDownEvent, (MouseButtonEventHandler)((s, e) => { if (!toggled && Dx.Up<ButtonBase>(e.OriginalSource) == null) e.Handled = false; }), true);
         }
 
         public bool AutoWidth { get; set; }
@@ -221,7 +221,7 @@ namespace DevExpress.Xpf.Grid
             if (item != null) grid.ScrollIntoView(item);
         }
 
-        internal virtual IEnumerable Rows(object itemsSource) => itemsSource as IEnumerable;
+        internal virtual IEnumerable Rows(object itemsSource) => itemsSource as IEnumerable ?? (itemsSource as IListSource)?.GetList();
 
         internal virtual bool BeforeRefresh() => false;
 
@@ -236,15 +236,17 @@ namespace DevExpress.Xpf.Grid
         // ItemsSource 를 보인다; BeforeLayoutRefresh 가 취소하지 않으면 첫 행에 포커스를 둔다
         internal void Bind()
         {
+            if (committing) { Dispatcher.BeginInvoke((Action)Bind); return; }
             var src = owner?.ItemsSource;
             if (source != null) source.ListChanged -= OnSourceChanged;
             source = (src as IListSource)?.GetList() as IBindingList ?? src as IBindingList;
             if (source != null) source.ListChanged += OnSourceChanged;
-            bool cancel = BeforeRefresh();
+            bool cancel = src != null && BeforeRefresh();
             var old = grid.SelectedItem;
             quiet = true;
             try
             {
+                grid.CancelEdit(DataGridEditingUnit.Row);
                 Sync();
                 grid.ItemsSource = Rows(src);
                 if (!cancel && grid.Items.Count > 0) grid.SelectedIndex = 0;
@@ -259,7 +261,7 @@ namespace DevExpress.Xpf.Grid
         {
             var cur = grid.SelectedItem;
             quiet = true;
-            try { grid.ItemsSource = Rows(owner?.ItemsSource); grid.SelectedItem = cur; }
+            try { grid.CommitEdit(DataGridEditingUnit.Row, true); grid.ItemsSource = Rows(owner?.ItemsSource); grid.SelectedItem = cur; }
             finally { quiet = false; }
             if (!Equals(cur, grid.SelectedItem)) RaiseFocus();
         }
@@ -268,7 +270,7 @@ namespace DevExpress.Xpf.Grid
         internal void Sync()
         {
             if (owner == null) return;
-            grid.IsReadOnly = this is TableView t && !t.AllowEditing;
+            grid.IsReadOnly = this is TableView t && (!t.AllowEditing || t.NavigationStyle == GridViewNavigationStyle.Row);
             grid.CanUserSortColumns = !(this is TreeListView);
             var cols = new List<DataGridColumn>();
             foreach (var c in owner.AllColumns)
@@ -296,6 +298,8 @@ namespace DevExpress.Xpf.Grid
         {
             var row = editor.DataContext as DataRowView;
             if (row == null || string.IsNullOrEmpty(col.FieldName) || !row.Row.Table.Columns.Contains(col.FieldName)) return true;
+            (editor as TextEditBase)?.Commit();
+            if (Dx.SameValue(EditorValue(editor), editor.Tag)) return true;   // 편집기 값을 손대지 않았으면 행에 쓰지 않는다
             var type = row.Row.Table.Columns[col.FieldName].DataType;
             object value = col.Settings.ToColumn(EditorValue(editor), type), old = row[col.FieldName];
             if (Dx.SameValue(value, old)) return true;
@@ -354,7 +358,7 @@ namespace DevExpress.Xpf.Grid
 
         public bool ShowTotalSummary { get; set; }          // 합계 항목(TotalSummary)이 정해지지 않으면 보일 것이 없다
 
-        public GridViewNavigationStyle NavigationStyle { get; set; }
+        public GridViewNavigationStyle NavigationStyle { get; set; }   // Row: 행만 고르고 칸은 편집하지 않는다
 
         public event FocusedRowHandleChangedEventHandler FocusedRowHandleChanged;
 
@@ -448,6 +452,7 @@ namespace DevExpress.Xpf.Grid
         readonly HashSet<string> expanded = new HashSet<string>();
         readonly Dictionary<object, int> depth = new Dictionary<object, int>();
         readonly HashSet<object> parents = new HashSet<object>();
+        bool pending;
 
         public string KeyFieldName { get; set; }
 
@@ -496,9 +501,12 @@ namespace DevExpress.Xpf.Grid
             return list;
         }
 
+        // 행이 더해지거나 지워지거나 옮겨지면 (편집 확정이 끝난 뒤) 나무 순서를 다시 만든다
         internal override void SourceChanged(ListChangedEventArgs e)
         {
-            if (e.ListChangedType != ListChangedType.ItemChanged) Rebind();
+            if (e.ListChangedType == ListChangedType.ItemChanged || pending) return;
+            pending = true;
+            Dispatcher.BeginInvoke((Action)(() => { pending = false; Rebind(); }));
         }
 
         // 첫 열 앞에 들여쓰기와 펼침 단추를 붙인다
@@ -557,6 +565,7 @@ namespace DevExpress.Xpf.Grid
             if (editor is TextEditBase t)
             {
                 t.EditValue = Dx.Empty(value) ? null : value;
+                editor.Tag = t.EditValue;
                 t.EditValueChanged += (s, e) => view?.RaiseCellChanging(editor.DataContext, col, t.EditValue);
                 t.Focus();
                 if (editingEventArgs is TextCompositionEventArgs typed && !t.box.IsReadOnly) { t.box.Text = typed.Text; t.box.CaretIndex = t.box.Text.Length; }
@@ -565,6 +574,7 @@ namespace DevExpress.Xpf.Grid
             else if (editor is ToggleButton b)
             {
                 b.IsChecked = Dx.ToBool(value);
+                editor.Tag = b.IsChecked == true;
                 RoutedEventHandler h = (s, e) => view?.RaiseCellChanging(editor.DataContext, col, b.IsChecked == true);
                 b.Checked += h;
                 b.Unchecked += h;
