@@ -404,7 +404,7 @@ namespace DevExpress.Xpf.Editors
 
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
-            if (e.Key == Key.Down || e.Key == Key.Up)
+            if ((e.Key == Key.Down || e.Key == Key.Up) && !ReadOnlyEdit)
             {
                 if (!popup.IsOpen) Open();
                 else list.SelectedIndex = Math.Max(0, Math.Min(list.Items.Count - 1, list.SelectedIndex + (e.Key == Key.Down ? 1 : -1)));

@@ -548,8 +548,8 @@ namespace DevExpress.Xpf.Grid
 
         protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
         {
-            FrameworkElement el = col.CellTemplate != null || string.IsNullOrEmpty(col.FieldName)
-                ? new ContentPresenter { ContentTemplate = col.CellTemplate, Content = dataItem }
+            FrameworkElement el = col.CellTemplate != null ? new ContentPresenter { ContentTemplate = col.CellTemplate, Content = dataItem }
+                : string.IsNullOrEmpty(col.FieldName) ? new TextBlock()
                 : col.Settings.CreateDisplay(new Binding(col.FieldName) { Mode = BindingMode.OneWay });
             if (view is TreeListView tree && DataGridOwner?.Columns.FirstOrDefault(c => c.Visibility == Visibility.Visible) == this)
                 el = tree.Indent(dataItem, el);
