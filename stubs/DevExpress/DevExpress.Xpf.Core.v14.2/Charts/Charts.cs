@@ -1,7 +1,6 @@
 // DevExpress WPF v14.2 대역 (stand-in), 이 프로젝트의 호출에서 만들었다.
 // ChartControl 은 제목(Titles)을 위에 두고, XYDiagram2D 의 보이는(Visible) BarSideBySideSeries2D 마다
-// DataSource(DataView)의 행을 막대로 나란히 그린다. 인수/값 열은 ArgumentDataMember/ValueDataMember 이고,
-// 주지 않으면 첫 문자열 열과 첫 숫자 열을 쓴다 (호출하는 곳이 열을 주지 않는다).
+// DataSource(DataView)의 행을 막대로 나란히 그린다. 호출하는 곳이 열을 주지 않으므로 첫 문자열 열이 인수, 첫 숫자 열이 값이다.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -81,8 +80,6 @@ namespace DevExpress.Xpf.Charts
         bool mVisible = true;
 
         public string DisplayName { get; set; }
-        public string ArgumentDataMember { get; set; }
-        public string ValueDataMember { get; set; }
 
         public DataView DataSource
         {
@@ -110,10 +107,8 @@ namespace DevExpress.Xpf.Charts
         {
             if (mDataSource == null) yield break;
             DataColumnCollection cols = mDataSource.Table.Columns;
-            DataColumn arg = !string.IsNullOrEmpty(ArgumentDataMember) ? cols[ArgumentDataMember]
-                : cols.Cast<DataColumn>().FirstOrDefault(c => c.DataType == typeof(string));
-            DataColumn val = !string.IsNullOrEmpty(ValueDataMember) ? cols[ValueDataMember]
-                : cols.Cast<DataColumn>().FirstOrDefault(c => c != arg && IsNumeric(c.DataType));
+            DataColumn arg = cols.Cast<DataColumn>().FirstOrDefault(c => c.DataType == typeof(string));
+            DataColumn val = cols.Cast<DataColumn>().FirstOrDefault(c => c != arg && IsNumeric(c.DataType));
             if (val == null) yield break;
             foreach (DataRowView row in mDataSource)
             {
