@@ -92,7 +92,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader reader = oComm.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader reader = oComm.ExecuteReader(CommandBehavior.Default);
                     while (reader.Read())
                     {
                         if (reader["TOT_AMOUNT_SUM"] != DBNull.Value
@@ -242,7 +242,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader reader = oComm.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader reader = oComm.ExecuteReader(CommandBehavior.Default);
                     while (reader.Read())
                     {
                         DataRow oRow = argDts.NewRow();
@@ -298,7 +298,7 @@ namespace ChurchManager
         /// <param name="argEndDate"></param>
         /// <returns></returns>
         protected internal Int32 mFinance_Out_Sumarry_TotalToYear(DataTable argDts, string argFilterYear
-            , string argStartDate, string argEndDate, string argAccountName1)
+            , string argStartDate, string argEndDate, string argAccountName1 = null)
         {
             Int32 result = -1;
 
@@ -360,7 +360,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader reader = oComm.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader reader = oComm.ExecuteReader(CommandBehavior.Default);
                     while (reader.Read())
                     {
                         DataRow oRow = argDts.NewRow();
@@ -489,7 +489,7 @@ order by a.cd_sort_no ");
 
                 try
                 {
-                    FbDataReader reader = oComm.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader reader = oComm.ExecuteReader(CommandBehavior.Default);
                     while (reader.Read())
                     {
                         DataRow oRow = argDts.NewRow(); 
@@ -606,7 +606,7 @@ order by a.cd_sort_no ");
 
                 try
                 {
-                    FbDataReader reader = oComm.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader reader = oComm.ExecuteReader(CommandBehavior.Default);
                     while (reader.Read())
                     {
                             DataRow oRow = argDts.NewRow();

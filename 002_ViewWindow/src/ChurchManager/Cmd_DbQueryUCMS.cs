@@ -142,7 +142,7 @@ namespace ChurchManager
                 cmd.Transaction = tran;                
                 try
                 {
-                    FbDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dr = cmd.ExecuteReader(CommandBehavior.Default);
                     while (dr.Read())
                     {
                         if (christData != null)

@@ -18,6 +18,7 @@ using System.Windows.Documents;
 using FirebirdSql.Data.FirebirdClient;
 
 using ChurchWebServiceOldLibary;
+using ChurchManager.Library;
 
 namespace ChurchManager
 {
@@ -81,7 +82,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.Default);
                     DataRow dr;
 
                     while (myData.Read())
@@ -474,7 +475,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.Default);
 
                     while (myData.Read())
                     {
@@ -552,7 +553,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.Default);
 
                     while (myData.Read())
                     {
@@ -643,7 +644,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.Default);
 
                     while (myData.Read())
                     {

@@ -150,14 +150,14 @@ namespace ChurchManager
 
             try
             {
-                CommUtility.fClose_mSystem_DbConnect((object)conn, this.dbConDataHelper.databaseServerType);
+                CommUtility.fClose_mSystem_DbConnect(conn, this.dbConDataHelper.databaseServerType);
 
                 FbTransaction pTran = conn.BeginTransaction();
                 sqlComm.Transaction = pTran;
 
                 try
                 {
-                    FbDataReader sqlReader = sqlComm.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader sqlReader = sqlComm.ExecuteReader(CommandBehavior.Default);
 
                     while (sqlReader.Read())
                     {
@@ -441,7 +441,7 @@ namespace ChurchManager
 
             try
             {
-                CommUtility.fClose_mSystem_DbConnect((object)sqlConn, dbConDataHelper.databaseServerType);
+                CommUtility.fClose_mSystem_DbConnect(sqlConn, dbConDataHelper.databaseServerType);
                 FbTransaction pTran = sqlConn.BeginTransaction();
                 sqlComm.Transaction = pTran;
 
@@ -525,7 +525,7 @@ namespace ChurchManager
 
             try
             {
-                CommUtility.fClose_mSystem_DbConnect((object)sqlConn, dbConDataHelper.databaseServerType);
+                CommUtility.fClose_mSystem_DbConnect(sqlConn, dbConDataHelper.databaseServerType);
                 FbTransaction pTran = sqlConn.BeginTransaction();
                 sqlComm.Transaction = pTran;
 

@@ -39,7 +39,7 @@ namespace ChurchManager
 
 
     //--( 암호화 형태 )--
-    public enum EmTextEncodingType { MD5 = 0, SHA5, SHA5_Add, AES128 }
+    public enum EmTextEncodingType { MD5 = 0, SHA5, SHA5_Add, AES128, MD5_Old = MD5 }
 
 
     //--( 단축키 형태 Binding )--

@@ -24,7 +24,7 @@ namespace ChurchManager
         /// <summary>
         /// 교인 데이타 읽기
         /// </summary>
-        protected internal Int32 fChristMemberSelect( DsUCMS christData, ChristMemberFilter christFilter, String searchKey, Boolean? argIsDeleted, Boolean argIsPage, Int32 argRowPage, Int32 argRowsTo, Int64? argGetSEQ, DataRow argGetRow, ChristListSearchKey argChristCearchKey)
+        protected internal Int32 fChristMemberSelect( DsUCMS christData, ChristMemberFilter christFilter, String searchKey, Boolean? argIsDeleted, Boolean argIsPage, Int32 argRowPage, Int32 argRowsTo, Int64? argGetSEQ, DataRow argGetRow, ChristListSearchKey argChristCearchKey = null)
         {
             DateTime toDay = get_ToDay();
             KoreanLunisolarCalendar korCalendar = new KoreanLunisolarCalendar();
@@ -894,7 +894,7 @@ namespace ChurchManager
                         tempGetRows = 1;
                     }
                     
-                    FbDataReader reader = cmdSelect.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader reader = cmdSelect.ExecuteReader(CommandBehavior.Default);
 
 
                     //DataInfo

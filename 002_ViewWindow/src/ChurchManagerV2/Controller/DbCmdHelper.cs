@@ -166,7 +166,7 @@ from fi_summary fi
 
                 try
                 {
-                    FbDataReader rdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader rdr = cmd.ExecuteReader(CommandBehavior.Default);
                     while (rdr.Read())
                     {
                         DataRow dr = dt.NewRow();                       
@@ -423,7 +423,7 @@ from fo_summary fo
 
                 try
                 {
-                    FbDataReader rdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader rdr = cmd.ExecuteReader(CommandBehavior.Default);
                     while (rdr.Read())
                     {
                         DataRow dr = dt.NewRow();

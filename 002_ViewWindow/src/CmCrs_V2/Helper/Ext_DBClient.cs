@@ -65,7 +65,7 @@ namespace ChurchManager
                 {
                     iSelect = 1;
 
-                    FbDataReader dataReader = fCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dataReader = fCommand.ExecuteReader(CommandBehavior.Default);
 
                     while (dataReader.Read())
                     {
@@ -590,7 +590,7 @@ where cah.cah_deleted = 0 and (cah.cah_accept_date between cast(@date_s as varch
 
                 try
                 {
-                    FbDataReader dataReader = pCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dataReader = pCommand.ExecuteReader(CommandBehavior.Default);
 
                     if (dataReader.Read())
                     {

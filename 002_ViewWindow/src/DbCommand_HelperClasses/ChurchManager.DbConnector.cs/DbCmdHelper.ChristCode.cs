@@ -50,7 +50,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader dr = cmd_S.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dr = cmd_S.ExecuteReader(CommandBehavior.Default);
 
                     while (dr.Read())
                     {

@@ -262,7 +262,7 @@ namespace ChurchManager
                     }
 
 
-                    FbDataReader sqlr = comm.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader sqlr = comm.ExecuteReader(CommandBehavior.Default);
 
                     while (sqlr.Read())
                     {

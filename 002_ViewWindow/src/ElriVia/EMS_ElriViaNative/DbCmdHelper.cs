@@ -379,7 +379,7 @@ namespace ChurchManager
                     return;
                 }
 
-                sbQury.Append(" WHERE OMP_DELETED = 0 AND OMPD_SEQ = @OMPD_SEQ");
+                sbQury.Append(" WHERE OMP_DELETED = 0 AND OMP_SEQ = @OMPD_SEQ");
             }
             else
             {
@@ -429,7 +429,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader drMaster = fbComm.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader drMaster = fbComm.ExecuteReader(CommandBehavior.Default);
                     while (drMaster.Read())
                     {
 

@@ -55,7 +55,7 @@ order by cd.cd_sort ";
 
                 try
                 {
-                    FbDataReader rtnRecord = (FbDataReader)DbCmd.ExecuteReader((CommandBehavior.CloseConnection));
+                    FbDataReader rtnRecord = (FbDataReader)DbCmd.ExecuteReader((CommandBehavior.Default));
 
                     DataRow dtRow;
                     int nIndex = 1;
@@ -324,7 +324,7 @@ order by cg.cg_sort ";
 
                 try
                 {
-                    FbDataReader rtnRecord = (FbDataReader)DbCmd.ExecuteReader((CommandBehavior.CloseConnection));
+                    FbDataReader rtnRecord = (FbDataReader)DbCmd.ExecuteReader((CommandBehavior.Default));
 
                     DataRow dtRow;
                     int nIndex = 1;
@@ -435,8 +435,6 @@ order by cg.cg_sort ";
                 R_DbCmd.Parameters.Add(new FbParameter("@cm_grade_church", FbDbType.VarChar)).Value = arg_Array_Grade[4];
                 R_DbCmd.Parameters.Add(new FbParameter("@cm_grade_christ_id", FbDbType.Integer)).Value = arg_Array_Grade[5];
                 R_DbCmd.Parameters.Add(new FbParameter("@cm_grade_christ", FbDbType.VarChar)).Value = arg_Array_Grade[6];
-                R_DbCmd.Parameters.Add(new FbParameter("@cm_grade_christ_id", FbDbType.VarChar)).Value = arg_Array_Grade[3];
-                R_DbCmd.Parameters.Add(new FbParameter("@cm_grade_christ", FbDbType.VarChar)).Value = arg_Array_Grade[4];
                 R_DbCmd.Parameters.Add(new FbParameter("@cm_seq", FbDbType.BigInt)).Value = argCmSeq;
             }
 

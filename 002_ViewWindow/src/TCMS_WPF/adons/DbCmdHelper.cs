@@ -247,7 +247,7 @@ namespace ChurchManager
                     obj_Command.ExecuteNonQuery();
 
 
-                    FbDataReader dr = SelectCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dr = SelectCommand.ExecuteReader(CommandBehavior.Default);
 
 
                     while (dr.Read())
@@ -683,7 +683,7 @@ namespace ChurchManager
                 {
                     #region << Try >>
                     //확장 테이블
-                    FbDataReader dr = obj_Command.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dr = obj_Command.ExecuteReader(CommandBehavior.Default);
 
 
                     while (dr.Read())

@@ -119,7 +119,7 @@ namespace ChurchManager.Library
                 try
                 {
                     // -- Insert ------------------------------------
-                    FbDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dr = cmd.ExecuteReader(CommandBehavior.Default);
                     System.Data.DataRow drInsert;
                     string str_Phone;
 

@@ -95,11 +95,11 @@ where fi_used = 1 and fi_deelted = 0 and fi_import_type = 733 ");
 
                 try
                 {
-                    FbDataReader myReader = myCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myReader = myCmd.ExecuteReader(CommandBehavior.Default);
 
                     while (myReader.Read())
                     {
-                        myRetList[0] = ((int)myReader[0]);
+                        myRetList[0] = Convert.ToInt32(myReader[0]);
                         myRetList[1] = ((decimal)myReader[1]);
                     }
 
@@ -187,7 +187,7 @@ from rdb$database
                 try
                 {
                     // 2. 리더로 반환
-                    FbDataReader myReader = myCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myReader = myCmd.ExecuteReader(CommandBehavior.Default);
 
                     while (myReader.Read())
                     {
@@ -275,7 +275,7 @@ from rdb$database
         /// <param name="argCdCode">CODE</param>
         /// <param name="argCdText">TEXT</param>
         /// <param name="argCdValue">VALUE</param>
-        protected internal bool mCodeDefine_Select(DataTable argDt, bool? argUsed, string argCdCode, string argCdText, string argCdValue)
+        protected internal bool mCodeDefine_Select(DataTable argDt, bool? argUsed, string argCdCode, string argCdText = null, string argCdValue = null)
         {
             if (argDt == null)
             {
@@ -357,7 +357,7 @@ from rdb$database
 
                 try
                 {
-                    FbDataReader myReader = myCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myReader = myCmd.ExecuteReader(CommandBehavior.Default);
 
                     while (myReader.Read())
                     {
@@ -785,7 +785,7 @@ from rdb$database
 
                     myTran.Commit();
 
-                    var ret = myRet as int?;
+                    var ret = myRet == null || myRet == DBNull.Value ? null : (int?)Convert.ToInt32(myRet);
                     if (ret != null)
                     {
                         if (ret > 0 && ret.HasValue)
@@ -842,7 +842,7 @@ from rdb$database
         /// <param name="argCD_USED">사용 여부</param>
         /// <param name="argCD_SORT">정렬번호</param>
         /// <returns>변경한 횟수</returns>
-        protected internal int mCodeDefine_Update(string argWhere_CD_CODE, string argCD_CODE, string argCD_TEXT, string argCD_VALUE, string argCD_COMMENT, DateTime? argCD_DATE, DateTime? argCD_TIMESTAMP, bool? argCD_USED, int? argCD_SORT)
+        protected internal int mCodeDefine_Update(string argWhere_CD_CODE, string argCD_CODE, string argCD_TEXT, string argCD_VALUE = null, string argCD_COMMENT = null, DateTime? argCD_DATE = null, DateTime? argCD_TIMESTAMP = null, bool? argCD_USED = null, int? argCD_SORT = null)
         {
 
             if (argWhere_CD_CODE == null || string.IsNullOrWhiteSpace(argWhere_CD_CODE.Trim().Replace("'", "")))

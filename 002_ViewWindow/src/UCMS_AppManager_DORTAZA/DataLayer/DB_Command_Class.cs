@@ -96,7 +96,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader dr = dbCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dr = dbCmd.ExecuteReader(CommandBehavior.Default);
 
                     while (dr.Read())
                     {

@@ -56,7 +56,7 @@ namespace ChurchManager
                 vCmd.Transaction = vTran;
                 try
                 {
-                    FbDataReader vDr = vCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader vDr = vCmd.ExecuteReader(CommandBehavior.Default);
                     while (vDr.Read())
                     {
                         DataRow vNewRow = argDt.NewRow();
@@ -409,11 +409,11 @@ INSERT INTO CHRIST_CODE_DEFINE
                 vCmdObj.Transaction = vTran;
                 try
                 {
-                    FbDataReader vDr = vCmdObj.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader vDr = vCmdObj.ExecuteReader(CommandBehavior.Default);
                     while (vDr.Read())
                     {
                         DataRow vNewRow = argDt.NewRow();
-                        if (argAllParent == true || (int)vDr["ext_tree_child_count"] <= 0) //자식을 보여주지 않을때 트리를 제외하고 표시한다.
+                        if (argAllParent == true || Convert.ToInt32(vDr["ext_tree_child_count"]) <= 0) //자식을 보여주지 않을때 트리를 제외하고 표시한다.
                         {
                             //사용으로 검색한 경우 사용이 아닌것을 제거여한다.
                             if (argIsUsed != null)

@@ -34,13 +34,13 @@ namespace ChurchManager
            , bool? argIsDeleted
            , DataRow argRow
            , int? argFwSeq
-           , string argStartYear
-           ,string argEndYear
-           ,ArrayList argArListCmName
-           ,ArrayList argArListCmSEQ
-           ,ArrayList argArListStatus
-           ,ArrayList argArListStatusTxt
-           ,ArrayList argArListYear
+           , string argStartYear = null
+           ,string argEndYear = null
+           ,ArrayList argArListCmName = null
+           ,ArrayList argArListCmSEQ = null
+           ,ArrayList argArListStatus = null
+           ,ArrayList argArListStatusTxt = null
+           ,ArrayList argArListYear = null
            )
         {
           
@@ -200,7 +200,7 @@ namespace ChurchManager
                     cmd.Transaction = tran;
                     try
                     {
-                        FbDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                        FbDataReader dr = cmd.ExecuteReader(CommandBehavior.Default);
                         while (dr.Read())
                         {
                             if (argFillDataSet != null)

@@ -353,7 +353,7 @@ where (
                 cmd.Transaction = trans;
                 try
                 {
-                    FbDataReader myReader = cmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+                    FbDataReader myReader = cmd.ExecuteReader(System.Data.CommandBehavior.Default);
                     while (myReader.Read())
                     {
                         DataRow dataRow;

@@ -206,7 +206,7 @@ namespace ChurchManager
                 try
                 {
 
-                    FbDataReader lfbReader = lcmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader lfbReader = lcmd.ExecuteReader(CommandBehavior.Default);
 
                     while (lfbReader.Read())
                     {
@@ -663,7 +663,7 @@ order by cccd.cdd_type, cccd.cdd_sort_no, ccm.cd_sort_no",
 
                 try
                 {
-                    FbDataReader lfbReader = lcmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader lfbReader = lcmd.ExecuteReader(CommandBehavior.Default);
 
                     while (lfbReader.Read())
                     {

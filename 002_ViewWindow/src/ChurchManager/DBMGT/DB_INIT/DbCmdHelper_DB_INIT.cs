@@ -127,7 +127,7 @@ namespace ChurchManager {
                 mCmd.Transaction = transaction;
 
                 try {
-                    FbDataReader mReader = mCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader mReader = mCmd.ExecuteReader(CommandBehavior.Default);
 
                     while(mReader.Read()) {
                         DataRow row = argTable.NewRow();
@@ -213,7 +213,7 @@ namespace ChurchManager {
                 mCmd.Transaction = transaction;
 
                 try {
-                    FbDataReader mReader = mCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader mReader = mCmd.ExecuteReader(CommandBehavior.Default);
 
                     while(mReader.Read()) {
                         DataRow row = argTable.NewRow();
@@ -1626,7 +1626,7 @@ ORDER BY RF.RDB$FIELD_POSITION ;
 
 
                 try {
-                    FbDataReader mReader = mCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader mReader = mCmd.ExecuteReader(CommandBehavior.Default);
                     if(mReader.Read()) {
                         if(mReader[0] == null || mReader[0] == DBNull.Value || string.IsNullOrWhiteSpace(mReader[0].ToString())) {
                             mRtnValue[0] = "";
@@ -1885,7 +1885,7 @@ ORDER BY RF.RDB$FIELD_POSITION ;
 
 
                 try {
-                    FbDataReader mReader = mCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader mReader = mCmd.ExecuteReader(CommandBehavior.Default);
 
                     if(mReader.Read()) {
                         if(mReader[0] == null || mReader[0] == DBNull.Value || string.IsNullOrWhiteSpace(mReader[0].ToString())) {

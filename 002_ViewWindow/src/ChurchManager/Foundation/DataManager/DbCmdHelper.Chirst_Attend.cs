@@ -172,7 +172,7 @@ namespace ChurchManager
                 cmd.Transaction = transaction;
                 try
                 {
-                    FbDataReader drRead = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader drRead = cmd.ExecuteReader(CommandBehavior.Default);
 
                     while (drRead.Read())
                     {

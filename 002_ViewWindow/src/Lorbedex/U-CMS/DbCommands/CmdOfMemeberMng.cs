@@ -37,7 +37,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader fbRead = cmn.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader fbRead = cmn.ExecuteReader(CommandBehavior.Default);
 
                     while (fbRead.Read())
                     {
@@ -131,7 +131,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader fbRead = cmn.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader fbRead = cmn.ExecuteReader(CommandBehavior.Default);
 
                     while (fbRead.Read())
                     {
@@ -241,7 +241,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader fbRead = cmn.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader fbRead = cmn.ExecuteReader(CommandBehavior.Default);
 
                     while (fbRead.Read())
                     {
@@ -348,7 +348,7 @@ from (
 
                 try
                 {
-                    FbDataReader fbRead = cmn.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader fbRead = cmn.ExecuteReader(CommandBehavior.Default);
 
                     while (fbRead.Read())
                     {

@@ -161,7 +161,7 @@ namespace ChurchManager
                 cmd.Transaction         = myTrans;
                 try
                 {
-                    FbDataReader dr     = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dr     = cmd.ExecuteReader(CommandBehavior.Default);
 
                     while (dr.Read())
                     {
@@ -371,7 +371,7 @@ namespace ChurchManager
                 cmd.Transaction         = myTrans;
                 try
                 {
-                    FbDataReader dr     = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dr     = cmd.ExecuteReader(CommandBehavior.Default);
                     
                     while (dr.Read())
                     {
@@ -466,7 +466,7 @@ namespace ChurchManager
                 cmd.Transaction         = myTrans;
                 try
                 {
-                    FbDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);                    
+                    FbDataReader dr = cmd.ExecuteReader(CommandBehavior.Default);                    
                     while (dr.Read())
                     {
                         DataRow newRow      = argDts.NewRow();

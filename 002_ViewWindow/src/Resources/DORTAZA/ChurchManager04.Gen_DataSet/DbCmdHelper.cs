@@ -562,7 +562,7 @@ namespace ChurchManager
                 cmd.Transaction = trans;
                 try
                 {
-                    FbDataReader sdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader sdr = cmd.ExecuteReader(CommandBehavior.Default);
                     while (sdr.Read())
                     {
                         mList[0] = long.Parse(sdr[0].ToString());

@@ -418,7 +418,7 @@ with fi_sum as (
 
             if (arg_worship != null && !string.IsNullOrWhiteSpace(arg_worship.ToString()))
             {
-                str.Append(" and fccm.cd_name like @WORSHIP_NAME ");
+                str.Append(" and fccm.cd_text like @WORSHIP_NAME ");
                 mySqlCom.Parameters.AddWithValue("@WORSHIP_NAME", "%" + arg_worship.ToString() + "%");
             }
 
@@ -540,7 +540,7 @@ from fi_sum fi
 
                 try
                 {
-                    FbDataReader myData = mySqlCom.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myData = mySqlCom.ExecuteReader(CommandBehavior.Default);
 
                     while (myData.Read())
                     {

@@ -113,7 +113,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader dr = cs.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader dr = cs.ExecuteReader(CommandBehavior.Default);
                     while (dr.Read())
                     {
                         DataRow drow;

@@ -63,7 +63,7 @@ order by cca.cd_sort_no
 
                 try
                 {
-                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.Default);
 
                     while (fbDr.Read())
                     {
@@ -168,7 +168,7 @@ order by cca.cd_sort_no
 
                 try
                 {
-                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.Default);
 
                     while (fbDr.Read())
                     {
@@ -319,7 +319,7 @@ order by cca.cd_sort_no
 
                 try
                 {
-                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.Default);
 
                     while (fbDr.Read())
                     {
@@ -381,7 +381,7 @@ order by cca.cd_sort_no
         /// <param name="argEndDate"></param>
         /// <param name="argAccount"></param>
         /// <returns></returns>
-        protected internal int mFinance_GetSumarry_TotalToYear(DataTable argDts, ImportType? argImportType, string argFilterYear, string argStartDate, string argEndDate, string argAccount)
+        protected internal int mFinance_GetSumarry_TotalToYear(DataTable argDts, ImportType? argImportType, string argFilterYear, string argStartDate, string argEndDate, string argAccount = null)
         {
             int result = -1;
 
@@ -455,7 +455,7 @@ order by cca.cd_sort_no
 
                 try
                 {
-                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.Default);
 
                     while (fbDr.Read())
                     {
@@ -604,7 +604,7 @@ where a.cd_deleted = 0 and (a.cd_tree_depth is null or a.cd_tree_depth = 1) ");
 
                 try
                 {
-                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.Default);
 
                     while (fbDr.Read())
                     {
@@ -741,7 +741,7 @@ where a.cd_deleted = 0 and (a.cd_tree_depth is null or a.cd_tree_depth = 1) ");
 
                 try
                 {
-                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader fbDr = fbCmd.ExecuteReader(CommandBehavior.Default);
 
                     while (fbDr.Read())
                     {

@@ -233,7 +233,7 @@ namespace ChurchManager
                 cmd.Transaction = tran;
                 try
                 {
-                    FbDataReader drd = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader drd = cmd.ExecuteReader(CommandBehavior.Default);
                     while (drd.Read())
                     {
                         argRow["CSS_SEQ"] = drd["CSS_SEQ"];

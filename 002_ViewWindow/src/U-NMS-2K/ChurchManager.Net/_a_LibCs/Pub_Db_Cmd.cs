@@ -480,7 +480,7 @@ namespace ChurchManager
                         artResult = int.Parse(artCountRowsObject.ToString());
                     }
 
-                    FbDataReader artMyReader = artMyCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader artMyReader = artMyCommand.ExecuteReader(CommandBehavior.Default);
                     while (artMyReader.Read())
                     {
                         DataRow[] artDataRows = null;

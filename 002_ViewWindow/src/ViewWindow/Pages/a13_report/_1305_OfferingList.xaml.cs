@@ -244,24 +244,24 @@ namespace ChurchManager.ViewWindow.Pages
 
                 this.dtImport.Clear();
                   App.dbCmdHelper.mFinance_Import_Select(this.dtImport.DataSet
-                      , Bring_All: false
-                      , IM_SEQ: null
-                      , IT_SYS_START_DATE: IT_SYS_START_DATE
-                      , IT_SYS_END_DATE: IT_SYS_END_DATE
-                      , pArea_CmSEQ: 733
-                      , IT_CM_SEQ: null
-                      , FI_ACCOUNT_YEAR: null
-                      , alSearchWorshipList: alSearch_WorshipSeq
-                      , IT_FI_COMM_ACCOUNT_PERIOD_Seq: null
-                      , IT_FI_COMM_WORSHIP_SEQ: null
-                      , pEvent_SEQ: null
-                      , pinsert_UID: null
-                      , pText: alSearch_DebtorMNameList
-                      , alSearchFinanceAccountitemSeq: alSearch_Finance_AccountitemSeq
-                      , pDebtor_NameKeyWordSearch: pDebtor_NameKeyWordSearch
-                      , pCommonFund_ChristMode: null
-                      , pOnlyFinanceType_Kind: null
-                      , pDebtor_ChristMode: pDebtor_ChristMode
+                      , false
+                      , null
+                      , IT_SYS_START_DATE
+                      , IT_SYS_END_DATE
+                      , 733
+                      , null
+                      , null
+                      , alSearch_WorshipSeq
+                      , null
+                      , null
+                      , null
+                      , null
+                      , alSearch_DebtorMNameList
+                      , alSearch_Finance_AccountitemSeq
+                      , pDebtor_NameKeyWordSearch
+                      , null
+                      , null
+                      , pDebtor_ChristMode
                       , null
                   );
 

@@ -329,7 +329,7 @@ namespace ChurchManager
                 command.Transaction = transaction;
                 try
                 {
-                    FirebirdSql.Data.FirebirdClient.FbDataReader reader = command.ExecuteReader(CommandBehavior.CloseConnection);
+                    FirebirdSql.Data.FirebirdClient.FbDataReader reader = command.ExecuteReader(CommandBehavior.Default);
                     while (reader.Read())
                     {
                         object[] item = new object[] { reader["CM_SEQ"], reader["CM_FAMILY_MASTER_CM_SEQ"] };

@@ -118,7 +118,7 @@ where fi.fi_used=1 and fi.fi_deelted=0 and fi.fi_import_type=733
 
             try
             {
-                FbDataReader dr = dc.ExecuteReader(CommandBehavior.CloseConnection);
+                FbDataReader dr = dc.ExecuteReader(CommandBehavior.Default);
 
                 while (dr.Read())
                 {
@@ -284,7 +284,7 @@ order by acc.cd_sort_no ";
 
             try
             {
-                FbDataReader dr = dc.ExecuteReader(CommandBehavior.CloseConnection);
+                FbDataReader dr = dc.ExecuteReader(CommandBehavior.Default);
 
                 while (dr.Read())
                 {

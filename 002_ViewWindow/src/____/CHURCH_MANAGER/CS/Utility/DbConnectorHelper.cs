@@ -134,7 +134,7 @@ order by cca.cd_sort_no, ccb.cd_sort_no, ccc.cd_sort_no
                 myCommand_Out.Transaction = myTrans;
                 try
                 {
-                    myData = myCommand_In.ExecuteReader(CommandBehavior.CloseConnection);
+                    myData = myCommand_In.ExecuteReader(CommandBehavior.Default);
                     while (myData.Read())
                     {
                         DataRow dr = dt_in.NewRow();
@@ -156,7 +156,7 @@ order by cca.cd_sort_no, ccb.cd_sort_no, ccc.cd_sort_no
                         amount_In_Sum = amount_In_Sum + getNum;
                     }
 
-                    myData = myCommand_Out.ExecuteReader(CommandBehavior.CloseConnection);
+                    myData = myCommand_Out.ExecuteReader(CommandBehavior.Default);
                     while (myData.Read())
                     {
                         DataRow dr = dt_out.NewRow();
@@ -287,7 +287,7 @@ where fi_deelted = 0 and fi_amount > 0 and (fi_in_date >= @fi_in_date_start and 
                 myCommand_In.Transaction = myTrans; myCommand_Out.Transaction = myTrans;
                 try 
 	            {
-                    FbDataReader myData = myCommand_In.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myData = myCommand_In.ExecuteReader(CommandBehavior.Default);
                     while (myData.Read()) {
                         decimal.TryParse(myData[0].ToString(), out retU[0]);            // 수입합계
                         decimal.TryParse(myData[1].ToString(), out retU[1]);            // 수입-유입금

@@ -367,7 +367,7 @@ namespace ChurchManager.ViewWindow.Pages {
 							return;
 						} else {
 							int? tmpSORT_NO = int.Parse(e.Value.ToString().Trim().Replace("'", ""));
-							dbCmdHelper.mChristCode_Update(tmpDr, (int)tmpDr["CD_SEQ"], FV_SORT_SEQ: tmpSORT_NO);
+							dbCmdHelper.mChristCode_Update(tmpDr, (int)tmpDr["CD_SEQ"], null, null, null, null, tmpSORT_NO, null);
 						}
 						break;
 					case "CodegridColumn_Code":
@@ -377,11 +377,11 @@ namespace ChurchManager.ViewWindow.Pages {
 							e.Handled = true;
 							return;
 						} else {
-							dbCmdHelper.mChristCode_Update(tmpDr, (int)tmpDr["CD_SEQ"], FV_CD_CODE: e.Value.ToString().Trim().Replace("'", ""));
+							dbCmdHelper.mChristCode_Update(tmpDr, (int)tmpDr["CD_SEQ"], e.Value.ToString().Trim().Replace("'", ""), null, null, null, null, null);
 						}
 						break;
 					case "CodegridColumn_CD_USED":
-						dbCmdHelper.mChristCode_Update(tmpDr, (int)tmpDr["CD_SEQ"], FV_CD_USED: bool.Parse(e.Value.ToString()));
+						dbCmdHelper.mChristCode_Update(tmpDr, (int)tmpDr["CD_SEQ"], null, null, null, null, null, bool.Parse(e.Value.ToString()));
 						break;
 					default:
 						MessageBox.Show("계정을 수정하실수 없습니다. 화면을 닫으신후 다시 시도하여주세요", "", MessageBoxButton.OK, MessageBoxImage.Warning);

@@ -395,7 +395,7 @@ namespace ChurchManager
                     #region [ Call Client Page I/F[BannerPage]]
                     try
                     {
-                        FbDataReader dataReader = SqlCmd.ExecuteReader(CommandBehavior.CloseConnection);
+                        FbDataReader dataReader = SqlCmd.ExecuteReader(CommandBehavior.Default);
 
                         while (dataReader.Read())
                         {
