@@ -82,7 +82,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.Default);
                     DataRow dr;
 
                     while (myData.Read())
@@ -475,7 +475,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.Default);
 
                     while (myData.Read())
                     {
@@ -553,7 +553,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.Default);
 
                     while (myData.Read())
                     {
@@ -644,7 +644,7 @@ namespace ChurchManager
 
                 try
                 {
-                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    FbDataReader myData = myCommand.ExecuteReader(CommandBehavior.Default);
 
                     while (myData.Read())
                     {
