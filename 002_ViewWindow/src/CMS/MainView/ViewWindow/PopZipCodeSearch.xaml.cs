@@ -13,6 +13,16 @@ namespace ChurchManager.ViewWindow
         private ScriptingHelper_DaumPost script_DaumPost;
         private ScriptingHelper_DaumPost_Address daumPost_Address;
 
+        public PopZipCodeSearch(ref ScriptingHelper_DaumPost_Address argAddress)
+        {
+            InitializeComponent();
+
+            this.daumPost_Address = argAddress;
+            this.script_DaumPost = new ScriptingHelper_DaumPost(this);
+            this.wpost.ObjectForScripting = this.script_DaumPost;
+            this.wpost.Navigate(App.Post_DaumAddress_URL);
+        }
+
         private void axBrowser_NavigateError(object pDisp, ref object URL, ref object Frame, ref object StatusCode, ref bool Cancel)
         {
             if (StatusCode.ToString() == "404")

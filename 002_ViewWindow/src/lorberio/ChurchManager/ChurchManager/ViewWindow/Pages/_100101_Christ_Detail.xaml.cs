@@ -64,6 +64,9 @@ namespace ChurchManager.ViewWindow.Pages
         private long? lgParentChrist;
 
         private ChristListSearchKey familySerchKey;
+
+        //_1001_Christ_Manage 의 NavigationFrame
+        internal object obj_Parent = null;
         #endregion
 
 
