@@ -500,7 +500,7 @@ namespace ChurchManager
                     {
                         DataRow drw = result.NewRow();
                         drw[0] = "전체";
-                        drw[1] = 1;
+                        drw[1] = intCnt2;
                         result.Rows.Add(drw);
                     }
 
