@@ -35,7 +35,7 @@ namespace ChurchManager.ViewWindow.PrintTemplate
             gl_dtChrist = new Library.DsUCMS().CHRIST_MEMBER;
             gl_drChrist = gl_dtChrist.NewRow();
 
-            App.dbCmdHelper.fChristMemberSelect(null, Library.ChristMemberFilter.ChristSEQ, null, false, false, 0, 0, gl_CmSeq, gl_drChrist, null);
+            App.dbCmdHelper.fChristMemberSelect(null, ChristMemberFilter.ChristSEQ, null, false, false, 0, 0, gl_CmSeq, gl_drChrist, null);
             gl_dtChrist.Rows.Add(gl_drChrist);
 
             if (gl_drChrist["CM_FAMILY_MASTER_CM_SEQ"] != null && gl_drChrist["CM_FAMILY_MASTER_CM_SEQ"] != DBNull.Value && !string.IsNullOrWhiteSpace(gl_drChrist["CM_FAMILY_MASTER_CM_SEQ"].ToString()))
@@ -61,7 +61,7 @@ namespace ChurchManager.ViewWindow.PrintTemplate
                 stSearchKey.ar_CM_FAMILY.Clear();
                 stSearchKey.ar_CM_FAMILY.Add(argFamilyMasterKey);
 
-                App.dbCmdHelper.fChristMemberSelect(dsUCMS, Library.ChristMemberFilter.DetailFilter, null, false, false, 0, 0, null, null, stSearchKey);
+                App.dbCmdHelper.fChristMemberSelect(dsUCMS, ChristMemberFilter.DetailFilter, null, false, false, 0, 0, null, null, stSearchKey);
 
                 foreach (DataRowView drvFamily in gl_dtFamily.DefaultView)
                 {

@@ -12,7 +12,6 @@ namespace ChurchManager.ViewWindow.Pages
     using System.Data;
     using System.Linq;
     using System.Runtime.InteropServices.ComTypes;
-    using System.Runtime.InteropServices.CustomMarshalers;
     using System.Runtime.InteropServices.Expando;
     using System.Runtime.Versioning;
     using System.Security;
