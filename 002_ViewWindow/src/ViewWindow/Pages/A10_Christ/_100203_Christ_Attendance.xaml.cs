@@ -744,6 +744,7 @@ namespace ChurchManager.ViewWindow.Pages
                 return;
             }
 
+            mUser_Attend_Select();
             System.Windows.MessageBox.Show("삭제되었습니다.");
         }
     }
