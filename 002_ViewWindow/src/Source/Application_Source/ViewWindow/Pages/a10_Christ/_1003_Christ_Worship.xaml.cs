@@ -69,6 +69,7 @@ namespace ChurchManager.ViewWindow.Pages
             this.ucl_Regist_Detail.m_Initialize_Re_Class();
             this.ucl_Regist_Detail.Visibility = System.Windows.Visibility.Hidden;
 
+            this.ucl_Update_Detail.WorshipAction = WorshipActionMode.Update;
             this.ucl_Update_Detail.m_Set_DataLink(null, null);
             this.ucl_Update_Detail.m_Initialize_Class();
             this.ucl_Update_Detail.Visibility = System.Windows.Visibility.Hidden;
@@ -523,7 +524,7 @@ namespace ChurchManager.ViewWindow.Pages
 
         private void button_Insert_Click(object sender, RoutedEventArgs e)
         {
-            if (this.ucl_Regist_Detail.Visibility == System.Windows.Visibility.Collapsed)
+            if (this.ucl_Regist_Detail.Visibility != System.Windows.Visibility.Visible)
             {
                 this.ucl_Regist_Detail.m_Initialize_Re_Class();
 
@@ -532,7 +533,7 @@ namespace ChurchManager.ViewWindow.Pages
 
             if (this.ucl_Update_Detail.Visibility != System.Windows.Visibility.Collapsed)
             {
-                this.ucl_Regist_Detail.Visibility = System.Windows.Visibility.Hidden;
+                this.ucl_Update_Detail.Visibility = System.Windows.Visibility.Hidden;
             }
         }
 
