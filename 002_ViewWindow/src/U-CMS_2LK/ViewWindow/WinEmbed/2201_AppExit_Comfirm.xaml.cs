@@ -217,8 +217,6 @@ namespace ChurchManager.ViewWindow.WinEmbed
                 this.IsEnabled = true;
                 Dispatcher.Invoke(new System.Threading.ThreadStart(delegate { }), System.Windows.Threading.DispatcherPriority.ApplicationIdle);
             }
-            this.IsExitApp[0] = true;
-            this.Close();
         }
         #endregion
 

@@ -138,7 +138,7 @@ namespace ChurchManager.ViewWindow
                     _Lite_Certi_Version.p_ex_date_s = dateTarget.Value;
                 }
 
-                if (dateTarget.HasValue == false)
+                if (dateTarget1.HasValue == false)
                 {
                     _Lite_Certi_Version.p_ex_date_e = DateTime.Parse(cmd._Auth_User_Table["C_EX_DATE_E"].ToString());
                 }
@@ -2407,6 +2407,13 @@ namespace ChurchManager.ViewWindow
                     }
 
                     mSystem_DB_CurrencyPoint_CHeck_Update();
+
+                    if (App.IsSystemShutdown == true)
+                    {
+                        return;
+                    }
+
+                    mSystem_DB_LiteM8Certi_CHeck_Update_Select();
 
                     if (App.IsSystemShutdown == true)
                     {

@@ -56,6 +56,8 @@ namespace ChurchManager.ViewWindow.WinEmbed
                         App.dbCmdHelper.mCustomer_Master_PWD_Update(CommUtility.fConvertSHA_5(password));
                     }
                     App.IsMemberLogin = true;
+                    App.MemberLogin_ID = id;
+                    App.IsMemberLogin_S_Admin = true;
                     bReturn = true;
                     if (this.checkBoxAutoLogin != null && this.checkBoxAutoLogin.IsChecked == true)
                     {
@@ -71,9 +73,6 @@ namespace ChurchManager.ViewWindow.WinEmbed
                 else // 사번은 있었으나 비번이 잘못 됨.
                 {
                     App.IsMemberLogin = false;
-                    App.MemberLogin_ID = id;
-
-                    App.IsMemberLogin_S_Admin = true;
 
                     MessageBox.Show("패스워드가 다릅니다. 패스워드를 확인하시고 다시 시도하여주세요");
                     bReturn = false;
