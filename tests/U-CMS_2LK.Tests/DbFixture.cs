@@ -25,7 +25,7 @@ namespace ChurchManager.Tests
         static readonly string[] StartUpSteps =
         {
             "mSystem_DateTime_MakeRow_Check", "mSystem_DB_Table_Check_Update", "mSystem_DB_SysteCode_Check_Update",
-            "mSystem_DB_Budget_CHeck_Update", "mSystem_DB_CurrencyPoint_CHeck_Update",
+            "mSystem_DB_Budget_CHeck_Update", "mSystem_DB_CurrencyPoint_CHeck_Update", "mSystem_DB_LiteM8Certi_CHeck_Update_Select",
             "mSystem_LocalDB_ChristMemberSEQ_Check_Udate", "f_Change_DataVersion_Update",
         };
 

@@ -1,25 +1,26 @@
 using System;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using ChurchManager.Library;
-using ChurchManager.ViewWindow;
 using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 
 namespace ChurchManager.Tests
 {
     // S8 로컬 로그인 (_2301_AppLogin.mUser_LoginProc), S9 부관리자 로그인 (_201_WinAdminLogin.mf_Admin_Login_Process),
-    // S6 인증정보 보관 (CODE_DEFINE 'LITEM8AUTH': 시작 때 WindowLoaded_FirebirdSql 가 행을 만든다)
+    // S6 인증정보 보관 (CODE_DEFINE 'LITEM8AUTH': 시작 단계 mSystem_DB_LiteM8Certi_CHeck_Update_Select 가 행을 만든다)
     [Collection(DbFixture.Name)]
     public class StartLoginTests
     {
         readonly DbFixture db;
 
-        public StartLoginTests(DbFixture db)
+        public StartLoginTests(DbFixture db) { this.db = db; }
+
+        void Sql(string sql)
         {
-            this.db = db;
-            typeof(MainFrameWindow).GetMethod("mSystem_DB_LiteM8Certi_CHeck_Update_Select", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(RuntimeHelpers.GetUninitializedObject(typeof(MainFrameWindow)), null);
+            using (var conn = new FbConnection(db.ConnectionString))
+            {
+                conn.Open();
+                new FbCommand(sql, conn).ExecuteNonQuery();
+            }
         }
 
         // 사용자 행은 테스트가 만든다 (가입은 거절하는 인증 서버를 거친다): 기존 사용자 연결(_201)과 같은 mCustomer_Master_Update
@@ -52,11 +53,7 @@ namespace ChurchManager.Tests
         public void SubAdminLoginChecksIdAndPasswordInADMIN_MEMBER()
         {
             // _1503 이 저장하는 대로 비밀번호는 SHA5
-            using (var conn = new FbConnection(db.ConnectionString))
-            {
-                conn.Open();
-                new FbCommand("INSERT INTO ADMIN_MEMBER (AM_ID, AM_PWD, AM_RE_PWD) VALUES ('start_sub', '" + CommUtility.fConvertSHA_5("sub1234") + "', '')", conn).ExecuteNonQuery();
-            }
+            Sql("INSERT INTO ADMIN_MEMBER (AM_ID, AM_PWD, AM_RE_PWD) VALUES ('start_sub', '" + CommUtility.fConvertSHA_5("sub1234") + "', '')");
             var manager = new DbCmdHelper_Manager(App.dbCmdHelper.DbConDataHelper);
 
             Assert.True(manager.fManager_IsID_Select("start_sub"));
@@ -83,9 +80,13 @@ namespace ChurchManager.Tests
         [Fact]
         public void EmptyCacheGivesNoVersionToStartOffline()
         {
-            // _201 계정인증이 인증 서버에 묻기 전에 쓰는 빈 인증정보: 오프라인 시작(CMS2LP 만 통과)에 버전이 없다
-            App.dbCmdHelper.auth_LiteM8_Certi_Update(new Auth_LiteM8_Certification());
+            // 새로 시작한 DB: 시작 단계가 만든 빈 LITEM8AUTH 행 (인증 서버가 거절하면 채워지지 않는다). 오프라인 시작은 CMS2LP 만 통과
+            Sql("DELETE FROM CODE_DEFINE WHERE CD_CODE = 'LITEM8AUTH'");
+            DbFixture.StartUp();
+            Assert.Equal(SystemVersion.NONE.ToString(), App.dbCmdHelper.auth_LiteM8_Certi_Select("start_cert").p_code);
 
+            // _201 계정인증이 인증 서버에 묻기 전에 쓰는 빈 인증정보도 같다
+            App.dbCmdHelper.auth_LiteM8_Certi_Update(new Auth_LiteM8_Certification());
             Auth_LiteM8_Certification read = App.dbCmdHelper.auth_LiteM8_Certi_Select("start_cert");
             Assert.Equal(SystemVersion.NONE.ToString(), read.p_code);
             Assert.True(read.p_denied);
