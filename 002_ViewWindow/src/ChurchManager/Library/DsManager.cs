@@ -25,6 +25,8 @@ namespace ChurchManager.Library
                     "AM_IS_SYSTEM AM_IS_USED AM_REG_ADMIN AM_MOD_ADMIN AM_ADDON_VAR1 AM_ADDON_VAR2 AM_ADDON_VAR3 AM_ADDON_VAR4 " +
                     "AM_ADDON_VAR5 AM_ADDON_INT1 AM_ADDON_INT2 AM_ADDON_BIG1 AM_ADDON_BIG2 AM_ADDON_BOL1 AM_ADDON_BOL2 " +
                     "AM_ADDON_BOL3");
+                // 권한 코드 열 (ADMIN_PERMISSION.AMP_CODE 별 허용여부): fManager_Insert/Update/Select 와 mSystem_Permission_Init 가 읽고 쓴다
+                foreach (AdminPermissionDefineField field in new AdminPermissionDefine().permissionList) this.Columns.Add(field.amp_Code, typeof(bool));
             }
         }
     }

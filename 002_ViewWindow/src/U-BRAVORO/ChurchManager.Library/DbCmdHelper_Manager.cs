@@ -325,6 +325,7 @@ namespace ChurchManager.Library
                                 drInsert[dr_P["AMP_CODE"].ToString()] = false;
                             }
                         }
+                        dr_P.Close();
                     }
                     
                     sqlTrans.Commit();

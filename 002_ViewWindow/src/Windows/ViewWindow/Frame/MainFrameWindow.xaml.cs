@@ -532,10 +532,12 @@ namespace ChurchManager.ViewWindow
 
             App_MenuLinkDic.Add("1201", new App_MenuLink(radio_1201,1201, true, 0, true));
             App_MenuLinkDic.Add("1202", new App_MenuLink(radio_1202, 1202, true, 0, true));
+            App_MenuLinkDic.Add("1203", new App_MenuLink(radio_1203, 1203, true, 0, true));
             App_MenuLinkDic.Add("120101", new App_MenuLink(null, 120101, true, 0, true));
             App_MenuLinkDic.Add("120102", new App_MenuLink(null, 120102, true, 0, true));
 
 
+            App_MenuLinkDic.Add("1501", new App_MenuLink(null, 1501, true, 0, true));
             App_MenuLinkDic.Add("1502", new App_MenuLink(radio_1502, 1502, true, 0, true));
 
             App_MenuLinkDic.Add("150201", new App_MenuLink(null, 150201, true, 0, true));

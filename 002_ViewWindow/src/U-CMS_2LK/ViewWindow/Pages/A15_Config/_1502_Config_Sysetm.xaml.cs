@@ -663,6 +663,15 @@ namespace ChurchManager.ViewWindow.Pages
                         this.AdminDocumentPanel.Content = this.control_1503;
                     }
                     break;
+                case "a3":
+                    this.grid_A5.Visibility = System.Windows.Visibility.Visible;
+                    ReservedMenuButton.FontWeight = FontWeights.Bold;
+                    if (this.control_1501 == null)
+                    {
+                        this.control_1501 = new AccountConfigPage();
+                        this.AccountDocumentPanel.Content = this.control_1501;
+                    }
+                    break;
                 case "a4":
                     grid_A4.Visibility = System.Windows.Visibility.Visible;
                     BackupMenuButton.FontWeight = FontWeights.Bold;

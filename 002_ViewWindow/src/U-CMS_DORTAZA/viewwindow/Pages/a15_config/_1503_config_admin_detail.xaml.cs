@@ -480,7 +480,7 @@ namespace ChurchManager.ViewWindow.Pages
             if (App.customerID == id)
             {
                 MessageBox.Show("사용하실수 없는 아이디 입니다.(중복ID)", "", MessageBoxButton.OK, MessageBoxImage.Warning);
-                return false;
+                return true;
             }
 
             try
