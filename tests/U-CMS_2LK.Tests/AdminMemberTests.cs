@@ -73,6 +73,17 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
+        public void UpdatingASubAdminAlreadyDeletedFails()
+        {
+            DataRow drAdmin = NewAdmin(new DsManager().ADMIN_MEMBER, "c3gone");
+            manager.fManager_Insert(drAdmin);
+            manager.fManager_DeletedUpdate("c3gone", true, true);
+
+            System.Exception e = Assert.ThrowsAny<System.Exception>(() => manager.fManager_Update(drAdmin));
+            Assert.Contains("관리자 입력에 실패하였습니다", e.Message);
+        }
+
+        [Fact]
         public void PermissionRowCarriesEveryKeyThePermissionInitReads()
         {
             manager.fManager_Insert(NewAdmin(new DsManager().ADMIN_MEMBER, "s10admin"));
