@@ -537,7 +537,7 @@ namespace ChurchManager.ViewWindow
             App_MenuLinkDic.Add("120102", new App_MenuLink(null, 120102, true, 0, true));
 
 
-            App_MenuLinkDic.Add("1501", new App_MenuLink(null, 1501, true, 0, true));
+            App_MenuLinkDic.Add("1501", new App_MenuLink(radio_1501, 1501, true, 0, true));
             App_MenuLinkDic.Add("1502", new App_MenuLink(radio_1502, 1502, true, 0, true));
 
             App_MenuLinkDic.Add("150201", new App_MenuLink(null, 150201, true, 0, true));
