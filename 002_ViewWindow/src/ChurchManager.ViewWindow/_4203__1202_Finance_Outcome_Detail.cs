@@ -152,7 +152,7 @@ namespace ChurchManager.ViewWindow.Pages {
                 this.tbl_Row.EndEdit();
 
                 //그리드 재조회
-                App.Get_App_MainFrameWindow().page_1202.m_GridList_Summary_Reload();
+                App.Get_App_MainFrameWindow().page_1203.m_GridList_Summary_Reload();
 
             } catch (Exception err) {
                 this.tbl_Row.CancelEdit();

@@ -240,6 +240,7 @@ namespace ChurchManager.ViewWindow.Pages
 
 		
 			DataRow drNew = dtIExpense.NewRow();
+			drNew["FO_GRID_CHECKED"] = false;
 			drNew["FO_SEQ"] = DBNull.Value;
 			drNew["FO_OUT_DATE"] = dateEdit_IN_DATE.DateTime;
 			drNew["FO_REG_ADM_SEQ"] = 0;
@@ -936,6 +937,12 @@ namespace ChurchManager.ViewWindow.Pages
 
 		private void button_OutcomList_Show(object sender, RoutedEventArgs e)
 		{
+			if (this.outcomeList == null)
+			{
+				this.outcomeList = new _1304_OutcomeList(this.navFrameOutcomeList);
+				this.navFrameOutcomeList.Navigate(this.outcomeList);
+			}
+			this.navFrameOutcomeList.Visibility = Visibility.Visible;
 		}
 
 		private void button_ShowAccSummary_Click(object sender, RoutedEventArgs e)

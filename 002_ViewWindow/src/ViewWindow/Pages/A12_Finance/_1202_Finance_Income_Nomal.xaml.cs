@@ -969,6 +969,12 @@ namespace ChurchManager.ViewWindow.Pages
             if (sender == null) return;
             string str = ((Button)sender).CommandParameter.ToString();
 
+            if (this.importList == null)
+            {
+                this.importList = new _1306_ImportList(this.navFrameImportList);
+                this.navFrameImportList.Navigate(this.importList);
+            }
+            this.navFrameImportList.Visibility = Visibility.Visible;
         }
         private void button_c_reflash_In_Click(object sender, RoutedEventArgs e)
         {

@@ -2116,6 +2116,14 @@ namespace ChurchManager.ViewWindow
                                     this.nav_frame.Navigate(this.page_1303);
                             }
                             break;
+                        case "1306":
+                            if (this.page_1306 == null)
+                            {
+                                this.page_1306 = new ViewWindow.Pages._1306_ImportList();
+                            }
+
+                            this.nav_frame.Navigate(this.page_1306);
+                            break;
 
                         case "1307":
                             if (this.page_1307 == null)

@@ -1622,6 +1622,13 @@ namespace ChurchManager.ViewWindow.Pages
             }
 
             ((Button)sender).CommandParameter.ToString();
+
+            if (this.offeringList == null)
+            {
+                this.offeringList = new _1305_OfferingList(this.navFrameOfferingList);
+                this.navFrameOfferingList.Navigate(this.offeringList);
+            }
+            this.navFrameOfferingList.Visibility = Visibility.Visible;
         }
         #endregion
 
