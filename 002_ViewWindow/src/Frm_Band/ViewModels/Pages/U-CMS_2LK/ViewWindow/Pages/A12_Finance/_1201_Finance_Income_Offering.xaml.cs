@@ -137,9 +137,9 @@ namespace ChurchManager.ViewWindow.Pages
                 App.dbCmdHelper.mChristCode_TreeSelect(dt_IsChristCode, false, true, false, CODE_TYPE_IS_CHRIST);
 
                 DataView dv_IsChristCode = dt_IsChristCode.DefaultView;
-                if (dv_IsChristCode != null && dv_IsChristCode.Count > 0 && dv_IsChristCode[0][1] != null)
+                if (dv_IsChristCode != null && dv_IsChristCode.Count > 0 && dv_IsChristCode[0]["CD_SEQ"] != null)
                 {
-                    this.christIsCode = dv_IsChristCode[0][1] as int?;
+                    this.christIsCode = dv_IsChristCode[0]["CD_SEQ"] as int?;
                 }
                 else
                 {
