@@ -492,8 +492,9 @@ namespace DevExpress.Xpf.Editors
                 var bmp = new BitmapImage();
                 bmp.BeginInit();
                 bmp.CacheOption = BitmapCacheOption.OnLoad;
-                bmp.UriSource = new Uri(dlg.FileName);
+                bmp.StreamSource = new System.IO.MemoryStream(System.IO.File.ReadAllBytes(dlg.FileName));   // 저장하는 쪽이 이 MemoryStream 을 읽는다
                 bmp.EndInit();
+                bmp.StreamSource.Position = 0;
                 Source = bmp;
                 ClearError();
             }

@@ -795,7 +795,7 @@ namespace ChurchManager.ViewWindow.Pages
                 return;
             }
 
-            string CM_SEQ = null;
+            string CM_SEQ = ((DataRow)drParentChrist)["CM_SEQ"].ToString();
             CM_SEQ = CM_SEQ.Trim().Replace("'", "");
 
 
@@ -923,8 +923,7 @@ namespace ChurchManager.ViewWindow.Pages
 
         private void dateEdit_Add_Offering_Year_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            App.appDateTimeNowInit = DateTime.Now;
-            ((TextEdit)dateEdit_Add_Offering_Year).Text = App.appDateTimeNowInit.ToShortDateString();
+            dateEdit_BtnInfo_Reflash_Offering_Year_Click(sender, e);
         }
         #endregion
 

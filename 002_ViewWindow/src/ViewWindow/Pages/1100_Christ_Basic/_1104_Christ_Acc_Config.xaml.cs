@@ -782,9 +782,9 @@ namespace ChurchManager.ViewWindow.Pages
                     break;
 
                 case "m-new":
+                    App.Get_App_MainFrameWindow().fn_Page_Navigate("1101");     // 1101 을 아직 열지 않았으면 여기서 만든다
                     if (App.Get_App_MainFrameWindow().page_1101 != null)
                     {
-                        App.Get_App_MainFrameWindow().fn_Page_Navigate("1101");
                         App.Get_App_MainFrameWindow().page_1101.button_Insert_Click(null, null);
                     }
                     break;

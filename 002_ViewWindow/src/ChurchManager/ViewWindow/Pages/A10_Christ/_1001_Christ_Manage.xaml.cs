@@ -710,6 +710,7 @@ namespace ChurchManager.ViewWindow.Pages {
             sf.FileName = "NewExcel";
             sf.DefaultExt = ".xls";
             bool? filesave = sf.ShowDialog();
+            if (filesave != true) return;
             string filename = @"C:\save001";                
             if (filesave == true) {                     //File Save에서 OK 또는 Save 버튼을 눌렀을 때만
                 filename = sf.FileName;                 //파일 전체이름 (FullName=전체 경로+파일이름)
@@ -954,6 +955,7 @@ namespace ChurchManager.ViewWindow.Pages {
                 }
             } catch (Exception ex) {
                 System.Windows.MessageBox.Show("성도인증에 실패하였습니다. 다시 시도하여 주세요\n\n" + ex.Message, "[ERROR]", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                return;
             }
             if (argIsChrist) {
                 System.Windows.MessageBox.Show("성도인증이 완료 되었습니다.", "", System.Windows.MessageBoxButton.OK);
