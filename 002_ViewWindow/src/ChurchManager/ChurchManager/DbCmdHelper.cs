@@ -319,11 +319,11 @@ namespace ChurchManager
                     {
                         if ((bool)argChristCearchKey.bol_msg_HpNumEmpty && argChristCearchKey.bol_msg_HpNumEmpty != null)
                         {
-                            queryStrSearchFilter.Append(string.Format(" {0} ( (CM_HP_NO_F || CM_HP_NO_M || CM_HP_NO_L) IS NOT NULL AND (CM_HP_NO_F || CM_HP_NO_M || CM_HP_NO_L) <> '' ) ", queryCombi));
+                            queryStrSearchFilter.Append(string.Format(" {0} ( CONCAT(CM_HP_NO_F, CM_HP_NO_M, CM_HP_NO_L) IS NOT NULL AND CONCAT(CM_HP_NO_F, CM_HP_NO_M, CM_HP_NO_L) <> '' ) ", queryCombi));
                         }
                         else
                         {
-                            queryStrSearchFilter.Append(string.Format(" {0} ( (CM_HP_NO_F || CM_HP_NO_M || CM_HP_NO_L) IS NULL OR (CM_HP_NO_F || CM_HP_NO_M || CM_HP_NO_L) = '' ) ", queryCombi));
+                            queryStrSearchFilter.Append(string.Format(" {0} ( CONCAT(CM_HP_NO_F, CM_HP_NO_M, CM_HP_NO_L) IS NULL OR CONCAT(CM_HP_NO_F, CM_HP_NO_M, CM_HP_NO_L) = '' ) ", queryCombi));
                         }
                         queryCombi = " AND ";
 			        }
