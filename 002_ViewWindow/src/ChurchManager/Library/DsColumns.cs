@@ -11,7 +11,7 @@ namespace ChurchManager.Library
     internal static class DsColumns
     {
         static readonly Regex flagName = new Regex(
-            @"((_USED|_DELETED|_DEELTED|CHECKED)(_DEPART)?$|^CCD_CAN_|^CCD_SHOW_MANAGE$|^CD_CAN_|_BOL\d|^C_IS_REGSTED$|^C_CAN_USED$|_ISCHRIST$|^CM_AGREE_|^CM_IS_|^AM_IS_|^OM_IS_|^CSS_AUTO_BACKUP$|^CSS_BACKUP_FLAG$)",
+            @"((_USED|_DELETED|_DEELTED|CHECKED)(_DEPART)?$|^CCD_CAN_|^CCD_SHOW_MANAGE$|^CD_CAN_|_BOL\d|^C_IS_REGSTED$|^C_CAN_USED$|_ISCHRIST$|^CM_AGREE_|^CM_IS_|^AM_IS_|^OM_IS_|_CHK_ATTEND_\d+$|^CSS_AUTO_BACKUP$|^CSS_BACKUP_FLAG$)",
             RegexOptions.IgnoreCase);
 
         internal static void Add(DataTable argTable, string argColumns)
