@@ -46,12 +46,6 @@ namespace ChurchManager.ViewWindow.Pages
 
             cm_List_Filter = new ChristListSearchKey();
 
-            this.comboBox_SendNum.ItemsSource = msg_Service.msg_sendNum_DT.DefaultView;
-            if (msg_Service.msg_sendNum_DT.Rows.Count > 0)
-            {
-                this.comboBox_SendNum.SelectedIndex = 0;
-            }
-
             this.dateEdit_Reserve.DateTime = App.dbCmdHelper.get_ToDay();
         }
 
@@ -153,12 +147,8 @@ namespace ChurchManager.ViewWindow.Pages
                 return false;
             }
 
+            // 발신번호는 팝빌에 등록된 번호 (없으면 팝빌이 거절한다)
             string tmp_send_num = this.comboBox_SendNum.Text.Replace("-", "").Trim();
-            if (String.IsNullOrEmpty(tmp_send_num))
-            {
-                System.Windows.MessageBox.Show("발신번호를 입력하여 주세요.", "[문자발송]", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
-                return false;
-            }
 
             string tmp_contents = this.textEdit_Contents.Text.Trim();
             if (String.IsNullOrEmpty(tmp_contents))
@@ -320,6 +310,13 @@ namespace ChurchManager.ViewWindow.Pages
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            // 발신번호는 문자설정(_1405)이 계정연결 때 다시 읽는다
+            this.comboBox_SendNum.ItemsSource = msg_Service.msg_sendNum_DT.DefaultView;
+            if (msg_Service.msg_sendNum_DT.Rows.Count > 0)
+            {
+                this.comboBox_SendNum.SelectedIndex = 0;
+            }
+
             App.Get_App_MainFrameWindow().fn_Message_Point_Reflash();
         }
 
