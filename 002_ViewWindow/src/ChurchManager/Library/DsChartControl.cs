@@ -31,6 +31,13 @@ namespace ChurchManager.Library
         public Christ_Gender_Acount4DataTable Christ_Gender_Acount4 { get { return (Christ_Gender_Acount4DataTable)this.Tables["Christ_Gender_Acount4"]; } }
         public Christ_Duty_AccountDataTable Christ_Duty_Account { get { return (Christ_Duty_AccountDataTable)this.Tables["Christ_Duty_Account"]; } }
 
+        // 그래프(BarSideBySideSeries2D)가 읽는 집계: 이름은 글자(인수), 수는 숫자(값)
+        static void AddCount(DataTable argTable)
+        {
+            argTable.Columns.Add("TOT_ACCOUNT", typeof(string));
+            argTable.Columns.Add("TOT_COUNT", typeof(long));
+        }
+
         public class FinanceIncome_AccountOfYearDataTable : DataTable
         {
             public FinanceIncome_AccountOfYearDataTable() : base("FinanceIncome_AccountOfYear")
@@ -59,7 +66,7 @@ namespace ChurchManager.Library
         {
             public Christ_Member_AllCountDataTable() : base("Christ_Member_AllCount")
             {
-                DsColumns.Add(this, "TOT_ACCOUNT TOT_COUNT");
+                AddCount(this);
             }
         }
 
@@ -67,7 +74,7 @@ namespace ChurchManager.Library
         {
             public Christ_Gender_Acount1DataTable() : base("Christ_Gender_Acount1")
             {
-                DsColumns.Add(this, "TOT_ACCOUNT TOT_COUNT");
+                AddCount(this);
             }
         }
 
@@ -75,7 +82,7 @@ namespace ChurchManager.Library
         {
             public Christ_Gender_Acount2DataTable() : base("Christ_Gender_Acount2")
             {
-                DsColumns.Add(this, "TOT_ACCOUNT TOT_COUNT");
+                AddCount(this);
             }
         }
 
@@ -83,7 +90,7 @@ namespace ChurchManager.Library
         {
             public Christ_Gender_Acount3DataTable() : base("Christ_Gender_Acount3")
             {
-                DsColumns.Add(this, "TOT_ACCOUNT TOT_COUNT");
+                AddCount(this);
             }
         }
 
@@ -91,7 +98,7 @@ namespace ChurchManager.Library
         {
             public Christ_Gender_Acount4DataTable() : base("Christ_Gender_Acount4")
             {
-                DsColumns.Add(this, "TOT_ACCOUNT TOT_COUNT");
+                AddCount(this);
             }
         }
 
@@ -99,7 +106,7 @@ namespace ChurchManager.Library
         {
             public Christ_Duty_AccountDataTable() : base("Christ_Duty_Account")
             {
-                DsColumns.Add(this, "TOT_ACCOUNT TOT_COUNT");
+                AddCount(this);
             }
         }
     }

@@ -255,6 +255,11 @@ namespace ChurchManager.ViewWindow.Pages
 
             System.DateTime selectedDay = this.dateEdit_Search_END_IN_DATE.DateTime;
             string[] DayArr = CommUtility.fConvert_ToDayTo_XX(arg_Command, selectedDay);
+            if (arg_Command == "SearchYear")     // 검색 : 고른 해의 1월 1일 ~ 12월 31일
+            {
+                ChurchManager.Library.YearOfMoveYearInfo pickedYear = new ChurchManager.Library.YearOfMoveYearInfo(this.dateEdit_Search_Year.DateTime.Year, 0);
+                DayArr = new string[] { pickedYear.getYearStartDate("-"), pickedYear.getYearEndDate("-") };
+            }
             this.dateEdit_Search_Start_IN_DATE.EditValue = DayArr[0];
             this.dateEdit_Search_END_IN_DATE.EditValue = DayArr[1];
             this.dateEdit_Search_Year.DateTime = this.dateEdit_Search_Start_IN_DATE.DateTime;

@@ -318,6 +318,11 @@ namespace ChurchManager.ViewWindow.Pages
             DateTime dt = (DateTime)this.dateEdit_Search_END_IN_DATE.DateTime;
 
             string[] dayList = CommUtility.fConvert_ToDayTo_XX(arg_Command, dt);
+            if (arg_Command == "SearchYear")     // 조회 : 고른 해의 1월 1일 ~ 12월 31일
+            {
+                YearOfMoveYearInfo pickedYear = new YearOfMoveYearInfo(this.dateEdit_Search_Year.DateTime.Year, 0);
+                dayList = new string[] { pickedYear.getYearStartDate("-"), pickedYear.getYearEndDate("-") };
+            }
 
             this.dateEdit_Search_Start_IN_DATE.EditValue = dayList[0];
             this.dateEdit_Search_END_IN_DATE.EditValue = dayList[1];
