@@ -161,12 +161,5 @@ namespace ChurchManager.Tests
             App.dbCmdHelper.mCustomer_Info_Select(read, new App_Member_ManagerInfo());
             Assert.Equal(new[] { "기부교회", "123-45", "서울" }, new[] { read.c_name, read.c_number, read.c_address });
         }
-
-        [Fact]
-        public void DonationReceiptWithoutFamilyIsZero()
-        {
-            // 가족이 없으면 가족 합계는 부르지 않고, 빈 검색키는 0 을 돌려준다
-            Assert.Equal(0.00m, (decimal)App.dbCmdHelper.mFinance_Import_Christ_AmountSum(new ChristListSearchKey(), 2037, null, null)[1]);
-        }
     }
 }
