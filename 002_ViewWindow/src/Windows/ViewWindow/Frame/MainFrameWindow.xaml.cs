@@ -138,7 +138,7 @@ namespace ChurchManager.ViewWindow
                     _Lite_Certi_Version.p_ex_date_s = dateTarget.Value;
                 }
 
-                if (dateTarget.HasValue == false)
+                if (dateTarget1.HasValue == false)
                 {
                     _Lite_Certi_Version.p_ex_date_e = DateTime.Parse(cmd._Auth_User_Table["C_EX_DATE_E"].ToString());
                 }
@@ -532,10 +532,12 @@ namespace ChurchManager.ViewWindow
 
             App_MenuLinkDic.Add("1201", new App_MenuLink(radio_1201,1201, true, 0, true));
             App_MenuLinkDic.Add("1202", new App_MenuLink(radio_1202, 1202, true, 0, true));
+            App_MenuLinkDic.Add("1203", new App_MenuLink(radio_1203, 1203, true, 0, true));
             App_MenuLinkDic.Add("120101", new App_MenuLink(null, 120101, true, 0, true));
             App_MenuLinkDic.Add("120102", new App_MenuLink(null, 120102, true, 0, true));
 
 
+            App_MenuLinkDic.Add("1501", new App_MenuLink(radio_1501, 1501, true, 0, true));
             App_MenuLinkDic.Add("1502", new App_MenuLink(radio_1502, 1502, true, 0, true));
 
             App_MenuLinkDic.Add("150201", new App_MenuLink(null, 150201, true, 0, true));
@@ -2407,6 +2409,13 @@ namespace ChurchManager.ViewWindow
                     }
 
                     mSystem_DB_CurrencyPoint_CHeck_Update();
+
+                    if (App.IsSystemShutdown == true)
+                    {
+                        return;
+                    }
+
+                    mSystem_DB_LiteM8Certi_CHeck_Update_Select();
 
                     if (App.IsSystemShutdown == true)
                     {
