@@ -8,6 +8,7 @@ using Xunit;
 namespace ChurchManager.Tests
 {
     // 인쇄창이 받는 자료 (R5~R10): 화면이 부르는 데이터 계층의 결과가 fUser_SetData/생성자에 넘어간다. 프린터는 보지 않는다.
+    // (교인 조회, 사진, 직분, 교회 정보의 저장/읽기 자체는 MemberTests, SettingsTests 가 본다.)
     [Collection(DbFixture.Name)]
     public class PrintDataTests
     {
@@ -22,6 +23,7 @@ namespace ChurchManager.Tests
             return App.dbCmdHelper.fChristMemberInsert(row);
         }
 
+        // 인쇄창처럼 교인 한 명(ChristSEQ)과 그 가족(가장 번호, DetailFilter)을 읽는다
         static DataRow Select(long cmSeq)
         {
             DataRow row = new DsUCMS().CHRIST_MEMBER.NewRow();
@@ -29,35 +31,37 @@ namespace ChurchManager.Tests
             return row;
         }
 
-        static DataTable Family(long familyMaster)
+        static DataTable Family(DataRow member)
         {
             DsUCMS ds = new DsUCMS();
             ChristListSearchKey key = new ChristListSearchKey();
-            key.ar_CM_FAMILY.Add(familyMaster);
+            key.ar_CM_FAMILY.Add(Convert.ToInt64(member["CM_FAMILY_MASTER_CM_SEQ"]));
             App.dbCmdHelper.fChristMemberSelect(ds, ChristMemberFilter.DetailFilter, null, false, false, 0, 0, null, null, key);
             return ds.CHRIST_MEMBER;
         }
 
-        // 교인 상세 화면처럼 등급(세례)을 고친다: 교인 행의 등급일/교회/목사도 함께 바뀐다
+        // 교인 상세 화면의 신급 적용처럼 세례 이력과 교인의 신급일/교회/목사를 넣는다
         static void Grade(long cmSeq, string text, DateTime day, string church, string pastor)
         {
-            int code = ReportTests.Account(10, text);
+            object code = ReportTests.Account(10, text)["CD_SEQ"];
             DataTable grades = new DsUCMS().CHRIST_GRADE;
             DataRow g = grades.NewRow();
-            g["cg_sort"] = 1; g["cg_cm_fk"] = cmSeq; g["cg_fk"] = code; g["cg_date"] = day; g["cg_place"] = church; g["cg_host"] = pastor; g["cg_deleted"] = false; g["cg_reg_date"] = DateTime.Now; g["cg_reg_admin"] = "admin";
+            g["cg_sort"] = 1; g["cg_cm_fk"] = cmSeq; g["cg_fk"] = code; g["cg_date"] = day; g["cg_place"] = church; g["cg_host"] = pastor;
+            g["cg_deleted"] = false; g["cg_reg_date"] = DateTime.Now; g["cg_reg_admin"] = "admin";
             grades.Rows.Add(g);
-            App.dbCmdHelper.fChristGrade_Update(grades, cmSeq, new ArrayList { code, text, day, 0, church, 0, pastor });
+            App.dbCmdHelper.fChristGrade_Update(grades, cmSeq, new ArrayList { code, text, day, DBNull.Value, church, DBNull.Value, pastor });
         }
 
         [Fact]
         public void StatementPrintGetsTheWeekAndTheYearToDate()
         {
-            int account = ReportTests.Account(18, "주간헌금");
+            DataRow account = ReportTests.Account(18, "주간헌금");
             ReportTests.Income(733, "2035-02-01", account, 4000m);
             ReportTests.Income(733, "2035-06-04", account, 10000m);
             ReportTests.Expense("2035-06-05", account, 2000m);
 
-            // PrintOutConditions 의 주간(2035-06-03 ~ 09): 제목, 주 합계(b1, c1), 해 누계(b2, c2), 목록(SUM 줄은 sumIn/sumOut 로 빠진다)
+            // PrintOutConditions 주간(2035-06-03 ~ 09) → f20_0713_ConditionsReport.fUser_SetData(dataList, dataHash):
+            // 제목(month, week), 주 합계(b1, c1), 해 누계(b2, c2), 목록(SUM 줄은 sumIn/sumOut 으로 빠진다)
             Hashtable week = CommUtility.fConvert_ToDayTo_MonthInWeeks(null, 2035, 6, 3);
             Assert.Equal("6월 1주간", week["month"] + "월 " + week["week"] + "주간");
             decimal[] dataMonth = App.dbCmdHelper.mFinance_Statics_DateFrom_InOut("2035-06-03", "2035-06-09");
@@ -68,7 +72,7 @@ namespace ChurchManager.Tests
             App.dbCmdHelper.mFinance_Statics_InOut(dsReport, "2035-06-03", "2035-06-09");
             DataTable dataList = dsReport.Tables["Finance_InOut_Static"];
             DataRow[] rows = dataList.Select("column_type = 'SUM'");
-            Assert.Equal(10000m, (decimal)rows[0]["in_ex_Amount"]);
+            Assert.Equal(new[] { 10000m, 2000m }, new[] { (decimal)rows[0]["in_ex_Amount"], (decimal)rows[0]["out_ex_Amount"] });
             dataList.Rows.Remove(rows[0]);
             Assert.Equal("주간헌금", dataList.Rows.Cast<DataRow>().Single()["in_c1_text"]);
         }
@@ -76,24 +80,24 @@ namespace ChurchManager.Tests
         [Fact]
         public void IncomeVoucherTotalIsTheWeeksIncome()
         {
-            int account = ReportTests.Account(18, "결의헌금");
+            DataRow account = ReportTests.Account(18, "결의헌금");
             ReportTests.Income(733, "2036-03-03", account, 3000m);
             ReportTests.Income(734, "2036-03-08", account, 2000m);
 
-            // FinanceCdvReportPage: 합계 = mFinance_Statics_DateFrom_InOut[0], 목록 = mFinance_Statics_MonthIn(목록, false, 해, 시작, 끝)
+            // FinanceCdvReportPage → f20_1312_ExpenseCDV_Report.fUser_SetData(제목, 작성일, 합계 = DateFrom_InOut[0], 목록 = MonthIn(.., 해, 시작, 끝), false)
             DataTable dataList = App.dbCmdHelper.mFinance_Statics_MonthIn_DataSet();
             App.dbCmdHelper.mFinance_Statics_MonthIn(dataList, false, "2036", "2036-03-02", "2036-03-08");
             Assert.Equal(5000m, App.dbCmdHelper.mFinance_Statics_DateFrom_InOut("2036-03-02", "2036-03-08")[0]);
-            Assert.Equal(5000m, dataList.Rows.Cast<DataRow>().Single(r => (string)r["c1"] == "결의헌금")["total_amount"]);
+            Assert.Equal(5000m, dataList.Rows.Cast<DataRow>().Single()["total_amount"]);
         }
 
         [Fact]
         public void ExpenseVoucherTotalIsTheWeeksExpense()
         {
-            int account = ReportTests.Account(20, "결의지출");
+            DataRow account = ReportTests.Account(20, "결의지출");
             ReportTests.Expense("2036-03-10", account, 1500m);
 
-            // _1312_Prn_Out_Expose_CDV: 합계 = mFinance_Statics_DateFrom_InOut[3], 목록 = mFinance_Statics_MonthOut(..)
+            // _1312_Prn_Out_Expose_CDV → fUser_SetData(.., 합계 = DateFrom_InOut[3], 목록 = MonthOut(..), true)
             DataTable dataList = App.dbCmdHelper.mFinance_Statics_MonthIn_DataSet();
             App.dbCmdHelper.mFinance_Statics_MonthOut(dataList, false, "2036", "2036-03-09", "2036-03-15");
             Assert.Equal(1500m, App.dbCmdHelper.mFinance_Statics_DateFrom_InOut("2036-03-09", "2036-03-15")[3]);
@@ -101,37 +105,28 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void MemberPrintGetsTheMemberFamilyAndGrades()
+        public void MemberPrintGetsTheFamilyAndTheGradeTable()
         {
             long master = Member("인쇄가장");
             long cmSeq = Member("인쇄교인", master);
             Grade(cmSeq, "인쇄세례", new DateTime(2001, 5, 6), "인쇄교회", "인쇄목사");
 
-            // PopChristianPrint(cmSeq): 교인, 가족(가장 번호), 사진, 등급, 직분
-            DataRow member = Select(cmSeq);
-            Assert.Equal("인쇄교인", member["CM_NAME"]);
-            Assert.Equal(new[] { "인쇄가장", "인쇄교인" }, Family(Convert.ToInt64(member["CM_FAMILY_MASTER_CM_SEQ"])).Rows.Cast<DataRow>().Select(r => (string)r["CM_NAME"]).OrderBy(n => n));
-            Assert.Null(App.dbCmdHelper.fChristMemberSelect_Image(cmSeq));
-
+            // PopChristianPrint(cmSeq): 가족 표([[fc1..]])와 신급 표([[g_t1]] [[g_d1]] [[g_c1]] [[g_m1]])
+            Assert.Equal(new[] { "인쇄가장", "인쇄교인" }, Family(Select(cmSeq)).Rows.Cast<DataRow>().Select(r => (string)r["CM_NAME"]).OrderBy(n => n));
             DataTable grades = new DsUCMS().CHRIST_GRADE;
             App.dbCmdHelper.fChristGrade_Select(grades, cmSeq);
             Assert.Equal(new object[] { "인쇄세례", new DateTime(2001, 5, 6), "인쇄교회", "인쇄목사" }, new[] { "cg_txt", "cg_date", "cg_place", "cg_host" }.Select(c => grades.Rows[0][c]));
-            DataTable duties = new DsUCMS().CHRIST_DUTY;
-            App.dbCmdHelper.fChristDuty_Select(duties, cmSeq);
-            Assert.Empty(duties.Rows);
         }
 
         [Fact]
-        public void BaptismCertificateGetsTheGradeDateChurchAndPastor()
+        public void BaptismCertificateGetsTheGradeDateAndPastor()
         {
             long cmSeq = Member("세례교인");
             Grade(cmSeq, "증서세례", new DateTime(1999, 12, 25), "증서교회", "증서목사");
 
-            // PopPrint_Certificate_Baptism: 화면의 교인 행에서 교번, 이름, 생일, 세례일(DateTime), 교회, 목사
+            // PopPrint_Certificate_Baptism: 화면의 교인 행에서 세례일((DateTime)CM_GRADE_DATE), 교회, 목사
             DataRow member = Select(cmSeq);
-            Assert.Equal(new DateTime(1999, 12, 25), (DateTime)member["CM_GRADE_DATE"]);
-            Assert.Equal("증서교회", member["CM_GRADE_CHURCH"]);
-            Assert.Equal("증서목사", member["CM_GRADE_CHRIST"]);
+            Assert.Equal(new object[] { new DateTime(1999, 12, 25), "증서교회", "증서목사" }, new[] { "CM_GRADE_DATE", "CM_GRADE_CHURCH", "CM_GRADE_CHRIST" }.Select(c => member[c]));
         }
 
         [Fact]
@@ -139,27 +134,19 @@ namespace ChurchManager.Tests
         {
             long master = Member("기부가장");
             long cmSeq = Member("기부교인", master);
-            int account = ReportTests.Account(18, "기부헌금");
+            DataRow account = ReportTests.Account(18, "기부헌금");
             ReportTests.Income(733, "2037-04-05", account, 30000m, cmSeq);
             ReportTests.Income(733, "2037-05-05", account, 20000m, master);
             ReportTests.Income(734, "2037-05-06", account, 9000m, master);
             ReportTests.Income(733, "2038-01-02", account, 7000m, cmSeq);
 
             // PopChristian_OfferingCertificate_Print: 기부자 본인과 가족(가장 번호로 찾은 나머지)의 그 해 헌금(733) 합계
-            DataTable family = Family(Convert.ToInt64(Select(cmSeq)["CM_FAMILY_MASTER_CM_SEQ"]));
             ChristListSearchKey self = new ChristListSearchKey();
             self.ar_CM_SEQ.Add(cmSeq);
             ChristListSearchKey others = new ChristListSearchKey();
-            foreach (DataRow r in family.Rows.Cast<DataRow>().Where(r => (long)r["CM_SEQ"] != cmSeq)) others.ar_CM_SEQ.Add((long)r["CM_SEQ"]);
+            foreach (DataRow r in Family(Select(cmSeq)).Rows.Cast<DataRow>().Where(r => (long)r["CM_SEQ"] != cmSeq)) others.ar_CM_SEQ.Add((long)r["CM_SEQ"]);
             Assert.Equal(30000m, (decimal)App.dbCmdHelper.mFinance_Import_Christ_AmountSum(self, 2037, null, null)[1]);
             Assert.Equal(20000m, (decimal)App.dbCmdHelper.mFinance_Import_Christ_AmountSum(others, 2037, null, null)[1]);
-
-            // 교회 정보([o_1] ~ [o_3])
-            App_Member_CropInfo church = new App_Member_CropInfo { c_name = "기부교회", c_number = "123-45", c_address = "서울" };
-            App.dbCmdHelper.mCustomer_Info_Update(church, new App_Member_ManagerInfo());
-            App_Member_CropInfo read = new App_Member_CropInfo();
-            App.dbCmdHelper.mCustomer_Info_Select(read, new App_Member_ManagerInfo());
-            Assert.Equal(new[] { "기부교회", "123-45", "서울" }, new[] { read.c_name, read.c_number, read.c_address });
         }
     }
 }
