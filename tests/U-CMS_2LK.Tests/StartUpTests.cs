@@ -32,6 +32,7 @@ namespace ChurchManager.Tests
         [Fact]
         public void StartingAgainAddsNoCodes()
         {
+            DbFixture.StartUp();   // 앞선 테스트가 더한 코드까지 읽어 둔다
             int codes = App.dsUcmsSys.Tables["CHRIST_CODE"].Rows.Count;
             DbFixture.StartUp();
             Assert.Equal(codes, App.dsUcmsSys.Tables["CHRIST_CODE"].Rows.Count);
