@@ -351,10 +351,18 @@ namespace ChurchManager.ViewWindow.Pages
 
         private void button_Grid_Grade_AllCheck_Click(object sender, RoutedEventArgs e)
         {
+            foreach (System.Data.DataRowView dr in dtChristGrade.DefaultView)
+            {
+                dr["cg_grid_checked"] = true;
+            }
         }
 
         private void button_Grid_Duty_AllCheck_Click(object sender, RoutedEventArgs e)
         {
+            foreach (System.Data.DataRowView dr in dtChristDuty.DefaultView)
+            {
+                dr["cd_grid_checked"] = true;
+            }
         }
 
         private void button_Grade_del_Click(object sender, RoutedEventArgs e)
