@@ -21,7 +21,13 @@ namespace Popbill
 
     public class CorpInfo { public string corpName { get; set; } }
     public class Contact { public string id { get; set; } }
-    public class JoinForm { public string CorpNum { get; set; } public string ID { get; set; } }
+    public class JoinForm
+    {
+        public string CorpNum { get; set; } public string CorpName { get; set; } public string CEOName { get; set; }
+        public string BizType { get; set; } public string BizClass { get; set; } public string Addr { get; set; }
+        public string ContactName { get; set; } public string ContactTEL { get; set; } public string ContactEmail { get; set; }
+        public string ID { get; set; } public string PWD { get; set; }
+    }
     public class ChargeInfo { public string unitCost { get; set; } }
 }
 

@@ -82,6 +82,7 @@ namespace ChurchManager.ViewWindow.Pages
         private void m_init_Account()
         {
             msg_Service.m_init_data();
+            msg_LinkUser = msg_Service.msg_LinkUser;
         }
 
 

@@ -308,6 +308,16 @@ namespace ChurchManager.ViewWindow.Pages
             App.Get_App_MainFrameWindow().fn_Message_Point_Charge_Click();
         }
 
+        private void button_Popbill_Regist_Click(object sender, RoutedEventArgs e)
+        {
+            // 팝빌 가입 양식 : 가입되면 연결계정이 저장되므로 문자설정과 포인트를 다시 읽는다
+            if (new _1404_01_Win_Popbill_registration().ShowDialog() == true)
+            {
+                this.ucl_Message_Service_Config.m_init_Class();
+                App.Get_App_MainFrameWindow().fn_Message_Point_Reflash();
+            }
+        }
+
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             // 발신번호는 문자설정(_1405)이 계정연결 때 다시 읽는다
