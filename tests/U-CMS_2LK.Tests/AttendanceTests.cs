@@ -26,7 +26,7 @@ namespace ChurchManager.Tests
 
         // 예배 설정(_100204_Christ_Attendance_Config.mUser_Worship_InsertUpdate)처럼 예배를 등록하고,
         // 출석 화면(mUser_Worship_Select)처럼 그 날의 예배 목록에서 찾는다
-        static DataRow AddWorship(string name, DateTime date)
+        internal static DataRow AddWorship(string name, DateTime date)
         {
             DataTable dtlWorship = App.dbCmdHelper.fWorship_Sys_Tbl();
             DataRow dr = dtlWorship.NewRow();
@@ -46,7 +46,7 @@ namespace ChurchManager.Tests
         }
 
         // 화면의 출석 목록 (mUser_Attend_Select): 출석 체크는 argWithAttend = null, 출석 조회는 true 와 출석유형
-        static DataTable AttendList(DateTime date, DataRow worship, string name, bool? withAttend = null, string checkType = null)
+        internal static DataTable AttendList(DateTime date, DataRow worship, string name, bool? withAttend = null, string checkType = null)
         {
             DataTable dtlAttend = App.dbCmdHelper.fWorship_AttendHistory_Tbl();
             App.dbCmdHelper.fWorship_Attend_Select(dtlAttend, null, true, date, (int)worship["CWS_CODE"], null, withAttend, name, null, null, checkType);
@@ -54,7 +54,7 @@ namespace ChurchManager.Tests
         }
 
         // 출석 칸을 누른 것: 새 행에 화면이 넣는 값, f_CheckedRow, mUser_Attend_InsertUpdate(DataRow)
-        static void Check(DataRow dr, DataRow worship, DateTime date, bool isCheck)
+        internal static void Check(DataRow dr, DataRow worship, DateTime date, bool isCheck)
         {
             if (string.IsNullOrWhiteSpace(dr["CAH_LV_SEQ"].ToString()))
             {

@@ -88,6 +88,23 @@ namespace ChurchManager.ViewWindow.Pages
 
                 App.dbCmdHelper.mChrist_Attend_Select(dsUcms, null, tmp_ary_date, tmp_str_filter, null, null, tmp_str_cm_type_sub);
 
+                // 출석 체크(_100203)가 예배별로 남긴 행(CAH_WORWHIP_TYPE 있음)은 출석부 행이 아니다: 교인마다 한 행, 출석부 행이 없으면 빈 행
+                foreach (DataRow dr in this.dtlAttend.Select("CAH_WORWHIP_TYPE IS NOT NULL"))
+                {
+                    if (this.dtlAttend.Select("CAH_CM_SEQ = " + dr["CAH_CM_SEQ"]).Length > 1)
+                    {
+                        dr.Delete();
+                        continue;
+                    }
+                    foreach (DataColumn dc in this.dtlAttend.Columns)
+                    {
+                        if (dc.ColumnName.StartsWith("CAH_") && dc.ColumnName != "CAH_CM_SEQ" && dc.ColumnName != "CAH_CM_NAME" && dc.ColumnName != "CAH_ORG_NAME")
+                        {
+                            dr[dc] = dc.DataType == typeof(bool) ? (object)false : DBNull.Value;
+                        }
+                    }
+                }
+
                 this.dtlAttend.AcceptChanges();
             }
             catch (Exception ex)

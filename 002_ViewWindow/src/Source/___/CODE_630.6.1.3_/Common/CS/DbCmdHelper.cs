@@ -260,7 +260,7 @@ namespace ChurchManager
             string strSqlComma = " ";
 
             // ◈WHERE
-            strSqlCmdWhere.Append(" WHERE (CAH_LV_SEQ = @KEY_CAH_LV_SEQ) AND (CAH_CM_SEQ = @KEY_CAH_CM_SEQ)  ");
+            strSqlCmdWhere.Append(" WHERE (CAH_LV_SEQ = @KEY_CAH_LV_SEQ) AND (CAH_CM_SEQ = @KEY_CAH_CM_SEQ) AND (CAH_WORWHIP_TYPE IS NULL) ");
 
             // 수정날짜
             strSqlCmdQuery.Append(string.Format("{0} CAH_MODY_DATETIME = '{1}'", strSqlComma, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
