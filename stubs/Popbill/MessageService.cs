@@ -2,7 +2,7 @@
 // 아무것도 보내지 않고(밖으로 나가는 통신 없음) 미가입/미결제로 답한다: 가입된 사업자가 없으므로 사업자에 관한 요청은
 // "요청한 고유번호에 해당하는 사용자정보가 존재하지 않습니다." 로 거절된다 (호출부는 이를 "미가입된 회원" 으로 보인다).
 // 가입 사업자, 잔여포인트, 단가, 발신번호는 테스트가 아래 정적 멤버를 직접 채울 때만 생긴다. 설정이나 시작은 이를 바꾸지 않는다.
-// 그때 "발송" 은 포인트를 빼고 접수번호를 주며 Sent 에 남길 뿐이다.
+// 그때 "발송" 은 (SenderNumbers 에 있는 발신번호만 받아) 포인트를 빼고 접수번호를 주며 Sent 에 남길 뿐이다.
 namespace Popbill
 {
     using System;
@@ -173,7 +173,7 @@ namespace Popbill.Message
         public string GetSentListURL(string CorpNum, string UserID) { Check(CorpNum, UserID); return LoginURL; }
         public string GetSenderNumberMgtURL(string CorpNum, string UserID) { Check(CorpNum, UserID); return LoginURL; }
 
-        // ---- 발송: 가입 사업자이고 단가가 있고 포인트가 넉넉할 때만 접수한다 (밖으로는 보내지 않는다) ----
+        // ---- 발송: 가입 사업자이고 발신번호가 등록되어 있고 단가가 있고 포인트가 넉넉할 때만 접수한다 (밖으로는 보내지 않는다) ----
         string Send(string CorpNum, string UserID, MessageType? msgType, string sendNum, string subject, string content,
             List<Message> messages, DateTime? reserveDT, string requestNum)
         {
@@ -185,6 +185,8 @@ namespace Popbill.Message
                 subject = m.subject ?? subject, content = m.content ?? content,
                 receiptNum = receiptNum, requestNum = requestNum, receiptDT = receiptNum.Substring(0, 14), reserveDT = reserveDT,
             }).ToList();
+            if (accepted.Exists(m => !SenderNumbers.Exists(s => s.number == m.sendNum)))
+                throw new PopbillException(-11000007, "등록되지 않은 발신번호입니다.");
             // XMS: 90바이트(한글 2바이트)를 넘으면 장문
             accepted.ForEach(m => m.type = msgType ?? ((m.content ?? "").Sum(c => c < 128 ? 1 : 2) > 90 ? MessageType.LMS : MessageType.SMS));
             double cost = accepted.Sum(m => (double)GetUnitCost(CorpNum, m.type));

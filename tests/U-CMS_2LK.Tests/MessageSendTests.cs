@@ -59,6 +59,7 @@ namespace ChurchManager.Tests
             MessageService.Members["1234567890"] = "churchid";
             MessageService.Balance = 100;
             MessageService.UnitCosts[MessageType.LMS] = 30;
+            MessageService.SenderNumbers.Add(new SenderNumber { number = SendNum });
             try
             {
                 Message_Service_Link link = Link();
@@ -82,6 +83,55 @@ namespace ChurchManager.Tests
                 MessageService.Members.Clear();
                 MessageService.Balance = 0;
                 MessageService.UnitCosts.Clear();
+                MessageService.SenderNumbers.Clear();
+                MessageService.Sent.Clear();
+            }
+        }
+
+        // 그림을 고르면 화면은 SendMMS 로 보내고 그 그림을 내역에 남긴다; 등록되지 않은 발신번호는 팝빌이 거절하고 접수번호 없이(실패) 남는다
+        [Fact]
+        public void MmsWithAnImageIsAcceptedAndAnUnregisteredSenderIsRefused()
+        {
+            MessageService.Members["1234567890"] = "churchid";
+            MessageService.Balance = 200;
+            MessageService.UnitCosts[MessageType.MMS] = 60;
+            MessageService.SenderNumbers.Add(new SenderNumber { number = SendNum });
+            try
+            {
+                Message_Service_Link link = Link();
+                link.msg_LinkUser.CorpNum = "1234567890";
+                link.msg_LinkUser.ID = "churchid";
+                link.msg_LinkUser.Is_Registed = true;
+                string image = System.IO.Path.Combine(AppContext.BaseDirectory, "Images", "Certificate_Baptism.jpg");
+                List<Popbill.Message.Message> two = To("01012345678", "홍길동").Concat(To("01098765432", "김영희")).ToList();
+
+                string receipt = link.msg_popBill.SendMMS(SendNum, "사진", "성탄절 사진", two, image, null, null, false);
+                App.dbCmdHelper.f_message_list_insert(receipt, "mms", false, null, SendNum, "사진", "성탄절 사진", two.Count, image);
+
+                DataRow dr = History("성탄절 사진");
+                Assert.Equal(receipt, dr["RECEPTION_NO"]);
+                Assert.Equal("mms", dr["SEND_TYPE"]);
+                Assert.Equal(2, dr["SEND_AMT"]);
+                Assert.Equal("img.jpg", dr["ATT_FILE_TYPE1"]);
+                Assert.Equal(System.IO.File.ReadAllBytes(image), dr["ATT_FILE1"]);
+                link.msg_popBill.Set_User_GetBalance();
+                Assert.Equal(80, link.msg_LinkUser.p_point);
+
+                receipt = "";
+                Exception e = Assert.ThrowsAny<Exception>(() => receipt = link.msg_popBill.SendSMS("0299999999", "등록 안 된 번호", two, null, null, false));
+                Assert.Equal("등록되지 않은 발신번호입니다.", e.Message);
+                App.dbCmdHelper.f_message_list_insert(receipt, "sms", false, null, "0299999999", "", "등록 안 된 번호", two.Count, null);
+
+                Assert.Equal("", History("등록 안 된 번호")["RECEPTION_NO"]);
+                link.msg_popBill.Set_User_GetBalance();
+                Assert.Equal(80, link.msg_LinkUser.p_point);
+            }
+            finally
+            {
+                MessageService.Members.Clear();
+                MessageService.Balance = 0;
+                MessageService.UnitCosts.Clear();
+                MessageService.SenderNumbers.Clear();
                 MessageService.Sent.Clear();
             }
         }

@@ -166,6 +166,15 @@ namespace ChurchManager.ViewWindow.Pages
                 tmp_subject = this.textEdit_Subject.Text.Trim();
             }
 
+            // 그림을 고르면 MMS
+            string tmp_mms_file = null;
+            if (!String.IsNullOrEmpty(this.textBox_MMS_File.Text))
+            {
+                tmp_send_type = "mms";
+                tmp_subject = this.textEdit_Subject.Text.Trim();
+                tmp_mms_file = this.textBox_MMS_File.Text;
+            }
+
             DateTime? tmp_reserve = null;
             if (this.checkBox_Reserve.IsChecked == true)
             {
@@ -187,6 +196,10 @@ namespace ChurchManager.ViewWindow.Pages
                 {
                     tmp_receipt_num = msg_Service.msg_popBill.SendSMS(tmp_send_num, tmp_contents, tmp_messages, tmp_reserve, null, tmp_ads);
                 }
+                else if (tmp_send_type == "mms")
+                {
+                    tmp_receipt_num = msg_Service.msg_popBill.SendMMS(tmp_send_num, tmp_subject, tmp_contents, tmp_messages, tmp_mms_file, tmp_reserve, null, tmp_ads);
+                }
                 else
                 {
                     tmp_receipt_num = msg_Service.msg_popBill.SendLMS(tmp_send_num, tmp_subject, tmp_contents, tmp_messages, tmp_reserve, null, tmp_ads);
@@ -199,7 +212,7 @@ namespace ChurchManager.ViewWindow.Pages
 
             try
             {
-                App.dbCmdHelper.f_message_list_insert(tmp_receipt_num ?? "", tmp_send_type, tmp_ads, tmp_reserve, tmp_send_num, tmp_subject, tmp_contents, tmp_messages.Count, null);
+                App.dbCmdHelper.f_message_list_insert(tmp_receipt_num ?? "", tmp_send_type, tmp_ads, tmp_reserve, tmp_send_num, tmp_subject, tmp_contents, tmp_messages.Count, tmp_mms_file);
             }
             catch (Exception ex)
             {
@@ -245,6 +258,7 @@ namespace ChurchManager.ViewWindow.Pages
             }
 
             this.textEdit_Contents.Text = "";
+            this.textBox_MMS_File.Text = "";
             System.Windows.MessageBox.Show("문자가 발송되었습니다.", "[문자발송]", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
         }
 
@@ -320,14 +334,40 @@ namespace ChurchManager.ViewWindow.Pages
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            // 발신번호는 문자설정(_1405)이 계정연결 때 다시 읽는다
+            App.Get_App_MainFrameWindow().fn_Message_Point_Reflash();
+        }
+
+        private void grid_Send_Loaded(object sender, RoutedEventArgs e)
+        {
+            // 발신번호는 문자설정(_1405)이 계정연결 때 새 표로 다시 읽는다: 문자발송 탭이 보일 때마다 새 표면 다시 묶는다
+            if (this.comboBox_SendNum.ItemsSource == msg_Service.msg_sendNum_DT.DefaultView)
+            {
+                return;
+            }
             this.comboBox_SendNum.ItemsSource = msg_Service.msg_sendNum_DT.DefaultView;
             if (msg_Service.msg_sendNum_DT.Rows.Count > 0)
             {
                 this.comboBox_SendNum.SelectedIndex = 0;
             }
+        }
 
-            App.Get_App_MainFrameWindow().fn_Message_Point_Reflash();
+        private void button_MMS_File_Search_Click(object sender, RoutedEventArgs e)
+        {
+            System.Windows.Forms.OpenFileDialog _fd = new System.Windows.Forms.OpenFileDialog();
+
+            _fd.CheckFileExists = true;
+            _fd.Title = "MMS 그림 선택";
+            _fd.Filter = "JPG 이미지(*.jpg)|*.jpg";
+            _fd.Multiselect = false;
+
+            if (_fd.ShowDialog() != System.Windows.Forms.DialogResult.OK) { return; }
+
+            this.textBox_MMS_File.Text = _fd.FileName;
+        }
+
+        private void button_MMS_File_Clear_Click(object sender, RoutedEventArgs e)
+        {
+            this.textBox_MMS_File.Text = "";
         }
 
         private void button_Christinfo_Search_Click(object sender, RoutedEventArgs e)
