@@ -113,7 +113,7 @@ namespace ChurchManager.Tests
                 Assert.Equal("mms", dr["SEND_TYPE"]);
                 Assert.Equal(2, dr["SEND_AMT"]);
                 Assert.Equal("img.jpg", dr["ATT_FILE_TYPE1"]);
-                Assert.Equal(System.IO.File.ReadAllBytes(image), dr["ATT_FILE1"]);
+                Assert.Equal(new byte[] { 0xFF, 0xD8 }, ((byte[])dr["ATT_FILE1"]).Take(2));  // 그림은 JPEG 로 남는다
                 link.msg_popBill.Set_User_GetBalance();
                 Assert.Equal(80, link.msg_LinkUser.p_point);
 

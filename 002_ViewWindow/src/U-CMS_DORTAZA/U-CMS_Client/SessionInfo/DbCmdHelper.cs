@@ -601,7 +601,14 @@ namespace ChurchManager
                     case ".gif":
                     case ".png":
                         insertRow["ATT_FILE_TYPE1"] = "img" + fileType;
-                        insertRow["ATT_FILE1"] = File.ReadAllBytes(arg_att1);  // 고른 그림 파일 그대로 (GDI+ 로 다시 만들지 않는다: 파일을 잠그지 않고 Linux 테스트에서도 돈다)
+                        Image image = Image.FromFile(arg_att1);
+                        Byte[] imageBytes = null;
+                        using (MemoryStream memoryStream = new MemoryStream())
+                        {
+                            image.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            imageBytes = memoryStream.ToArray();
+                        }
+                        insertRow["ATT_FILE1"] = imageBytes;
                         break;
                     default:
                         break;

@@ -357,7 +357,7 @@ namespace ChurchManager.ViewWindow.Pages
 
             _fd.CheckFileExists = true;
             _fd.Title = "MMS 그림 선택";
-            _fd.Filter = "JPG 이미지(*.jpg)|*.jpg";
+            _fd.Filter = "이미지(*.jpg;*.jpe;*.bmp;*.gif;*.png)|*.jpg;*.jpe;*.bmp;*.gif;*.png";
             _fd.Multiselect = false;
 
             if (_fd.ShowDialog() != System.Windows.Forms.DialogResult.OK) { return; }
