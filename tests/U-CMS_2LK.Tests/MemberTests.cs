@@ -24,7 +24,7 @@ namespace ChurchManager.Tests
             return ds.CHRIST_CODE;
         }
 
-        static int CodeSeq(string code) { return (int)Codes().Select("CD_CODE = '" + code + "'")[0]["CD_SEQ"]; }
+        static DataRow Code(string code) { return Codes().Select("CD_CODE = '" + code + "'")[0]; }
 
         // _1104.buttonAdd_Click: 그룹(CDD)에 항목을 더한다 (식별코드 칸이 없으면 그룹 코드)
         static int AddCode(int cdd, string groupCode, string text)
@@ -35,10 +35,43 @@ namespace ChurchManager.Tests
             return App.dbCmdHelper.mChristCode_Insert(row, groupCode);
         }
 
-        // ChristianDetailPage.mUsr_Insert_Christian: 교번 중복 확인 → 등록 → 9 인자 fChristMemberSelect 로 다시 읽기
+        // ChristianDetailPage 의 mUsr_Insert_Christian 과 mUsr_Update_Christian 이 늘 비우는 칸
+        const string PageNulls =
+            "CM_NAME_FAST CM_NAME_LAST CM_PHOTO_ID_NAME CM_PHOTO_ID_PATH CM_PHOTO_SUB_NAME CM_PHOTO_SUB_PATH CM_HAVE_CAR CM_EDU_YEAR CM_EDU_MONTH " +
+            "CM_EDU_DATE CM_EDU_SPECIALTY CM_REGSTER_REASON CM_REGSTER_REASON_ID CM_REGSTER_GUIDE_NAME CM_REGSTER_GUIDE_ID CM_PREVIOUS_CHURCH_NAME " +
+            "CM_PREVIOUS_CHURCH_ID CM_CHRIST_CAREER CM_CHRIST_CAREER_ID CM_CHRIST_CAREER_YEAR CM_CHRIST_CAREER_MONTH CM_JOB_DUTY CM_JOB_DUTY_TXT " +
+            "CM_JOB_COMPANY_NAME CM_JOB_MEMO CM_JOB_EMAIL_ID CM_JOB_EMAIL_DOMAIN CM_JOB_POST_NO_F CM_JOB_POST_NO_L CM_JOB_STREET CM_STATUS_TXT CM_STATUS " +
+            "CM_GIFT_TXT CM_GIFT CM_MANAGE_PASTOR CM_MANAGE_PASTOR_ID CM_DUTY_CHURCH_ID CM_DUTY_CHRIST_ID CM_GRADE_CHURCH_ID CM_GRADE_CHRIST_ID " +
+            "CM_CHRIST_FAMILY_RELATION CM_BANABA_NAME CM_BANABA_CM_ID CM_ADD_INT1 CM_ADD_INT2 CM_ADD_INT3 CM_ADD_INT4 CM_ADD_VAR5 CM_ADD_VAR6 CM_ADD_VAR7 " +
+            "CM_ADD_VAR8 CM_ADD_TEXT1 CM_ADD_BINARY CM_ADD_BIG1 CM_ADD_BIG2 CM_ADD_DAE1 CM_ADD_DAE2 CM_ADD_DAS1 CM_ADD_DAS2 CM_ADD_BOL1 CM_ADD_BOL2 CM_ADD_BOL3";
+
+        // 두 메서드가 입력칸에서 채우는 칸 (빈 칸은 DBNull) 을 모두 채운 값: 등록하고 수정한 뒤 그대로 읽혀야 한다
+        static Dictionary<string, object> AllInputs() => new Dictionary<string, object>
+        {
+            ["CM_GENDER"] = "여", ["CM_TEL_NO"] = "02-555-0101", ["CM_HP_NO_F"] = "010", ["CM_HP_NO_M"] = "5555", ["CM_HP_NO_L"] = "0101",
+            ["CM_POST_ZONECODE"] = "06236", ["CM_POST_NO_F"] = "135", ["CM_POST_NO_L"] = "080", ["CM_ADDRESS"] = "서울 강남구 테헤란로 1",
+            ["CM_ADDRESS_BUNJI"] = "역삼동 1", ["CM_STREET"] = "101호", ["CM_EMAIL_ID"] = "cm", ["CM_EMAIL_DOMAIN"] = "example.com", ["CM_MEMO"] = "메모",
+            ["CM_ADD_VAR4"] = "HT010", ["CM_RESIDENCE_TYPE"] = "내국인", ["CM_RESIDENCE_TYPE_CODE"] = 1, ["CM_HAVE_CAR_NUMBER"] = "12가3456",
+            ["CM_HAVE_CAR_TYPE"] = 2, ["CM_MARRIED"] = "기혼", ["CM_MARRED_DATE"] = new DateTime(2000, 5, 6), ["CM_ADD_VAR3"] = "병중", ["CM_EDU"] = 3,
+            ["CM_EDU_TXT"] = "대졸", ["CM_EDU_SCHOOL_NAME"] = "한국대", ["CM_JOB_TYPE"] = 4, ["CM_JOB_TYPE_TXT"] = "회사원", ["CM_JOB_TEL_NO"] = "02-555-0202",
+            ["CM_JOB_ADDRESS"] = "서울 중구", ["CM_TYPE"] = 5, ["CM_TYPE_TXT"] = "등록교인", ["CM_TYPE_SUB"] = 6, ["CM_TYPE_SUB_TXT"] = "1교구",
+            ["CM_DUTY"] = 7, ["CM_DUTY_TXT"] = "집사", ["CM_POSITION"] = 8, ["CM_POSITION_TXT"] = "구역장", ["CM_DUTY_DATE"] = new DateTime(2010, 1, 3),
+            ["CM_DUTY_CHURCH"] = "본교회", ["CM_DUTY_CHRIST"] = "담임목사", ["CM_GRADE"] = 9, ["CM_GRADE_TXT"] = "세례", ["CM_GRADE_DATE"] = new DateTime(1990, 4, 1),
+            ["CM_GRADE_CHURCH"] = "옛교회", ["CM_GRADE_CHRIST"] = "옛목사", ["CM_CHRIST_HOLD_NAME"] = "세대주", ["CM_CHRIST_HOLD_CODE"] = 1L,
+            ["CM_CHRIST_FAMILY_RELATION_TXT"] = "본인", ["CM_FAMILY_PARTHER_CM_SEQ"] = 1, ["CM_FAMILY_PARTHER_CM_NAME"] = "배우자", ["CM_ADD_VAR1"] = "추가1",
+            ["CM_ADD_VAR2"] = "추가2", ["CM_AGREE_SMS"] = true, ["CM_ISCHRIST"] = true,
+        };
+
+        static void AssertInputs(Dictionary<string, object> inputs, DataRow dr)
+        {
+            foreach (var kv in inputs) Assert.True(kv.Value.ToString() == dr[kv.Key].ToString(), kv.Key + ": " + dr[kv.Key]);
+        }
+
+        // ChristianDetailPage.mUsr_Insert_Christian: 화면이 채우는 칸을 모두 쓴 행 → 교번 중복 확인 → 등록 → 9 인자 fChristMemberSelect 로 다시 읽기
         static DataRow Insert(string name, string code = null, string gender = null, string birthday = null, string bdayCode = "BT10010", DateTime? registered = null, Action<DataRow> more = null)
         {
             DataRow dr = new DsUCMS().CHRIST_MEMBER.NewRow();
+            foreach (string c in ("CM_SEQ CM_MODY_DATETIME CM_FAMILY_MASTER_CM_SEQ " + PageNulls + " " + string.Join(" ", AllInputs().Keys)).Split(' ')) dr[c] = DBNull.Value;
             dr["CM_GRID_CHECKED"] = false;
             dr["CM_NAME"] = name;
             dr["CM_CODE"] = (object)code ?? DBNull.Value;
@@ -48,7 +81,8 @@ namespace ChurchManager.Tests
             {
                 dr["CM_BIRTHDAY"] = birthday;
                 dr["CM_BIRTHDAYN"] = int.Parse(birthday.Replace("-", ""));
-                dr["CM_BIRTHDAY_CODE"] = CodeSeq(bdayCode);
+                dr["CM_BIRTHDAY_CODE"] = Code(bdayCode)["CD_SEQ"];
+                dr["CM_BIRTHDAY_TYPE"] = Code(bdayCode)["CD_TEXT"];
             }
             dr["CM_AGREE_EMAIL"] = dr["CM_AGREE_SMS"] = dr["CM_IS_MANAGER"] = dr["CM_IS_DELETED"] = dr["CM_ISCHRIST"] = false;
             more?.Invoke(dr);
@@ -76,9 +110,9 @@ namespace ChurchManager.Tests
             }
         }
 
-        void AddOffering(long seq)
+        void AddOffering(long seq, string date = "2024-03-03")
         {
-            Exec("insert into finance_import (fi_seq, fi_import_type, fi_in_date, fi_amount, fi_debtor_cm_seq, fi_used, fi_deelted) values (next value for seq_finance_import, 733, '2024-03-03', 10000, @seq, 1, 0)", seq);
+            Exec("insert into finance_import (fi_seq, fi_import_type, fi_in_date, fi_amount, fi_debtor_cm_seq, fi_used, fi_deelted) values (next value for seq_finance_import, 733, '" + date + "', 10000, @seq, 1, 0)", seq);
         }
 
         // mUser_Apply_Grade / mUser_Apply_Duty 가 만드는 이력 행
@@ -107,7 +141,10 @@ namespace ChurchManager.Tests
             int total = App.dbCmdHelper.mChrist_MaxCount(), bday = bdays();
             int registered = App.dbCmdHelper.mChrist_Count_Registed_DateFrom("1999-01-03", "1999-01-09");
 
-            Insert("M1검색김", gender: "남", birthday: "1980-01-08", registered: new DateTime(1999, 1, 5), more: r => r["CM_GRADE_TXT"] = "M1세례");
+            Insert("M1검색김", gender: "남", birthday: "1980-01-08", registered: new DateTime(1999, 1, 5), more: r =>
+            {
+                r["CM_GRADE_TXT"] = "M1세례"; r["CM_HP_NO_F"] = "010"; r["CM_HP_NO_M"] = "1234"; r["CM_HP_NO_L"] = "5678"; r["CM_EMAIL_ID"] = "m1"; r["CM_EMAIL_DOMAIN"] = "example.com";
+            });
             Insert("M1검색이", gender: "여", more: r => r["CM_GRADE_TXT"] = "M1세례");
 
             Assert.Equal(total + 2, App.dbCmdHelper.mChrist_MaxCount());
@@ -123,6 +160,9 @@ namespace ChurchManager.Tests
             var ds = new DsUCMS();
             App.dbCmdHelper.fChristMemberSelect(ds, ChristMemberFilter.DetailFilter, null, false, false, 0, 0, null, null, key);
             Assert.Equal(new[] { "M1검색김" }, ds.CHRIST_MEMBER.Rows.Cast<DataRow>().Select(r => r["CM_NAME"]));
+            // 목록(과 엑셀)의 휴대폰, 이메일 칸
+            Assert.Equal("010-1234-5678", ds.CHRIST_MEMBER.Rows[0]["CM_HPNO"]);
+            Assert.Equal("m1@example.com", ds.CHRIST_MEMBER.Rows[0]["CM_EMAIL"]);
 
             // 생일(월일) 검색: 양력, 0107~0113
             key.Data_Clear_ALL();
@@ -138,9 +178,11 @@ namespace ChurchManager.Tests
         public void M3_RegisterRefusesATakenCodeAndAppliesGradeAndDuty()
         {
             int grade = AddCode(10, "GR", "M3세례"), duty = AddCode(11, "DT", "M3집사");
-            DataRow dr = Insert("M3등록", code: "M3-001", birthday: "1975-08-15", bdayCode: "BT10020",
-                more: r => { r["CM_GRADE"] = grade; r["CM_GRADE_TXT"] = "M3세례"; r["CM_DUTY"] = duty; r["CM_DUTY_TXT"] = "M3집사"; });
+            var inputs = AllInputs();
+            inputs["CM_GRADE"] = grade; inputs["CM_GRADE_TXT"] = "M3세례"; inputs["CM_DUTY"] = duty; inputs["CM_DUTY_TXT"] = "M3집사";
+            DataRow dr = Insert("M3등록", code: "M3-001", birthday: "1975-08-15", bdayCode: "BT10020", more: r => { foreach (var kv in inputs) r[kv.Key] = kv.Value; });
             long seq = (long)dr["CM_SEQ"];
+            AssertInputs(inputs, Reload(dr));
 
             // 수정 화면(m_Binding_Control_Mody)은 882/883 으로 양력/음력을 되살린다
             Assert.Equal("883", dr["CM_BIRTHDAY_CODE"].ToString());
@@ -166,17 +208,23 @@ namespace ChurchManager.Tests
         public void M4_UpdateKeepsOwnCodeRefusesAnotherAndSavesThePhoto()
         {
             DataRow a = Insert("M4갑", code: "M4-A");
-            DataRow b = Insert("M4을", code: "M4-B");
+            var inputs = AllInputs();
+            DataRow b = Insert("M4을", code: "M4-B", more: r => { foreach (var kv in inputs) r[kv.Key] = kv.Value; });
             long seqB = (long)b["CM_SEQ"];
 
             // mUsr_Update_Christian: 자기 교번은 통과, 남의 교번은 거절
             Assert.False(App.dbCmdHelper.fChristMember_AddedCode("M4-B", seqB));
             Assert.True(App.dbCmdHelper.fChristMember_AddedCode(a["CM_CODE"].ToString(), seqB));
 
-            b["CM_NAME"] = "M4을수정";
+            // 화면은 읽어 둔 값을 다시 쓰고 늘 비우는 칸, 수정일시, 고친 칸을 써서 저장한다
+            foreach (string c in PageNulls.Split(' ')) b[c] = DBNull.Value;
             b["CM_MODY_DATETIME"] = DateTime.Now;
+            b["CM_NAME"] = "M4을수정";
+            b["CM_HP_NO_L"] = inputs["CM_HP_NO_L"] = "9999";
             App.dbCmdHelper.fChristMemberUpdate(b);
-            Assert.Equal("M4을수정", Reload(b)["CM_NAME"]);
+            DataRow back = Reload(b);
+            Assert.Equal("M4을수정", back["CM_NAME"]);
+            AssertInputs(inputs, back);
 
             // mUser_Christ_Image_Update: 줄인 JPEG 바이트를 넣고, 사진을 지우면 비운다
             byte[] jpeg = { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 };
@@ -224,7 +272,8 @@ namespace ChurchManager.Tests
         [Fact]
         public void M7_FamilyAddRefusesAMemberAlreadyInAndBranchesOut()
         {
-            string master = Insert("M7세대주")["CM_SEQ"].ToString();
+            DataRow head = Insert("M7세대주", more: r => { r["CM_TEL_NO"] = "02-777-0707"; r["CM_ADDRESS"] = "M7주소"; });
+            string master = head["CM_SEQ"].ToString();
             DataRow child = Insert("M7자녀");
             string seq = child["CM_SEQ"].ToString();
 
@@ -249,6 +298,13 @@ namespace ChurchManager.Tests
             family.CHRIST_MEMBER.Clear();
             App.dbCmdHelper.fChristMemberSelect(family, ChristMemberFilter.DetailFilter, null, false, false, 0, 0, null, null, key);
             Assert.Equal(new[] { "M7세대주" }, family.CHRIST_MEMBER.Rows.Cast<DataRow>().Select(r => r["CM_NAME"]));
+
+            // button_Christ_FamilyAdd_Click: 세대주의 가족키와 전화, 주소를 채운 등록 화면에서 새 가족을 등록
+            Insert("M7새가족", more: r => { r["CM_FAMILY_MASTER_CM_SEQ"] = head["CM_SEQ"]; r["CM_TEL_NO"] = head["CM_TEL_NO"]; r["CM_ADDRESS"] = head["CM_ADDRESS"]; });
+            family.CHRIST_MEMBER.Clear();
+            App.dbCmdHelper.fChristMemberSelect(family, ChristMemberFilter.DetailFilter, null, false, false, 0, 0, null, null, key);
+            Assert.Equal(new[] { "M7새가족", "M7세대주" }, family.CHRIST_MEMBER.Rows.Cast<DataRow>().Select(r => r["CM_NAME"]));
+            Assert.Equal("M7주소", family.CHRIST_MEMBER.Rows[0]["CM_ADDRESS"]);
         }
 
         [Fact]
@@ -288,13 +344,14 @@ namespace ChurchManager.Tests
         {
             long seq = (long)Insert("M9활동")["CM_SEQ"];
             AddOffering(seq);
+            AddOffering(seq, "2023-12-31");
             Exec("insert into localworship (lw_no, lw_date, lw_cm, lw_used, lw_deleted) values (90009, '2024-03-05', @seq, 1, 0)", seq);
             Exec("insert into christ_attend_history (cah_lv_seq, cah_cm_seq, cah_accept_date, cah_chk_attend_1, cah_deleted) values (1, @seq, '2024-03-03', 1, 0)", seq);
 
             var ds = new DsUCMS();
             App.dbCmdHelper.mLocalWorShip_Select(ds, new ArrayList { seq.ToString() }, new ArrayList { "2024" });
             App.dbCmdHelper.mChrist_Attend_StatisticWeeks(ds, seq.ToString(), "2024");
-            App.dbCmdHelper.mFinance_Import_Select(ds, 733, new ArrayList { seq.ToString() }, null);
+            App.dbCmdHelper.mFinance_Import_Select(ds, null, "2024-01-01", "2024-12-31", 733, new ArrayList { seq.ToString() }, null);   // 헌금 탭: 고른 해
 
             Assert.Single(ds.LOCALWORSHIP.Rows);
             Assert.Single(ds.EX_SUMMARY_ATTEND.Rows.Cast<DataRow>(), r => r["ATTED_1"].ToString() == "○");
@@ -308,12 +365,13 @@ namespace ChurchManager.Tests
         [Fact]
         public void M11_PickerFindsByTextAndMatchesGenderByCodeValue()
         {
-            Insert("M11피커", gender: "여");
+            Insert("M11피커", gender: "여", more: r => { r["CM_HP_NO_F"] = "011"; r["CM_HP_NO_M"] = "222"; r["CM_HP_NO_L"] = "3333"; });
 
             var ds = new DsUCMS();
             App.dbCmdHelper.mChristCode_Fill(ds);
             App.dbCmdHelper.fChristMemberSelect(ds, ChristMemberFilter.AllFilter, "M11피커", false, 0, 0);
             DataRow picked = ds.CHRIST_MEMBER.Rows.Cast<DataRow>().Single();
+            Assert.Equal("011-222-3333", picked["CM_HP_NO"]);
 
             // mFill_LocalWorShip_Member: 성별 콤보(그룹 1)의 CD_VALUE 로 CM_GENDER 를 찾는다
             var genders = new DataView(ds.CHRIST_CODE, "CD_CDD_FK = 1", "CD_SORT_NO", DataViewRowState.CurrentRows);

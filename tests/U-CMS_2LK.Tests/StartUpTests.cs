@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Data;
 using ChurchManager.Library;
+using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 
 namespace ChurchManager.Tests
@@ -7,6 +9,9 @@ namespace ChurchManager.Tests
     [Collection(DbFixture.Name)]
     public class StartUpTests
     {
+        readonly DbFixture fixture;
+        public StartUpTests(DbFixture fixture) { this.fixture = fixture; }
+
         [Fact]
         public void StartUpLeavesTheCodeTablesThePagesRead()
         {
@@ -27,6 +32,26 @@ namespace ChurchManager.Tests
             Assert.Equal(App.appDateTimeNowInit.Year, App._BudgetDefineDateStart.Year);
             Assert.Equal(App._BudgetDefineDateStart.AddYears(1).AddDays(-1), App._BudgetDefineDateEnd);
             Assert.Equal("0", App._CurrencyPoint);
+        }
+
+        [Fact]
+        public void TypedTablesHoldEveryColumnOfTheirDatabaseTable()
+        {
+            // 손으로 쓴 형식화된 데이터셋의 테이블 중 DB 테이블과 이름이 같은 것은, 생성된 데이터셋처럼 시작 단계 뒤 그 테이블의 컬럼을 모두 가진다
+            var missing = new List<string>();
+            using (var con = new FbConnection(fixture.ConnectionString))
+            {
+                con.Open();
+                foreach (DataSet ds in new DataSet[] { new DsUCMS(), new DsManager(), new DsChartControl(), new DsDataReport(), new DsAddressZipCode(), new DsCmdHelper_Db_INIT() })
+                    foreach (DataTable dt in ds.Tables)
+                    {
+                        var cmd = new FbCommand("select trim(rdb$field_name) from rdb$relation_fields where rdb$relation_name = @t", con);
+                        cmd.Parameters.AddWithValue("@t", dt.TableName);
+                        using (FbDataReader r = cmd.ExecuteReader())
+                            while (r.Read()) if (!dt.Columns.Contains(r.GetString(0))) missing.Add(dt.TableName + "." + r.GetString(0));
+                    }
+            }
+            Assert.Empty(missing);
         }
 
         [Fact]

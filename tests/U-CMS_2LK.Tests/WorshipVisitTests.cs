@@ -28,6 +28,10 @@ namespace ChurchManager.Tests
             drInsert["LW_USED"] = true;
             drInsert["LW_DELETED"] = false;
             drInsert["LW_REG_ADM_SEQ"] = 0;
+            // 화면이 늘 비우는 칸
+            foreach (string c in ("LW_ADD_VAR3 LW_PLAYER_TITLE LW_LEADER1 LW_LEADER2 LW_TYPE LW_SECTION LW_BIBLE_OLD LW_BIBLE_OLD_JANG LW_BIBLE_OLD_JUL_START " +
+                "LW_BIBLE_OLD_JUL_END LW_BIBLE_NEW LW_BIBLE_NEW_JANG LW_BIBLE_NEW_JUL_START LW_BIBLE_NEW_JUL_END LW_COMMENT LW_MODY_TIMESTAMP LW_REG_CM_SEQ " +
+                "LW_MOD_CM_SEQ LW_MOD_ADM_SEQ").Split(' ')) drInsert[c] = DBNull.Value;
 
             int intLwNo = App.dbCmdHelper.mLocalWorShip_Insert(drInsert);
             Assert.True(intLwNo > 0);

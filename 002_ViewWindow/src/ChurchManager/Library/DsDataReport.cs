@@ -42,7 +42,7 @@ namespace ChurchManager.Library
                 DsColumns.Add(this,
                     "column_type in_ex_Account in_ex_Account_path in_ex_Amount in_ex_type in_c1_code in_c2_code in_c3_code " +
                     "in_c1_text in_c2_text in_c3_text out_ex_Account out_ex_Account_path out_ex_Amount out_c1_code out_c2_code " +
-                    "out_c3_code out_c1_text out_c2_text out_c3_text");
+                    "out_c3_code out_c1_text out_c2_text out_c3_text in_comment out_comment");
             }
         }
     }

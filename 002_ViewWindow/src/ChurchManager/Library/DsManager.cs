@@ -24,7 +24,7 @@ namespace ChurchManager.Library
                     "AM_LAST_LOGIN AM_LAST_LOGOUT AM_LEVEL AM_SORT_NO AM_REGISTER_DATETIME AM_MODY_DATETIME AM_IS_DELETED " +
                     "AM_IS_SYSTEM AM_IS_USED AM_REG_ADMIN AM_MOD_ADMIN AM_ADDON_VAR1 AM_ADDON_VAR2 AM_ADDON_VAR3 AM_ADDON_VAR4 " +
                     "AM_ADDON_VAR5 AM_ADDON_INT1 AM_ADDON_INT2 AM_ADDON_BIG1 AM_ADDON_BIG2 AM_ADDON_BOL1 AM_ADDON_BOL2 " +
-                    "AM_ADDON_BOL3");
+                    "AM_ADDON_BOL3 AM_RE_PWD");
                 // 권한 코드 열 (ADMIN_PERMISSION.AMP_CODE 별 허용여부): fManager_Insert/Update/Select 와 mSystem_Permission_Init 가 읽고 쓴다
                 foreach (AdminPermissionDefineField field in new AdminPermissionDefine().permissionList) this.Columns.Add(field.amp_Code, typeof(bool));
             }
