@@ -265,8 +265,9 @@ namespace ChurchManager.ViewWindow.Pages
 
 
                 ar_CmSeq.Add(argCmSeq.ToString());
+                string strYear = string.IsNullOrWhiteSpace(((TextEditBase)dateEdit_Add_Offering_Year).Text) ? DateTime.Now.Year.ToString() : dateEdit_Add_Offering_Year.DateTime.Year.ToString();
 
-                App.dbCmdHelper.mFinance_Import_Select(dsUcmsAdd, 733, ar_CmSeq, null);
+                App.dbCmdHelper.mFinance_Import_Select(dsUcmsAdd, null, strYear + "-01-01", strYear + "-12-31", 733, ar_CmSeq, null);
             }
             catch (Exception ex)
             {
