@@ -184,6 +184,11 @@ namespace CMS_AutoUpdater
                     while ((theEntry = s.GetNextEntry()) != null)
                     {
 
+                        string entryFullPath = Path.GetFullPath(Directory.GetCurrentDirectory() + @"\" + theEntry.Name);
+                        if (!entryFullPath.StartsWith(Path.GetFullPath(Directory.GetCurrentDirectory()).TrimEnd('\\') + @"\", StringComparison.OrdinalIgnoreCase))
+                        {
+                            continue;
+                        }
                         string directoryName = Path.GetDirectoryName(Directory.GetCurrentDirectory() + @"\" + theEntry.Name);
                         string fileName = Path.GetFileName(Directory.GetCurrentDirectory() + @"\" + theEntry.Name);
 
