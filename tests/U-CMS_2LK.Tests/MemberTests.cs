@@ -346,6 +346,7 @@ namespace ChurchManager.Tests
             AddOffering(seq);
             AddOffering(seq, "2023-12-31");
             Exec("insert into localworship (lw_no, lw_date, lw_cm, lw_used, lw_deleted) values (90009, '2024-03-05', @seq, 1, 0)", seq);
+            Exec("insert into localworship (lw_no, lw_date, lw_cm, lw_used, lw_deleted) values (90019, '2024-03-06', @seq, 1, 0)", seq * 10);   // 번호에 이 성도 번호가 든 다른 성도
             Exec("insert into christ_attend_history (cah_lv_seq, cah_cm_seq, cah_accept_date, cah_chk_attend_1, cah_deleted) values (1, @seq, '2024-03-03', 1, 0)", seq);
 
             var ds = new DsUCMS();

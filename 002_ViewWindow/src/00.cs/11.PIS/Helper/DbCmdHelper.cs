@@ -136,7 +136,7 @@ namespace ChurchManager
                 string InSertValue = "";
                 for (int i = 0; i < argArListCmSEQ.Count; i++)
                 {
-                    InSertValue += string.Format("{0} LW.LW_CM CONTAINING @CM_SEQ{1} ", OR_GUBUN, i);
+                    InSertValue += string.Format("{0} LW.LW_CM = @CM_SEQ{1} ", OR_GUBUN, i);
                     xParams.Add(new FbParameter("@CM_SEQ" + i, argArListCmSEQ[i].ToString()));
                     OR_GUBUN = " OR ";
                 }
