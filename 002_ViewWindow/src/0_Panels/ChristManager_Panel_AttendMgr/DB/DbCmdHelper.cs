@@ -63,7 +63,7 @@ insert into  christ_attend_history
 	, cah_comment , cah_sort_no , cah_deleted, cah_reg_admin_seq
 )
 values
-( 7, @at_year , @at_date , {1} @at_type, @at_cuser, @at7 , @w_seq, @w_name, @cm_seq , @cm_name , null ,  0 , 0 , @cah_reg_admin_seq ) "
+( 7, @at_year , @at_date {1} , @at_type, @at_cuser, @at7 , @w_seq, @w_name, @cm_seq , @cm_name , null ,  0 , 0 , @cah_reg_admin_seq ) "
 , chkUserTime, chkUserTimeParam);
 
 
