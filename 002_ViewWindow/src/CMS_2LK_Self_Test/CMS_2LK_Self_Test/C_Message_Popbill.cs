@@ -97,7 +97,7 @@ namespace ChurchManager.Message
             {
                 dr = dt.NewRow();
                 dr[0] = senderNum.number;
-                dr[1] = senderNum.representYN;
+                dr[1] = senderNum.representYN.HasValue ? (object)senderNum.representYN.Value : System.DBNull.Value;
                 dr[2] = senderNum.state;
                 if (senderNum.representYN.HasValue && senderNum.representYN.Value)
                 {
