@@ -539,7 +539,7 @@ where ba.ba_year = @bm_year";
 
                     if (loSumValue != null)
                     {
-                        rv_val = Int64.Parse(loSumValue.ToString());
+                        rv_val = (Int64)Convert.ToDecimal(loSumValue);
                     }
 
 
