@@ -655,6 +655,7 @@ namespace ChurchManager.ViewWindow.Pages
             catch (Exception ex)
             {
                 MessageBox.Show("성도정보를 수정할수 없습니다. 잠시후 다시 시도하여 주세요\n[" + ex.Message + "]");
+                return false;
             }
 
             return true;         
