@@ -63,9 +63,6 @@ namespace ChurchManager.ViewWindow.Pages
                     if (msSource.CanRead)
                     {
                         System.Drawing.Image img = System.Drawing.Image.FromStream(msSource);
-                        msSource.Close();
-                        msSource.Dispose();
-                        msSource = null;
 
                         // 리사이즈
                         int width = 145;
@@ -77,6 +74,11 @@ namespace ChurchManager.ViewWindow.Pages
                             gr.FillRectangle(sb, 0, 0, bmp.Width, bmp.Height);
                             gr.DrawImage(img, 0, 0, bmp.Width, bmp.Height);
                         }
+
+                        img.Dispose();
+                        msSource.Close();
+                        msSource.Dispose();
+                        msSource = null;
 
                         img = bmp;
 
@@ -803,7 +805,7 @@ namespace ChurchManager.ViewWindow.Pages
             // 해산
             string cmHoldCodeOut = "";
             DataRow[] drFindOut = dtCode.Select("CD_CODE = 'FA0101'", "", DataViewRowState.CurrentRows);
-            if (drFindOut != null)
+            if (drFindOut != null && drFindOut.Length > 0)
             {
                 cmHoldCodeOut = drFindOut[0]["CD_SEQ"].ToString();
                 string strCmHoldOut = drFindOut[0]["CD_TEXT"].ToString();
