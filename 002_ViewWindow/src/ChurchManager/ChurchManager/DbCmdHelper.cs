@@ -72,7 +72,7 @@ namespace ChurchManager
 
             Boolean isWhere = false; //쿼리 where 가 있는 체크 했는지
             
-            if (argIsDeleted != null || argIsPage)
+            if (!isWhere)
             {
                 queryStr.Append(" WHERE ");
                 queryStrRow.Append(" WHERE ");
@@ -907,7 +907,7 @@ namespace ChurchManager
                         else {
                             //add Row
                             DataRow[] dRows = christData.Tables["CHRIST_MEMBER"].Select("CM_SEQ = " + reader["CM_SEQ"].ToString(), "", DataViewRowState.CurrentRows);
-                            if (dRows == null)
+                            if (dRows != null && dRows.Length > 0)
                                 dRow = dRows[0];
                             else
                                 dRow = christData.Tables["CHRIST_MEMBER"].NewRow();
@@ -1105,7 +1105,8 @@ namespace ChurchManager
                             break;
                         }
                         else {
-                            christData.Tables["CHRIST_MEMBER"].Rows.Add(dRow);
+                            if (dRow.RowState == DataRowState.Detached)
+                                christData.Tables["CHRIST_MEMBER"].Rows.Add(dRow);
                         }
 
                     }
