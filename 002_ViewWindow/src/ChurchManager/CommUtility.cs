@@ -37,7 +37,7 @@ namespace ChurchManager
 			int nRValue = 0;
 			string rValue = string.Empty;
 
-			nRValue = kcal.GetMonth(argDate);
+			nRValue = fGetLunaMonth(kcal, argDate);
 			rValue = nRValue.ToString("0#") + kcal.GetDayOfMonth(argDate).ToString("0#");
 
 			return rValue;
@@ -55,9 +55,20 @@ namespace ChurchManager
 			string rValue = string.Empty;
 
 			nRValue = kcal.GetYear(argDate);
-			rValue = nRValue.ToString("000#") + kcal.GetMonth(argDate).ToString("0#") + kcal.GetDayOfMonth(argDate).ToString("0#");
+			rValue = nRValue.ToString("000#") + fGetLunaMonth(kcal, argDate).ToString("0#") + kcal.GetDayOfMonth(argDate).ToString("0#");
 
 			return rValue;
+		}
+
+		private static int fGetLunaMonth(KoreanLunisolarCalendar kcal, DateTime argDate)
+		{
+			int nMonth = kcal.GetMonth(argDate);
+			int nLeapMonth = kcal.GetLeapMonth(kcal.GetYear(argDate));
+			if (nLeapMonth > 0 && nMonth >= nLeapMonth)
+			{
+				nMonth--;
+			}
+			return nMonth;
 		}
 		/// <summary>
 		/// 윤달 여부는 봐야 하겠지만 인정하지 않는다...음력 날짜가 양력 3.1일이 된다면 1달 빠른 날짜를 보내준다...
@@ -88,7 +99,7 @@ namespace ChurchManager
 				}
 			}
 
-			DateTime ChangedDate = new DateTime(nYear, nMonth, nDay);         //최종 처리된 양력 날짜
+			DateTime ChangedDate = new DateTime(nYear, nMonth, Math.Min(nDay, DateTime.DaysInMonth(nYear, nMonth)));         //최종 처리된 양력 날짜
 
 			return ChangedDate;
 		}
@@ -626,7 +637,7 @@ namespace ChurchManager
 			{
 				argSepar = " ";
 			}
-			if (argColumn == null)
+			if (argColumn == null || argColumn == DBNull.Value)
 			{
 				return string.Format("{0}null", argSepar);
 			}
