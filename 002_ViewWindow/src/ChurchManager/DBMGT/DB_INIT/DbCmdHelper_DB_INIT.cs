@@ -1549,9 +1549,7 @@ CREATE TABLE CHRIST_GRADE (
             FbConnection mConnection = this.dbConDataHelper.fGetSqlConnion() as FbConnection;
             FbCommand mCmd = mConnection.CreateCommand();
             mCmd.CommandType = System.Data.CommandType.Text;
-            mCmd.CommandText = " ALTER TABLE @Table DROP @Column ";
-            mCmd.Parameters.Add("@Column", FbDbType.VarChar).Value = argColumn;//필드명
-            mCmd.Parameters.Add("@Table", FbDbType.VarChar).Value = argTable; //테이블명
+            mCmd.CommandText = " ALTER TABLE " + argTable.Trim().Replace("'", "").Replace("%", "") + " DROP " + argColumn.Trim().Replace("'", "").Replace("%", "") + " ";
 
             try {
                 CommUtility.fClose_mSystem_DbConnect(mConnection, this.dbConDataHelper.databaseServerType); //연결 유효성 체크
@@ -2561,6 +2559,7 @@ where bau.ba_account is null";
                         mDBSeqSolar = mDr["cd_seq"].ToString();
                         mDBTextSolar = mDr["cd_text"].ToString();
                     }
+                    mDr.Close();
                     mCmdSelect.CommandText = @" SELECT * FROM CHRIST_CODE WHERE CD_CODE = 'BT10020' ";
                     mDr = mCmdSelect.ExecuteReader();
                     while(mDr.Read()) {
