@@ -69,7 +69,7 @@ namespace ChurchManager
                 else
                 {
                     string host = Environment.GetEnvironmentVariable("UCMS_FB_HOST");
-                    csb.Database = Environment.GetEnvironmentVariable("UCMS_FB_DATABASE") ?? Path.Combine(Directory.GetCurrentDirectory(), "fdb", "FBUCMSDATA.FDB");
+                    csb.Database = Environment.GetEnvironmentVariable("UCMS_FB_DATABASE") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fdb", "FBUCMSDATA.FDB");
                     csb.UserID = Environment.GetEnvironmentVariable("UCMS_FB_USER") ?? "SYSDBA";
                     csb.Password = Environment.GetEnvironmentVariable("UCMS_FB_PASSWORD") ?? "";
 
