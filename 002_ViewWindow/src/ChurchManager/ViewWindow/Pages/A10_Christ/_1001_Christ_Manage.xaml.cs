@@ -782,7 +782,12 @@ namespace ChurchManager.ViewWindow.Pages {
                 this.textEdit_Search_Brithday_S.EditValue = App.appDateTimeNowInit.ToString("yyyy-MM-dd");
             }
 
-            DateTime dt_Start = DateTime.Parse(this.textEdit_Search_Brithday_S.Text);
+            DateTime dt_Start;
+            if (!DateTime.TryParse(this.textEdit_Search_Brithday_S.Text, out dt_Start)) {
+                System.Windows.MessageBox.Show("생년월일 날짜가 잘못되었습니다.");
+                this.textEdit_Search_Brithday_S.Focus();
+                return;
+            }
             string[] ar_days = CommUtility.fConvert_ToDayTo_XX(argMonthDay.ToString(), dt_Start);
 
             this.textEdit_Search_Brithday_S.EditValue = ar_days[0];
@@ -804,7 +809,11 @@ namespace ChurchManager.ViewWindow.Pages {
                 this.textEdit_Search_Bday_E.EditValue = App.appDateTimeNowInit.ToString("MM-dd"); ;
             }
 
-            DateTime dt_Start = DateTime.Parse(App.appDateTimeNowInit.ToString("yyyy-") + this.textEdit_Search_Bday_S.Text);
+            DateTime dt_Start;
+            if (!DateTime.TryParse(App.appDateTimeNowInit.ToString("yyyy-") + this.textEdit_Search_Bday_S.Text, out dt_Start)) {
+                System.Windows.MessageBox.Show("입력하신 날짜가 잘못되었습니다. 정확한 양력일을 입력하여 주세요.");
+                return;
+            }
             string[] ar_days = CommUtility.fConvert_ToDayTo_XX(argCommand, dt_Start);
 
             this.textEdit_Search_Bday_S.EditValue = ar_days[0].Substring(5, 5);
