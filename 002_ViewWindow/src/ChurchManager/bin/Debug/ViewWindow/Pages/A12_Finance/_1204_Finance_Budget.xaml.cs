@@ -380,6 +380,9 @@ namespace ChurchManager.ViewWindow.Pages
             sfd.DefaultExt = ".xls";
             var isave = sfd.ShowDialog();
 
+            if (isave != true)
+                return;
+
             string sFilePath = @"C:\budget001";
             if (isave == true)
             {
@@ -441,8 +444,12 @@ namespace ChurchManager.ViewWindow.Pages
                 return;
             }
 
-            int month = int.Parse(textEdit_BudgetDefYear.Text.Trim());
-            int day = int.Parse(textEdit_BudgetDefMonth.Text.Trim());
+            int month;
+            if (!int.TryParse(textEdit_BudgetDefYear.Text.Trim(), out month))
+                month = 0;
+            int day;
+            if (!int.TryParse(textEdit_BudgetDefMonth.Text.Trim(), out day))
+                day = 0;
 
             if (month < 1 || month > 12)
             {
