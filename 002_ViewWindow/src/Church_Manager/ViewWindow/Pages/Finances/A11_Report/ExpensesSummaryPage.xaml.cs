@@ -227,6 +227,7 @@ namespace ChurchManager.ViewWindow.Pages
 
             // Determine whether the user selected a file name from the saveFileDialog.
             bool? result = saveFile1.ShowDialog();
+            if (result != true) return;
             // Set the path.
             string filePath = @"C:\report00";
             if (result == true)
