@@ -91,7 +91,8 @@ namespace ChurchManager
 
         private void Application_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
-            File.AppendAllText(@"c:\ucms-error.txt", "\n\nDispatcher Exception::\n" + e.Exception.ToString());
+            try { File.AppendAllText(@"c:\ucms-error.txt", "\n\nDispatcher Exception::\n" + e.Exception.ToString()); }
+            catch (Exception) { }
             System.Windows.MessageBox.Show("에러가 발생하였습니다.\n\n" + e.Exception.ToString(), "[ERROR]", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
             e.Handled = true;
         }
