@@ -123,13 +123,13 @@ where cd.cd_cdd_fk = '26'
             if (!string.IsNullOrWhiteSpace(argSearch.cws_wtype))
             {
                 sb.Append(@" and  cws.cws_wt = @cms_wt ");
-                cmd.Parameters.Add("@cms_wt", FbDbType.Integer).Value = argSearch.cws_wtype;
+                cmd.Parameters.Add("@cms_wt", FbDbType.VarChar).Value = argSearch.cws_wtype;
             }
 
             if (!string.IsNullOrWhiteSpace(argSearch.cws_dtype))
             {
                 sb.Append(@" and  cws.cws_wd = @cms_wd ");
-                cmd.Parameters.Add("@cms_wd", FbDbType.Integer).Value = argSearch.cws_dtype;
+                cmd.Parameters.Add("@cms_wd", FbDbType.VarChar).Value = argSearch.cws_dtype;
             }
 
             if (!string.IsNullOrWhiteSpace(argSearch.cws_wname))
