@@ -40,12 +40,12 @@ namespace ChurchManager
             cmd1.CommandText = " update ORGANIZATION_POSITION set OMP_SORT_NO = @OMP_SORT_NO, OMP_MODY_DATETIME = @OMP_MODY_DATETIME where (OMP_SEQ = @OMP_SEQ) ";
             cmd1.Parameters.Add("@OMP_SORT_NO", FbDbType.Integer).Value = tmp2;
             cmd1.Parameters.Add("@OMP_MODY_DATETIME", FbDbType.VarChar).Value = date_;
-            cmd1.Parameters.Add("@OMP_SEQ", FbDbType.Integer).Value = argDtUp["OMP_SORT_NO"];
+            cmd1.Parameters.Add("@OMP_SEQ", FbDbType.Integer).Value = argDtUp["OMP_SEQ"];
 
             cmd2.CommandText = " update ORGANIZATION_POSITION set OMP_SORT_NO = @OMP_SORT_NO, OMP_MODY_DATETIME = @OMP_MODY_DATETIME where (OMP_SEQ = @OMP_SEQ) ";
             cmd2.Parameters.Add("@OMP_SORT_NO", FbDbType.Integer).Value = tmp1;
             cmd2.Parameters.Add("@OMP_MODY_DATETIME", FbDbType.VarChar).Value = date_;
-            cmd2.Parameters.Add("@OMP_SEQ", FbDbType.Integer).Value = argDtDown["OMP_SORT_NO"];
+            cmd2.Parameters.Add("@OMP_SEQ", FbDbType.Integer).Value = argDtDown["OMP_SEQ"];
 
             try
             {
