@@ -168,7 +168,7 @@ namespace ChurchManager
 
 
             cmdInsert.Parameters.Add("@CD_ADD_BOB1", FbDbType.VarChar);
-            cmdInsert.Parameters.Add("@CD_ADD_BOB3", FbDbType.VarChar);
+            cmdInsert.Parameters.Add("@CD_ADD_BOB3", FbDbType.Binary);
             
             cmdInsert.Parameters["@CD_ADD_BOB1"].Value = null;
             cmdInsert.Parameters["@CD_ADD_BOB3"].Value = byteDbConnectorInfo;
