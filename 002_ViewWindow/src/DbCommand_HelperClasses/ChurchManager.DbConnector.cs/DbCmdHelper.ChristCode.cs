@@ -211,7 +211,7 @@ namespace ChurchManager
             sbSqlFields.Append(sqlDelimiter + "CD_DELETED");
             if (CommUtility.fDataDbNullToEmpty(addRow["CD_DELETED"]))
             {
-                sbSqlValues.Append(string.Format("{0}1", sqlDelimiter)); 
+                sbSqlValues.Append(string.Format("{0}0", sqlDelimiter)); 
             }
             else
             {
