@@ -270,7 +270,7 @@ namespace ChurchManager
 
                         DataRow ArtRow;
 
-                        if (arrFindRows == null)
+                        if (arrFindRows != null && arrFindRows.Length > 0)
                         {
                             ArtRow = arrFindRows[0];
                         }
@@ -319,7 +319,10 @@ namespace ChurchManager
                         ArtRow["FO_ADD_VAR1"] = sqlr["FO_ADD_VAR1"];
                         ArtRow["EXT_FO_ACCOUNT_FULL_TEXT"] = sqlr["EXT_FO_ACCOUNT_FULL_TEXT"];
 
-                        artFillDataSet.Tables["FINANCE_EXPENSE"].Rows.Add(ArtRow);
+                        if (ArtRow.RowState == DataRowState.Detached)
+                        {
+                            artFillDataSet.Tables["FINANCE_EXPENSE"].Rows.Add(ArtRow);
+                        }
                     }
 
                     tran.Commit();
