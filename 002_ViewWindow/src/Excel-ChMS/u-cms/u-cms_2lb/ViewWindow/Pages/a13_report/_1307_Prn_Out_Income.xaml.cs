@@ -278,6 +278,8 @@ namespace ChurchManager.ViewWindow.Pages
             sfd.FileName = "NewReport_In_" + DateTime.Now.ToShortDateString();
             sfd.DefaultExt = ".xls";
             bool? result = sfd.ShowDialog();
+            if (result != true)
+                return;
             string Path = "C:\\report00";
             if (result == true)
             {
