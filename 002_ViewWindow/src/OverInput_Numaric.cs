@@ -42,7 +42,8 @@ namespace ChurchManager.Library
         protected override void OnPreviewTextInput(TextCompositionEventArgs e)
         {
             e.Handled = !OverInputNumaric.AreAllValidNumeric(e.Text);
-            this.SelectionStart = Text.Length;
+            if (e.Handled)
+                this.SelectionStart = Text.Length;
             base.OnPreviewTextInput(e);
         }
 
