@@ -547,7 +547,7 @@ namespace ChurchManager.ViewWindow.Pages
 
             if (this.ucl_Update_Detail.Visibility != System.Windows.Visibility.Collapsed)
             {
-                this.ucl_Regist_Detail.Visibility = System.Windows.Visibility.Hidden;
+                this.ucl_Update_Detail.Visibility = System.Windows.Visibility.Hidden;
             }
         }
     }
