@@ -105,7 +105,10 @@ namespace ChurchManager.ViewWindow.PrintTemplate
                 using (MemoryStream bmpStream = new MemoryStream(blobImgStream))
                 {
                     bmpStream.Position = 0;
-                    SingleImage = System.Drawing.Image.FromStream(bmpStream);
+                    using (System.Drawing.Image streamImage = System.Drawing.Image.FromStream(bmpStream))
+                    {
+                        SingleImage = new Bitmap(streamImage);
+                    }
                 }
             }
 
