@@ -554,7 +554,7 @@ from fi_sum fi
                         rowToInsert["cm_code"] = myData["cm_code"];
                         if (rowToInsert["fi_add_var1"] != null && rowToInsert["fi_add_var1"] != DBNull.Value)
                         {
-                            if (rowToInsert["cm_name"] != null && rowToInsert["cm_name"] != DBNull.Value)
+                            if (myData["cm_name"] != null && myData["cm_name"] != DBNull.Value)
                             {
                                 rowToInsert["cm_name"] = myData["cm_name"].ToString() + rowToInsert["fi_add_var1"].ToString();
                             }
