@@ -200,6 +200,26 @@ namespace ChurchManager
                 where_String_list.Add(" datediff(year ,cast(reception_date as date),cast('" + (DateTime.Now.ToString("yyyy-MM-dd")) + "' as date)) <= 1 ");
             }
 
+            ///접수 일자 범위가 넘어왔을 경우
+            if (arg_From_DateTime != null)
+            {
+                where_String_list.Add(" reception_date >= @from_reception_date ");
+            }
+            if (arg_To_DateTime != null)
+            {
+                where_String_list.Add(" reception_date <= @to_reception_date ");
+            }
+
+            ///예약 일자 범위가 넘어왔을 경우
+            if (arg_From_Reserve_DateTime != null)
+            {
+                where_String_list.Add(" reserve_date >= @from_reserve_date ");
+            }
+            if (arg_To_Reserve_DateTime != null)
+            {
+                where_String_list.Add(" reserve_date <= @to_reserve_date ");
+            }
+
             for (int i = 0; i < where_String_list.Count; i++)
             {
                 SelectCommandText.Append((i == 0 ? " where " : " and ") + where_String_list[i]);
@@ -222,6 +242,26 @@ namespace ChurchManager
             {
                 SelectCommand.Parameters.Add("@send_form", FbDbType.VarChar);
                 SelectCommand.Parameters["@send_form"].Value = arg_from.Trim();
+            }
+            if (arg_From_DateTime != null)
+            {
+                SelectCommand.Parameters.Add("@from_reception_date", FbDbType.TimeStamp);
+                SelectCommand.Parameters["@from_reception_date"].Value = arg_From_DateTime.Value;
+            }
+            if (arg_To_DateTime != null)
+            {
+                SelectCommand.Parameters.Add("@to_reception_date", FbDbType.TimeStamp);
+                SelectCommand.Parameters["@to_reception_date"].Value = arg_To_DateTime.Value;
+            }
+            if (arg_From_Reserve_DateTime != null)
+            {
+                SelectCommand.Parameters.Add("@from_reserve_date", FbDbType.TimeStamp);
+                SelectCommand.Parameters["@from_reserve_date"].Value = arg_From_Reserve_DateTime.Value;
+            }
+            if (arg_To_Reserve_DateTime != null)
+            {
+                SelectCommand.Parameters.Add("@to_reserve_date", FbDbType.TimeStamp);
+                SelectCommand.Parameters["@to_reserve_date"].Value = arg_To_Reserve_DateTime.Value;
             }
 
             obj_Command.CommandType = CommandType.Text;
