@@ -39,6 +39,7 @@ namespace ChurchManager.Tests
             Assert.True(manager.fManager_Insert(NewAdmin(dtMember, "c3admin")) > -1);
             Assert.True(manager.fManager_IsID_Select("c3admin"));    // 같은 아이디로 다시 등록하면 mUser_Is_UniqueID 가 막는다
             Assert.True(manager.fManager_IsPwd_Select("c3admin", CommUtility.fConvertSHA_5("pw1234")));
+            Assert.Equal(0L, SettingsTests.Sql(db.ConnectionString, "select count(*) from admin_member where am_re_pwd = 'pw1234'"));
 
             // 수정: 목록의 행을 다시 읽고 (adminDetail_Init Mody), 비밀번호 없이 권한만 바꾼다
             dtMember.Clear();

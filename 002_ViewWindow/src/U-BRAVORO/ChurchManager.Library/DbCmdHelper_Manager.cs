@@ -303,7 +303,7 @@ namespace ChurchManager.Library
                             {
                                 if (drInsert.Table.Columns.Contains(dr_P["AMP_CODE"].ToString()) == false)
                                 {
-                                    drInsert.Table.Columns.Add(new System.Data.DataColumn(dr_P["AMP_CODE"].ToString(), typeof(bool?)));
+                                    drInsert.Table.Columns.Add(new System.Data.DataColumn(dr_P["AMP_CODE"].ToString(), typeof(bool)));
                                     drInsert.Table.Columns[dr_P["AMP_CODE"].ToString()].DefaultValue = false;
                                 }
                             }
@@ -849,7 +849,7 @@ namespace ChurchManager.Library
             sbInsertValues.Append(string.Format("{0}'{1}'", sSplit, sCm_pwd.Replace("'", "''")));
 
             sbInsertField.Append(sSplit + "AM_RE_PWD");
-            sbInsertValues.Append(string.Format("{0}'{1}'", sSplit, sCm_re_pwd.Replace("'", "''")));
+            sbInsertValues.Append(string.Format("{0}''", sSplit));
 
             sbInsertField.Append(sSplit + "AM_COMMENT");
             if (argDrManager["AM_COMMENT"] == null || argDrManager["AM_COMMENT"] == System.DBNull.Value || string.IsNullOrWhiteSpace(argDrManager["AM_COMMENT"].ToString().Trim().Replace("'", "")))
@@ -1061,7 +1061,7 @@ namespace ChurchManager.Library
 
             if (string.IsNullOrWhiteSpace(sAM_RE_PWD) == false)
             {
-                sbInsertField.Append(string.Format(",AM_RE_PWD = '{1}'", sSplit, sAM_RE_PWD.Replace("'", "''")));
+                sbInsertField.Append(",AM_RE_PWD = ''");
             }
 
             if (sAM_AG_ID == null || string.IsNullOrWhiteSpace(sAM_AG_ID))
