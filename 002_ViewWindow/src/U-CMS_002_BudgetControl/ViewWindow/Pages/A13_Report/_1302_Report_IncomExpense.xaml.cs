@@ -680,6 +680,10 @@ namespace ChurchManager.ViewWindow.Pages
             {
                 sPath = sd.FileName;
             }
+            else
+            {
+                return;
+            }
 
             finance_Report_TableView.ExportToXls(sPath, new DevExpress.XtraPrinting.XlsExportOptions() { TextExportMode = DevExpress.XtraPrinting.TextExportMode.Text });
         }
