@@ -1,7 +1,7 @@
 // 대역 (stand-in): 제작사 인증/로그인 웹 서비스(WCF) 클라이언트 ChurchWebServiceOldLibary 를 대신한다.
 // 호출부가 쓰는 형식과 멤버만 둔다. 서버에 닿지 않으므로 언제나 거절한다:
 // 프록시를 열거나 작업을 부르면 연결할 수 없는 끝점(EndpointNotFoundException, CommunicationException)으로 실패하고,
-// Close() 와 State 는 던지지 않으며, 결과/자료 객체와 그 표는 null 이 아니다 (처리결과는 미완료).
+// Close(), Abort() 와 State 는 던지지 않으며, 결과/자료 객체와 그 표는 null 이 아니다 (처리결과는 미완료).
 namespace ChurchWebServiceOldLibary
 {
     using System.ServiceModel;
@@ -30,6 +30,8 @@ namespace ChurchWebServiceOldLibary
         }
 
         public void Close() { State = CommunicationState.Closed; }
+
+        public void Abort() { State = CommunicationState.Closed; }
 
         public CMS_Auth_Info NewClass_CMS_Auth_Info() { return new CMS_Auth_Info(); }
         public CMS_Auth_Log_Info NewClass_CMS_Auth_Log_Info() { return new CMS_Auth_Log_Info(); }

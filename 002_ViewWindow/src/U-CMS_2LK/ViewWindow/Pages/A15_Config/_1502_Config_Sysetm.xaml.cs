@@ -232,9 +232,17 @@ namespace ChurchManager.ViewWindow.Pages
 
                 service._proxy.CMS2_Auth_SiteInfo_Update(svc_SiteInfo);
             }
+            catch (Exception ex)
+            {
+                MessageBox.Show("수정에 실패하였습니다.\n" + "아래 내용을 확인하여 주세요.\n\n" + ex.Message, "[ERROR]", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
             finally
             {
-                if (service._proxy.State != System.ServiceModel.CommunicationState.Closed)
+                if (service._proxy.State == System.ServiceModel.CommunicationState.Faulted)
+                {
+                    service._proxy.Abort();
+                }
+                else if (service._proxy.State != System.ServiceModel.CommunicationState.Closed)
                 {
                     service._proxy.Close();
                 }
