@@ -906,6 +906,30 @@ from rdb$database
                 fieldStepComma = ", ";
             }
 
+            if (argCD_COMMENT != null && !string.IsNullOrWhiteSpace(argCD_COMMENT.ToString()))
+            {
+                sbField.Append(string.Format(" {0}CD_COMMENT = {1}", fieldStepComma, "@CD_COMMENT"));
+                fieldStepComma = ", ";
+            }
+
+            if (argCD_TIMESTAMP.HasValue)
+            {
+                sbField.Append(string.Format(" {0}CD_TIMESTAMP = '{1}'", fieldStepComma, argCD_TIMESTAMP.Value.ToString("yyyy-MM-dd HH:mm:ss")));
+                fieldStepComma = ", ";
+            }
+
+            if (argCD_USED.HasValue)
+            {
+                sbField.Append(string.Format(" {0}CD_USED = {1}", fieldStepComma, argCD_USED.Value ? 1 : 0));
+                fieldStepComma = ", ";
+            }
+
+            if (argCD_SORT.HasValue)
+            {
+                sbField.Append(string.Format(" {0}CD_SORT = {1}", fieldStepComma, argCD_SORT.Value));
+                fieldStepComma = ", ";
+            }
+
             int myReturn = -1;
 
             FbConnection myConn = dbConDataHelper.fGetSqlConnion() as FbConnection;
@@ -928,6 +952,11 @@ from rdb$database
             if (argCD_VALUE != null && !string.IsNullOrWhiteSpace(argCD_VALUE.ToString()))
             {
                 myCmd.Parameters.Add("@CD_VALUE", FbDbType.VarChar).Value = argCD_VALUE;
+            }
+
+            if (argCD_COMMENT != null && !string.IsNullOrWhiteSpace(argCD_COMMENT.ToString()))
+            {
+                myCmd.Parameters.Add("@CD_COMMENT", FbDbType.VarChar).Value = argCD_COMMENT;
             }
 
             try
