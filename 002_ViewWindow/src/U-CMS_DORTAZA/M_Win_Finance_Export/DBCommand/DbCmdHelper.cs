@@ -144,7 +144,7 @@ order by cca.cd_sort_no
         from finance_import fi
             left outer join christ_code ccm on (fi.fi_account = ccm.cd_seq)
             left outer join christ_code cca on (ccm.cd_d1 = cca.cd_seq )
-        where fi_deelted = 0 and fi_used = 1 and fi_import_type = @import_type and (fi_in_date >= @fi_in_date_start and fi_in_date <= @fi_in_date_end )
+        where fi_deelted = 0 and fi_used = 1 and (cast(@import_type as integer) is null or fi_import_type = @import_type) and (fi_in_date >= @fi_in_date_start and fi_in_date <= @fi_in_date_end )
         group by ccm.cd_d1
     )
     select fi.total_amount as tot_amount_sum, cca.cd_text as tot_account
@@ -155,6 +155,10 @@ order by cca.cd_sort_no
             if (argImportType.HasValue)
             {
                 fbCmd.Parameters.Add("@import_type", FbDbType.Integer).Value = argImportType;
+            }
+            else
+            {
+                fbCmd.Parameters.Add("@import_type", FbDbType.Integer).Value = DBNull.Value;
             }
             fbCmd.Parameters.Add("@fi_in_date_start", FbDbType.Date).Value = argStartDate.ToString("yyyy-MM-dd");
             fbCmd.Parameters.Add("@fi_in_date_end", FbDbType.Date).Value = argEndDate.ToString("yyyy-MM-dd");
@@ -283,6 +287,8 @@ order by cca.cd_sort_no
                 sqlParams.Add("@start_date", argStartDate.Replace("'", ""));
                 sqlParams.Add("@end_date", argEndDate.Replace("'", ""));
             }
+
+            sqlBd.Append(" AND FI.FI_DEELTED = 0 ");
 
             if (argIsNotChrist.HasValue && argIsNotChrist == true)
             {
