@@ -19,6 +19,7 @@ using DevExpress.Xpf.Printing;
 using ChurchWebServiceOldLibary;
 
 using ChurchManager.Library;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.ServiceModel;
 using ChurchManager.Message;
@@ -449,7 +450,7 @@ namespace ChurchManager
             if (cert_object != null && cert_object != DBNull.Value && !string.IsNullOrWhiteSpace(cert_object.ToString()))
             {
                 BinaryFormatter bformatter = new BinaryFormatter();
-                bformatter.Binder = new AllowAllAssemblyVersionsDeserializationBinder();
+                bformatter.Binder = new StoredTypeDeserializationBinder(typeof(Message_Popbill_LinkUser));
                 using (MemoryStream mStream = new MemoryStream((byte[])(cert_object)))
                 {
                     Object obj = bformatter.Deserialize(mStream);
@@ -457,6 +458,18 @@ namespace ChurchManager
                 }
             }
             return resultUserInfo;
+        }
+        // 보관한 형식과 그 안의 문자열 목록만 풀어 준다
+        internal sealed class StoredTypeDeserializationBinder : SerializationBinder
+        {
+            private readonly Type mStoredType;
+            internal StoredTypeDeserializationBinder(Type argStoredType) { mStoredType = argStoredType; }
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == mStoredType.FullName) { return mStoredType; }
+                if (typeName.StartsWith("System.Collections.Generic.List`1[[System.String,")) { return typeof(List<string>); }
+                throw new SerializationException(typeName);
+            }
         }
         internal Int32 auth_LinkUser_Certi_Update(Message_Popbill_LinkUser arg_UserInfo)
         {
