@@ -46,8 +46,8 @@ namespace ChurchManager
             artSqlText.Append("SELECT FI.FI_SEQ, FI.FI_IN_COUNT, FI.FI_IN_DATE, FI.FI_REG_TIMESTAMP, FI.FI_MOD_TIMESTAMP, FI.FI_COMMENT ");
             artSqlText.Append(" , FI.FI_REG_CM_SEQ, CM_A.CM_NAME AS TJN_REG_CM,FI.FI_REG_ADM_SEQ, FI.FI_MOD_CM_SEQ, CM_B.CM_NAME AS TJN_MOD_CM_NAME ");
             artSqlText.Append(" , FI.FI_MOD_ADM_SEQ, FI.FI_IMPORT_TYPE, FI.FI_PAY_TYPE, FI.FI_PAY_TYPE_COMMENT, FI.FI_AMOUNT ");
-            artSqlText.Append(" , FI.FI_VERIFICATION_CM_SEQ, NULLIF(CM_C.CM_NAME, FI.FI_VERIFICATION_CM_NAME) AS FI_VERIFICATION_CM_NAME  ");
-            artSqlText.Append(" , FI.FI_ORG_YEAR, FI.FI_ORG_SEQ, FI.FI_DEBTOR_CM_SEQ, NULLIF(CM_D.CM_NAME, FI.FI_DEBTOR_CM_NAME) AS FI_DEBTOR_CM_NAME, FI.FI_COMM_GIFTER ");
+            artSqlText.Append(" , FI.FI_VERIFICATION_CM_SEQ, COALESCE(CM_C.CM_NAME, FI.FI_VERIFICATION_CM_NAME) AS FI_VERIFICATION_CM_NAME  ");
+            artSqlText.Append(" , FI.FI_ORG_YEAR, FI.FI_ORG_SEQ, FI.FI_DEBTOR_CM_SEQ, COALESCE(CM_D.CM_NAME, FI.FI_DEBTOR_CM_NAME) AS FI_DEBTOR_CM_NAME, FI.FI_COMM_GIFTER ");
             artSqlText.Append(" , FI.FI_ACCOUNT, COALESCE(cca.cd_text,'') || COALESCE('>'||ccb.cd_text,'') || COALESCE('>'||ccc.cd_text,'') as EXT_FI_ACCOUNT_FULL_TEXT ");
             artSqlText.Append(" , FI.FI_WORSHIP_SEQ, FI.FI_WORSHIP_NAME ");
             artSqlText.Append(" , FI.FI_USED,FI.FI_DEELTED, FI.FI_ADD_VAR1 ");
@@ -293,16 +293,16 @@ namespace ChurchManager
                         switch (argChristSearchMode)
                         {
                             case EmSearchOfferingChristMode.Debtor_Christ:
-                                artSqlText.Append("AND ( FI.FI_DEBTOR_CM_SEQ IS NULL )");
-                                artSqlText_Count.Append("AND ( FI.FI_DEBTOR_CM_SEQ IS NULL )");
+                                artSqlText.Append("OR ( FI.FI_DEBTOR_CM_SEQ IS NULL )");
+                                artSqlText_Count.Append("OR ( FI.FI_DEBTOR_CM_SEQ IS NULL )");
                                 break;
                             case EmSearchOfferingChristMode.Debtor_NotChrist:
-                                artSqlText.Append("AND ( FI.FI_ADD_VAR1 IS NULL )");
-                                artSqlText_Count.Append("AND ( FI.FI_ADD_VAR1 IS NULL )");
+                                artSqlText.Append("OR ( FI.FI_ADD_VAR1 IS NULL )");
+                                artSqlText_Count.Append("OR ( FI.FI_ADD_VAR1 IS NULL )");
                                 break;
                             default:
-                                artSqlText.Append("AND ( FI.FI_DEBTOR_CM_SEQ IS NULL )");
-                                artSqlText_Count.Append("AND ( FI.FI_DEBTOR_CM_SEQ IS NULL )");
+                                artSqlText.Append("OR ( FI.FI_DEBTOR_CM_SEQ IS NULL )");
+                                artSqlText_Count.Append("OR ( FI.FI_DEBTOR_CM_SEQ IS NULL )");
                                 artSqlText.Append("AND ( FI.FI_ADD_VAR1 IS NULL )");
                                 artSqlText_Count.Append("AND ( FI.FI_ADD_VAR1 IS NULL )");
                                 break;
@@ -486,7 +486,7 @@ namespace ChurchManager
                         DataRow[] artDataRows = null;
                         DataRow artDataRow = null;
                         artDataRows = artFillDataSet.Tables["FINANCE_IMPORT"].Select("FI_SEQ = " + artMyReader["FI_SEQ"].ToString(), "", DataViewRowState.CurrentRows);
-                        if (artDataRows == null)
+                        if (artDataRows != null && artDataRows.Length > 0)
                         {
                             artDataRow = artDataRows[0];
                         }
@@ -527,7 +527,8 @@ namespace ChurchManager
                         artDataRow["FI_ADD_VAR1"] = artMyReader["FI_ADD_VAR1"];
                         #endregion 프로시저 - SELECT * FROM FINANCE_IMPORT
 
-                        artFillDataSet.Tables["FINANCE_IMPORT"].Rows.Add(artDataRow);
+                        if (artDataRow.RowState == DataRowState.Detached)
+                            artFillDataSet.Tables["FINANCE_IMPORT"].Rows.Add(artDataRow);
                     }
 
                     artMyTransaction.Commit();
