@@ -129,7 +129,6 @@ namespace ChurchManager.ViewWindow.Pages
 			catch (Exception ex)
 			{
 				MessageBox.Show("코드 초기화에 실패하였습니다. 다시 시도하여 주세요 \n" + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
-				return;
 			}
 
 			dtIExpense = dsUcms_Expense.Tables["FINANCE_EXPENSE"];
