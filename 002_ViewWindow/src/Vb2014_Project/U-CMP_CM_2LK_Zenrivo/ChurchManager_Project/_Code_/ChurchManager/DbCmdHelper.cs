@@ -117,12 +117,10 @@ namespace ChurchManager
                 #region [ C_IMAGE_BM ]
                 if (arg_CropInfo.c_image_bm_update)
                 {
-                    if (COMMA != ", ")
-                    {
-                        COMMA = ", ";
-                    }
+                    sbSet.Append(string.Format("{0}C_IMAGE_BM = @C_IMAGE_BM", COMMA));
+                    COMMA = ", ";
 
-                    imageUpd = COMMA + "C_IMAGE_BM = @C_IMAGE_BM " ;
+                    imageUpd = "C_IMAGE_BM";
                 }
                 #endregion
             }
@@ -230,7 +228,6 @@ namespace ChurchManager
             #region [ 자동시작 여부 / 등록해제 / true /false ]
             if (isAutoLogin != null)
             {
-                COMMA = ", ";
 
                 #region [ AUTOLOGIN ]
                 if ((bool)isAutoLogin)
@@ -241,6 +238,7 @@ namespace ChurchManager
                 {
                     sbSet.Append(string.Format("{0}C_ADDON_BOL1 = 0", COMMA, ""));
                 }
+                COMMA = ", ";
                 #endregion
 
                 #region [ 등록해제]
@@ -273,7 +271,7 @@ namespace ChurchManager
 
             FbCommand SqlCmd = SqlCon.CreateCommand();
             SqlCmd.CommandType = CommandType.Text;
-            SqlCmd.CommandText = string.Format ( "{0} {1} {2} {3} ", StrSql, sbSet.ToString(), imageUpd, sbWhere.ToString());
+            SqlCmd.CommandText = string.Format ( "{0} {1} {2} ", StrSql, sbSet.ToString(), sbWhere.ToString());
             foreach (FbParameter setParam in setParams)
             {
                 SqlCmd.Parameters.Add(setParam);
