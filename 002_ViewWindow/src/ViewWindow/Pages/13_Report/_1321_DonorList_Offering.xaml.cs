@@ -277,7 +277,7 @@ namespace ChurchManager.ViewWindow.Pages
                 }
 
                 int? setX_Worship = null;
-                if (this.lookUpEdit_Search_Worship.SelectedIndex > 0)
+                if (this.lookUpEdit_Search_Worship.SelectedIndex >= 0)
                 {
                     if (this.lookUpEdit_Search_Worship.EditValue != null && this.lookUpEdit_Search_Worship.EditValue != DBNull.Value && !string.IsNullOrWhiteSpace(this.lookUpEdit_Search_Worship.EditValue.ToString()))
                         setX_Worship = (int)this.lookUpEdit_Search_Worship.EditValue;
