@@ -359,7 +359,10 @@ namespace ChurchManager
             }
 
             if (argFastIndexText != null)
+            {
+                dv = dv.ToTable().DefaultView;
                 dv[0].Row["CD_TEXT"] = argFastIndexText;
+            }
 
             if (argTextPath != null)
                 argComboBox.DisplayMemberPath = argTextPath;
