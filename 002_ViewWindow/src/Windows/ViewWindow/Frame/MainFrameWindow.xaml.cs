@@ -2668,7 +2668,7 @@ namespace ChurchManager.ViewWindow
                 new DataView(App.dsUcmsSys.Tables["CHRIST_CODE_DEFINE"], filter, "", DataViewRowState.CurrentRows);
 
             Func<DataView, bool> needUsedUpdate = view =>
-                view == null || view.Count > 0 || view[0]["CCD_CAN_USED"] == null
+                view == null || view.Count == 0 || view[0]["CCD_CAN_USED"] == null
                 || string.IsNullOrWhiteSpace(view[0]["CCD_CAN_USED"].ToString())
                 || bool.Parse(view[0]["CCD_CAN_USED"].ToString());
 
