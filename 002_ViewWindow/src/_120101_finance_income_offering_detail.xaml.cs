@@ -111,7 +111,7 @@ namespace ChurchManager.ViewWindow.Pages
             this.textEdit_FI_COMM_GIFTER.EditValue = this.tbl_Row["FI_COMM_GIFTER"];
             this.textEdit_AMOUNT.EditValue = this.tbl_Row["FI_AMOUNT"];
             //------
-            if (this.lookUpEditAccount.SelectedIndex < 1)
+            if (this.lookUpEditChrist.SelectedIndex < 0)
             {
                 if (string.IsNullOrWhiteSpace(this.textEdit_FI_NoChrist.Text))
                 {
@@ -169,6 +169,7 @@ namespace ChurchManager.ViewWindow.Pages
                 //-------
                 if (this.radioButton_IsChrist.IsChecked == true)
                 {
+                    this.tbl_Row["FI_ADD_VAR1"] = DBNull.Value;
                     if ((this.lookUpEditChrist.SelectedItem == null) || (this.lookUpEditChrist.Text == null) || (string.IsNullOrEmpty(this.lookUpEditChrist.Text.Trim().Replace("'", ""))))
                     {
                         this.tbl_Row["FI_DEBTOR_CM_SEQ"] = DBNull.Value;
