@@ -173,11 +173,11 @@ namespace DevExpress.XtraRichEdit.API.Native
             get { return new Shape(mDocument, mDocument.Body.Descendants<DW.Anchor>().ElementAt(index)); }
         }
 
-        public void InsertPicture(DocumentPosition pos, DocumentImageSource source)
+        public Shape InsertPicture(DocumentPosition pos, DocumentImageSource source)
         {
             using (MemoryStream stream = new MemoryStream(source.Data))
             using (Image image = Image.FromStream(stream))
-                mDocument.InsertPicture(pos.ToInt(), image, true);
+                return new Shape(mDocument, mDocument.InsertPicture(pos.ToInt(), image, true).Descendants<DW.Anchor>().First());
         }
     }
 

@@ -208,7 +208,7 @@ namespace DevExpress.XtraRichEdit.API.Native
         }
 
         /// <summary>그림을 PNG 부분으로 넣고, pos 자리에 글 속(inline) 또는 떠 있는(anchor) 그림 런을 넣는다.</summary>
-        internal void InsertPicture(int pos, System.Drawing.Image image, bool floating)
+        internal W.Run InsertPicture(int pos, System.Drawing.Image image, bool floating)
         {
             MainDocumentPart main = mPackage.MainDocumentPart;
             ImagePart part = main.AddImagePart(ImagePartType.Png);
@@ -229,6 +229,7 @@ namespace DevExpress.XtraRichEdit.API.Native
             if (next != null) next.Text.Parent.InsertBeforeSelf(run);
             else para.Element.Append(run);
             OnChanged();
+            return run;
         }
 
         static void SetText(W.Text t, string text)

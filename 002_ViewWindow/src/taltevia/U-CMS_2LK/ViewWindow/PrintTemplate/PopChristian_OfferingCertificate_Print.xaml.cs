@@ -198,17 +198,17 @@ namespace ChurchManager.ViewWindow.PrintTemplate {
 
 
                 DevExpress.XtraRichEdit.API.Native.DocumentImageSource imgSourceValue = DevExpress.XtraRichEdit.API.Native.DocumentImageSource.FromStream(ms);
-                doc.Shapes.InsertPicture(pI, imgSourceValue);
-                doc.Shapes[0].LockAspectRatio = true;
+                DevExpress.XtraRichEdit.API.Native.Shape insertedShape = doc.Shapes.InsertPicture(pI, imgSourceValue);
+                insertedShape.LockAspectRatio = true;
 
                 // 사이즈, 위치 결정
-                System.Drawing.SizeF size = doc.Shapes[0].Size;
+                System.Drawing.SizeF size = insertedShape.Size;
                 size.Width = 80;
                 size.Height = 80;
-                doc.Shapes[0].Size = size;
-                doc.Shapes[0].RelativeHorizontalPosition = DevExpress.XtraRichEdit.API.Native.ShapeRelativeHorizontalPosition.Column;
-                doc.Shapes[0].RelativeVerticalPosition = DevExpress.XtraRichEdit.API.Native.ShapeRelativeVerticalPosition.Paragraph;
-                doc.Shapes[0].Offset = new System.Drawing.PointF(800, -90);
+                insertedShape.Size = size;
+                insertedShape.RelativeHorizontalPosition = DevExpress.XtraRichEdit.API.Native.ShapeRelativeHorizontalPosition.Column;
+                insertedShape.RelativeVerticalPosition = DevExpress.XtraRichEdit.API.Native.ShapeRelativeVerticalPosition.Paragraph;
+                insertedShape.Offset = new System.Drawing.PointF(800, -90);
 
             }
 
@@ -380,7 +380,9 @@ namespace ChurchManager.ViewWindow.PrintTemplate {
             } catch {
             }
 
-            this.RichText_Add_Sign(openFileDlg.FileName);
+            if (!string.IsNullOrWhiteSpace(openFileDlg.FileName)) {
+                this.RichText_Add_Sign(openFileDlg.FileName);
+            }
         }
         #endregion
 
