@@ -58,6 +58,6 @@ namespace ChurchManager.ViewWindow.Pages
 
         public string m2_text { set { SecondButton.Content = value; } }       
 
-        public string m3_text { set { FirstButton.Content = value; } }       
+        public string m3_text { set { ThirdButton.Content = value; } }       
     }
 }
