@@ -120,7 +120,7 @@ namespace ChurchManager
             {
                 BinaryFormatter formatter1 = new BinaryFormatter();
 
-                formatter1.Binder = new ChurchManager.Library.AllowAllAssemblyVersionsDeserializationBinder();
+                formatter1.Binder = new DbCmdHelper.StoredTypeDeserializationBinder(typeof(SystemDbConnectorInfomation));
                 using (MemoryStream stream = new MemoryStream((byte[])objCD_ADD_BOB3))
                 {
                     object temp = formatter1.Deserialize(stream);
