@@ -172,10 +172,6 @@ namespace ChurchManager.ViewWindow.Pages
         }
         private void button_Apply_Click(object sender, RoutedEventArgs e)
         {
-            this.textBox_yy.Text = App.appDateTimeNowInit.Year.ToString();
-            this.textBox_mm.Text = App.appDateTimeNowInit.Month.ToString();
-            this.textBox_dd.Text = App.appDateTimeNowInit.Day.ToString();
-
             string tmpStr = string.Format("{0}년 {1}월 {2}일", this.textBox_yy.Text, this.textBox_mm.Text, this.textBox_dd.Text);
             this.textBlock_WriteDay.Text = tmpStr;
         }
