@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ChurchManager.Tests
 {
-    // 부관리자 관리 (ConfigAdminPage → _1503_Config_Admin_Detail, C3) 와 부관리자 메뉴 권한 (MainFrameWindow.mSystem_Permission_Init, S10)
+    // 부관리자 관리 (ConfigAdminPage → _1503_Config_Admin_Detail) 와 부관리자 메뉴 권한 (MainFrameWindow.mSystem_Permission_Init)
     [Collection(DbFixture.Name)]
     public class AdminMemberTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ChurchManager.Tests
 {
-    // C4 백업 (_1502 button_Bakup_User_Excute_Click 의 FbBackup) 과 C5 복원 (_2101_DataRestore → mSystem_DB_Restore)
+    // 백업 (_1502 button_Bakup_User_Excute_Click 의 FbBackup) 과 복원 (_2101_DataRestore → mSystem_DB_Restore)
     [Collection(DbFixture.Name)]
     public class DataRestoreTests
     {

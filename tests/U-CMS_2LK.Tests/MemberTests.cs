@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ChurchManager.Tests
 {
-    // 교인관리(M1~M11)와 교적설정(C9): 화면이 부르는 DbCmdHelper 메서드를 화면이 넘기는 인자로 부른다
+    // 교인관리와 교적설정: 화면이 부르는 DbCmdHelper 메서드를 화면이 넘기는 인자로 부른다
     [Collection(DbFixture.Name)]
     public class MemberTests
     {
@@ -133,7 +133,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void M1_SearchFiltersAndWeeklyCounters()
+        public void SearchFiltersAndWeeklyCounters()
         {
             // 이번 주 = 2024-01-07 ~ 2024-01-13 (_1001.mUser_Summary_Select / m_Christ_Birthday_Count 가 만드는 값)
             DateTime s = new DateTime(2024, 1, 7), e = new DateTime(2024, 1, 13);
@@ -175,7 +175,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void M3_RegisterRefusesATakenCodeAndAppliesGradeAndDuty()
+        public void RegisterRefusesATakenCodeAndAppliesGradeAndDuty()
         {
             int grade = AddCode(10, "GR", "M3세례"), duty = AddCode(11, "DT", "M3집사");
             var inputs = AllInputs();
@@ -205,7 +205,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void M4_UpdateKeepsOwnCodeRefusesAnotherAndSavesThePhoto()
+        public void UpdateKeepsOwnCodeRefusesAnotherAndSavesThePhoto()
         {
             DataRow a = Insert("M4갑", code: "M4-A");
             var inputs = AllInputs();
@@ -235,7 +235,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void M5_DeleteCountsTheMembersDataAndKeepsTheOfferingByName()
+        public void DeleteCountsTheMembersDataAndKeepsTheOfferingByName()
         {
             long seq = (long)Insert("M5삭제")["CM_SEQ"];
             AddOffering(seq);
@@ -253,7 +253,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void M6_CertifyAndUncertifyByCode()
+        public void CertifyAndUncertifyByCode()
         {
             DataRow coded = Insert("M6교번", code: "M6-가1");
             DataRow none = Insert("M6무교번");
@@ -270,7 +270,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void M7_FamilyAddRefusesAMemberAlreadyInAndBranchesOut()
+        public void FamilyAddRefusesAMemberAlreadyInAndBranchesOut()
         {
             DataRow head = Insert("M7세대주", more: r => { r["CM_TEL_NO"] = "02-777-0707"; r["CM_ADDRESS"] = "M7주소"; });
             string master = head["CM_SEQ"].ToString();
@@ -308,7 +308,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void M8_GradeAndDutyApplyToTheMemberAndDeleteFromHistory()
+        public void GradeAndDutyApplyToTheMemberAndDeleteFromHistory()
         {
             int grade = AddCode(10, "GR", "M8입교"), duty = AddCode(11, "DT", "M8권사");
             DataRow member = Insert("M8신급");
@@ -340,7 +340,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void M9_ActivityTabsSelectTheMembersRows()
+        public void ActivityTabsSelectTheMembersRows()
         {
             long seq = (long)Insert("M9활동")["CM_SEQ"];
             AddOffering(seq);
@@ -364,7 +364,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void M11_PickerFindsByTextAndMatchesGenderByCodeValue()
+        public void PickerFindsByTextAndMatchesGenderByCodeValue()
         {
             Insert("M11피커", gender: "여", more: r => { r["CM_HP_NO_F"] = "011"; r["CM_HP_NO_M"] = "222"; r["CM_HP_NO_L"] = "3333"; });
 
@@ -380,7 +380,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void C9_CodeTableAddUpdateToggleSortDelete()
+        public void CodeTableAddUpdateToggleSortDelete()
         {
             // 교적설정 > 관계정보 > 가족관계(7): 항목 추가/삭제/정렬이 되는 그룹
             var ds = new DsUCMS();
@@ -412,7 +412,7 @@ namespace ChurchManager.Tests
         }
 
         [Fact]
-        public void C9_CodeChecksRefuseMissingGroupGoneRowAndNoSortPartner()
+        public void CodeChecksRefuseMissingGroupGoneRowAndNoSortPartner()
         {
             DataRow noGroup = new DsUCMS().CHRIST_CODE.NewRow();
             noGroup["CD_TEXT"] = "C9그룹없음";

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ChurchManager.Tests
 {
-    // 인쇄창이 받는 자료 (R5~R10): 화면이 부르는 데이터 계층의 결과가 fUser_SetData/생성자에 넘어간다. 프린터는 보지 않는다.
+    // 인쇄창이 받는 자료: 화면이 부르는 데이터 계층의 결과가 fUser_SetData/생성자에 넘어간다. 프린터는 보지 않는다.
     // (교인 조회, 사진, 직분, 교회 정보의 저장/읽기 자체는 MemberTests, SettingsTests 가 본다.)
     [Collection(DbFixture.Name)]
     public class PrintDataTests

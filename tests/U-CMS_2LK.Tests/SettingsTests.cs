@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ChurchManager.Tests
 {
-    // 시스템설정(_1502_Config_Sysetm): 계정정보(C1), 교회/담당자 정보(C2), 자동 백업 설정(C4), DB 초기화(C6)
+    // 시스템설정(_1502_Config_Sysetm): 계정정보, 교회/담당자 정보, 자동 백업 설정, DB 초기화
     [Collection(DbFixture.Name)]
     public class SettingsTests
     {

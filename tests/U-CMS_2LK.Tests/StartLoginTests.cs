@@ -5,8 +5,8 @@ using Xunit;
 
 namespace ChurchManager.Tests
 {
-    // S8 로컬 로그인 (_2301_AppLogin.mUser_LoginProc), S9 부관리자 로그인 (_201_WinAdminLogin.mf_Admin_Login_Process),
-    // S6 인증정보 보관 (CODE_DEFINE 'LITEM8AUTH': 시작 단계 mSystem_DB_LiteM8Certi_CHeck_Update_Select 가 행을 만든다)
+    // 로컬 로그인 (_2301_AppLogin.mUser_LoginProc), 부관리자 로그인 (_201_WinAdminLogin.mf_Admin_Login_Process),
+    // 인증정보 보관 (CODE_DEFINE 'LITEM8AUTH': 시작 단계 mSystem_DB_LiteM8Certi_CHeck_Update_Select 가 행을 만든다)
     [Collection(DbFixture.Name)]
     public class StartLoginTests
     {
