@@ -241,7 +241,7 @@ namespace ChurchManager
         /// 배너 DB 셀렉트
         /// </summary>
         /// <returns></returns>
-        internal bool notice_main_f1l10d_select(int arg_version)
+        internal bool notice_main_f1d01_select(int arg_version)
         {
             StringBuilder sbSql = new StringBuilder();
             sbSql.Append(" SELECT CD_ADD_VAR1, CD_ADD_VAR2, CD_ADD_VAR3, CD_ADD_INT1 ");
@@ -370,7 +370,7 @@ namespace ChurchManager
         /// 배너 DB 업데이트
         /// </summary>
         /// <returns></returns>
-        internal bool notice_main_f1l10d_update()
+        internal bool notice_main_f1d01_update()
         {
             int rtn = -1;
 
