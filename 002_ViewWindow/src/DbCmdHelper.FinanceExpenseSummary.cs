@@ -40,9 +40,9 @@ namespace ChurchManager
             StringBuilder bld = new StringBuilder();
             List<FbParameter> prms = new List<FbParameter>();
             bld.Append(" SELECT NULL AS TOT_DEPTH, NULL AS TOT_ACCOUNT_SEQ,  COALESCE(EXA.FO_ACCOUNT_NAME,'') AS TOT_ACCOUNT, NULL AS TOT_YEAR, SUM( COALESCE(EXA.FO_AMOUNT,0)) AS TOT_AMOUNT_SUM   ");
-            bld.Append(" FROM FINANCE_EXPENSE EXA ");
+            bld.Append(" FROM FINANCE_EXPENSE EXA WHERE EXA.FO_DEELTED = 0 ");
 
-            string sbWhere = " WHERE ";
+            string sbWhere = " AND ";
 
             if (!string.IsNullOrWhiteSpace(argSearchDate) || !string.IsNullOrWhiteSpace(argSearchDate))
             {
@@ -569,7 +569,10 @@ order by a.cd_sort_no ");
             {
                 throw new Exception("가져올 데이터가 부족합니다.");
             }
-            argFilterYear = argFilterYear.Trim().Replace("'", "");
+            if (argFilterYear != null && !string.IsNullOrWhiteSpace(argFilterYear))
+            {
+                argFilterYear = argFilterYear.Trim().Replace("'", "");
+            }
 
 
             StringBuilder bld = new StringBuilder();
@@ -588,6 +591,29 @@ order by a.cd_sort_no ");
                 argOrganSeq = argOrganSeq.Trim().Replace("'", "");
                 bld.Append(" AND EXA.FO_ORG_SEQ = @ORGAN_SEQ ");
                 prms.Add(new FbParameter("@ORGAN_SEQ", argOrganSeq));
+            }
+            if (argOrganType != null && !string.IsNullOrWhiteSpace(argOrganType))
+            {
+                bld.Append(" AND EXA.FO_ORG_SEQ IN ( SELECT GM.OM_SEQ FROM ORGANIZATION_MASTER GM WHERE GM.OM_GROUP_CD_FK = @ORGAN_TYPE ) ");
+                prms.Add(new FbParameter("@ORGAN_TYPE", argOrganType.Trim().Replace("'", "")));
+            }
+            if (!string.IsNullOrWhiteSpace(argStartDate))
+            {
+                bld.Append(" AND EXA.FO_OUT_DATE >= @START_DATE ");
+                prms.Add(new FbParameter("@START_DATE", argStartDate.Trim().Replace("'", "")));
+            }
+            if (!string.IsNullOrWhiteSpace(argEndDate))
+            {
+                bld.Append(" AND EXA.FO_OUT_DATE <= @END_DATE ");
+                prms.Add(new FbParameter("@END_DATE", argEndDate.Trim().Replace("'", "")));
+            }
+            if (argIsOrganPay == true)
+            {
+                bld.Append(" AND EXA.FO_ORG_SEQ IS NOT NULL ");
+            }
+            if (argIsOrgNone == true)
+            {
+                bld.Append(" AND EXA.FO_ORG_SEQ IS NULL ");
             }
             bld.Append(" GROUP BY EXA.FO_ORG_SEQ, EXA.FO_ACCOUNT_NAME, EXTRACT( YEAR FROM EXA.FO_OUT_DATE ) ");
 

@@ -79,6 +79,21 @@ namespace ChurchManager.Tests
             Assert.Equal(1, App.dbCmdHelper.mFinance_Expense_Delete(second["FO_SEQ"].ToString(), true));
             Assert.Equal(0, App.dbCmdHelper.mFinance_Expense_Delete(second["FO_SEQ"].ToString(), true));
             Assert.Single(SelectExpenses("2048-02-01", "2048-02-28", null, null).Rows);
+
+            // 계정별 합계: 지운 지출은 빼고, 연도 없이 부르면 기간과 부서 조건으로 (기간 밖 지출 하나, 지움 표시 하나)
+            ExpenseRow(new DateTime(2048, 3, 1), account, 700m, "다음 달");
+            Assert.Equal(1, App.dbCmdHelper.mFinance_Expense_Delete(ExpenseRow(new DateTime(2048, 2, 20), account, 300m, "취소")["FO_SEQ"].ToString(), false));
+            DataTable byDate = new DataTable();
+            foreach (string c in "TOT_DEPTH_NX TOT_DEPTH TOT_ACCOUNT_SEQ TOT_ACCOUNT TOT_YEAR TOT_AMOUNT_SUM".Split(' ')) byDate.Columns.Add(c);
+            App.dbCmdHelper.mFinance_OutSumarry_AccountToDate(byDate, null, null, "2048-02-01", "2048-02-28");
+            Assert.Equal(1500m, byDate.Rows.Cast<DataRow>().Sum(r => decimal.Parse(r["TOT_AMOUNT_SUM"].ToString())));
+            DataTable byYear = new DsChartControl().FinanceExpose_AccountOfYear;
+            App.dbCmdHelper.mFinance_Out_Sumarry_AccountToYear(byYear, null, null, "2048-02-01", "2048-02-28", null, null, null);
+            Assert.Equal(1500m, byYear.Rows.Cast<DataRow>().Sum(r => decimal.Parse(r["TOT_AMOUNT_SUM"].ToString())));
+            byYear.Clear();
+            App.dbCmdHelper.mFinance_Out_Sumarry_AccountToYear(byYear, "0", null, "2048-02-01", "2048-02-28", null, null, null);
+            App.dbCmdHelper.mFinance_Out_Sumarry_AccountToYear(byYear, null, null, "2048-02-01", "2048-02-28", null, true, null);
+            Assert.Empty(byYear.Rows);
         }
 
         [Fact]
