@@ -542,9 +542,9 @@ namespace ChurchManager
                     #endregion 생일(월일)
 
                     #region 기념일까지 지난 개월
-                    if (!string.IsNullOrWhiteSpace(argChristCearchKey.st_GRADE_OVER_Month))
+                    if (!string.IsNullOrWhiteSpace(argChristCearchKey.st_CM_REGISTER_DATE_MONTH_OVER))
                     {
-                        queryStrSearchFilter.Append(string.Format(" {0} ( DATEDIFF( MONTH, CAST(CM.CM_REGISTER_DATETIME AS DATE), CURRENT_DATE ) >= {1} ) ", queryCombi, fSqlInteger(argChristCearchKey.st_GRADE_OVER_Month)));
+                        queryStrSearchFilter.Append(string.Format(" {0} ( DATEDIFF( MONTH, CAST(CM.CM_REGISTER_DATETIME AS DATE), CURRENT_DATE ) >= {1} ) ", queryCombi, fSqlInteger(argChristCearchKey.st_CM_REGISTER_DATE_MONTH_OVER)));
                         queryCombi = " AND ";
                     }
                     #endregion 기념일까지 지난 개월

@@ -172,6 +172,15 @@ namespace ChurchManager.Tests
             ds = new DsUCMS();
             App.dbCmdHelper.fChristMemberSelect(ds, ChristMemberFilter.DetailFilter, null, false, false, 0, 0, null, null, key);
             Assert.Equal(new[] { "M1검색김" }, ds.CHRIST_MEMBER.Rows.Cast<DataRow>().Select(r => r["CM_NAME"]));
+
+            // 세례 후 지난 개월만: 등록일 조건은 따로
+            Insert("M1검색박", more: r => r["CM_GRADE_DATE"] = new DateTime(2000, 1, 1));
+            key.Data_Clear_ALL();
+            key.ar_VarietySearch = "M1검색";
+            key.st_GRADE_OVER_Month = "12";
+            ds = new DsUCMS();
+            App.dbCmdHelper.fChristMemberSelect(ds, ChristMemberFilter.DetailFilter, null, false, false, 0, 0, null, null, key);
+            Assert.Equal(new[] { "M1검색박" }, ds.CHRIST_MEMBER.Rows.Cast<DataRow>().Select(r => r["CM_NAME"]));
         }
 
         [Fact]

@@ -20,7 +20,7 @@ namespace ChurchManager.Library
 
         // 문자열 조건
         public string st_CM_HP_NO_F, st_CM_HP_NO_M, st_CM_HP_NO_L, st_CM_REGISTER_DATETIME_START, st_CM_REGISTER_DATETIME_END,
-            st_CM_REGISTER_DATE_YEAR, st_CM_REGISTER_DATE_YEAR_OVER, st_GRADE_OVER_Month, st_GRADE_In_Date_Start, st_GRADE_In_Date_End,
+            st_CM_REGISTER_DATE_YEAR, st_CM_REGISTER_DATE_YEAR_OVER, st_CM_REGISTER_DATE_MONTH_OVER, st_GRADE_OVER_Month, st_GRADE_In_Date_Start, st_GRADE_In_Date_End,
             st_CM_DUTY_OVER_MONTH, st_DUTY_In_Date_Start, st_DUTY_In_Date_End, str_Depart_var1;
 
         // 생일 조건 ( A: 양력, B: 음력 )
@@ -49,7 +49,7 @@ namespace ChurchManager.Library
             bol_GRADE_NotIn = bol_DUTY_NotIn = bol_POSITION_NotIn = bol_msg_AgreeReceive = bol_msg_HpNumEmpty = null;
 
             st_CM_HP_NO_F = st_CM_HP_NO_M = st_CM_HP_NO_L = st_CM_REGISTER_DATETIME_START = st_CM_REGISTER_DATETIME_END = null;
-            st_CM_REGISTER_DATE_YEAR = st_CM_REGISTER_DATE_YEAR_OVER = st_GRADE_OVER_Month = st_GRADE_In_Date_Start = st_GRADE_In_Date_End = null;
+            st_CM_REGISTER_DATE_YEAR = st_CM_REGISTER_DATE_YEAR_OVER = st_CM_REGISTER_DATE_MONTH_OVER = st_GRADE_OVER_Month = st_GRADE_In_Date_Start = st_GRADE_In_Date_End = null;
             st_CM_DUTY_OVER_MONTH = st_DUTY_In_Date_Start = st_DUTY_In_Date_End = str_Depart_var1 = null;
 
             is_Bday_A_Search = is_Bday_B_Search = is_A_Birthday_Search = is_B_Birthday_Search = false;
