@@ -342,10 +342,10 @@ namespace ChurchManager.ViewWindow.Pages
             sWindow.Owner.IsEnabled = true;////////팝업 윈도우 닫힘 후 원래 윈도우 활성화//////
             if (selecte_Item_SEQList.Count > 0)
             {////////팝업 윈도우 닫힘 후 팝업으로 받아온 값 넣어주기//////
-                this.comboBoxEdit_Search_Debtor_Type.EditValue = long.Parse(selecte_Item_SEQList[0].ToString());
+                this.textEdit_Search_DEBTOR_CM_NAME.Text = selecte_Item_SEQList[1].ToString();
             }
 
-            this.comboBoxEdit_Search_Debtor_Type.Focus();
+            this.textEdit_Search_DEBTOR_CM_NAME.Focus();
         }
 
 		/// <summary>
